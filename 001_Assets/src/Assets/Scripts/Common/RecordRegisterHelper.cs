@@ -1,0 +1,6 @@
+public class RecordRegisterHelper {
+
+    public static void recordRegisterMethod(uint uid){
+
+    }
+}

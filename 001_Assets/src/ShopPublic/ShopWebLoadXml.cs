@@ -1,0 +1,6 @@
+using Eldeto.Public.UiShop;
+using UnityEngine;
+
+public class ShopWebLoadXml : MonoBehaviour
+{
+}

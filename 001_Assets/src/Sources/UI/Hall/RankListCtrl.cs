@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroySettings : MonoBehaviour {
+
+	void OnClick()
+	{
+		SceneManager.LoadAppScenes( "RoomChoose" );
+	}
+}

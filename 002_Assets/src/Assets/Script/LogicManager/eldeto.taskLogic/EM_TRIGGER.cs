@@ -1,0 +1,7 @@
+namespace Eldeto.Common
+{
+    public enum EM_TRIGGER
+    {
+        NEWBIE_GUIDE = 40,
+    }
+}
