@@ -344,7 +344,7 @@ namespace Eldeto.Common
 
             new Pub.TMsgNameIds("Eldeto.Common.SCMFastRegResult", 1, 4, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.SCMLoginResult", 1, 2, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.SCMRegResult", 1, 3, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.SCMRegisterResult", 1, 3, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.SCMTaskResult", 1, 252, false, null),
 
             new Pub.TMsgNameIds("Eldeto.gd.MsgGameBegin", 18, 1, false, null),
@@ -363,11 +363,11 @@ namespace Eldeto.Common
             new Pub.TMsgNameIds("Eldeto.gd.sSetTimerGD", 18, 27, false, null),
             new Pub.TMsgNameIds("Eldeto.gd.sPlayResult", 18, 28, false, null),
 
-            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueneJoin", 3, 224, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueneJoinResult", 3, 225, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueneInfo", 3, 226, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQuene_ConfirmReq", 3, 227, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQuene_Confirm", 3, 228, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueueJoin", 3, 224, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueueJoinResult", 3, 225, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueueInfo", 3, 226, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueue_ConfirmReq", 3, 227, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_HallQueue_Confirm", 3, 228, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_GSLoginMsg", 3, 150, false, null),
 
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_EnterFinalMatch", 3, 229, false, null),
@@ -385,7 +385,7 @@ namespace Eldeto.Common
             new Pub.TMsgNameIds("Eldeto.Common.WP_WPServer_GetExtraInfo", 3, 125, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WP_WPServer_RespExtraInfo", 3, 126, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_Mail_Req", 3, 137, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.WPServer_Mail_Resp ", 3, 138, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_Mail_Resp", 3, 138, false, null),
 
             //新比赛
             new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchEntryReq", 7, 32, false, null),
@@ -420,7 +420,7 @@ namespace Eldeto.Common
             new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchEntrySubListResp2", 7, 59, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchDetailReq2", 7, 60, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchDetailRuleResp2", 7, 62, false, null),
-            new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchEntryStatsQuery", 7, 63, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchEntryStatusQuery", 7, 63, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.MatchSvr_MatchEntryStatsListResp", 7, 64, false, null),
             
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_ConfigVersionReq", 3, 230, false, null),
@@ -472,6 +472,9 @@ namespace Eldeto.Common
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_Rank_Daily_Resp", 8, 4, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_Rank_Weekly_Resp", 8, 5, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_Rank_LianLei_Resp", 8, 6, false, null),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_ResetPSW_Req", 8, 32, 
+                false, null, new Pub.TMsgIds(8, 33)),
+            new Pub.TMsgNameIds("Eldeto.Common.WPServer_ResetPSW_Resp", 8, 33, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_GetLoginInfo_Req", 8, 35, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_GetLoginInfo_Resp", 8, 36, false, null),
 

@@ -204,6 +204,7 @@ namespace Eldeto.gd {
 		gsEnd,//单局结束
 		gsEndOtherRunAway,
 		gsTidyCards,//理牌阶段
+	    OnGame = gsPlay,
 	}
 }
 

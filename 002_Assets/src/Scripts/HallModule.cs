@@ -1206,7 +1206,7 @@ namespace Eldeto.Common
             WP_WPServer_UserLeft msgUserLeft = (WP_WPServer_UserLeft)obj;
         }
 
-        public bool SendCutGameServer(byte byRequest)
+        public bool SendCutGameServer(byte byRequest = 0)
         {
             WP_WPServe_User_CutGameServer msg = new WP_WPServe_User_CutGameServer();
             msg.byRequest = byRequest;
@@ -1323,7 +1323,7 @@ namespace Eldeto.Common
         private void OnBindMobileResp(object obj)
         {
             WPServer_Bind_Mobile_Resp msgBindMobile = (WPServer_Bind_Mobile_Resp)obj;
-            if (msgBindMobile.Success && (msgBindMobile.OperationType & EM_BIND_TYPE.UNBIND_UPDATE) != 0)
+            if (msgBindMobile.Success && (msgBindMobile.OperationType & (EM_BIND_TYPE.enBind | EM_BIND_TYPE.enChangeBind)) != 0)
             {
                 HallLogic.MobileNumber = msgBindMobile.MobileNumber;
                 HallLogic.UserDataEx.userData.iMobileBindState = 1;
@@ -1453,7 +1453,7 @@ namespace Eldeto.Common
             else
             {
                 // 其它user, 目前只用来 更新 logo, vip
-                foreach (var l in HallLogic.table_users)
+                foreach (dynamic l in HallLogic.table_users)
                 {
                     if (l.userID == resp.UserData.dwUserId)
                     {
@@ -1535,7 +1535,7 @@ namespace Eldeto.Common
             {
                 for (int level = 0; level < 4; level++)
                 {
-                    foreach (var rr in HallLogic.AllNormalRooms[box][level])
+                    foreach (ServerRoom rr in HallLogic.AllNormalRooms[box][level])
                     {
                         if (DictGsUser.ContainsKey(rr.server_id))
                         {
@@ -1549,7 +1549,7 @@ namespace Eldeto.Common
 
             for (int box = 0; box < 6; box++)
             {
-                foreach (var rr in HallLogic.AllPrivateRooms[box])
+                foreach (ServerRoom rr in HallLogic.AllPrivateRooms[box])
                 {
                     if (DictGsUser.ContainsKey(rr.server_id))
                     {

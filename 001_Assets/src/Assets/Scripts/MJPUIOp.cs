@@ -235,13 +235,13 @@ public class  MJPUIOp : MonoBehaviour
     {
         if (obj.transform.localPosition.y > 0)
         {
-            SendEvent(MJPUIEvent.EVENT.UNSELECT, transform.parent.gameObject);
+            SendEvent(MJPUIEvent.EVENT.UNSELECT, obj);
             obj.transform.localPosition -= mSelectPosition;
             Focus(null);
         }
         else
         {
-            SendEvent(MJPUIEvent.EVENT.SELECT, transform.parent.gameObject);
+            SendEvent(MJPUIEvent.EVENT.SELECT, obj);
             obj.transform.localPosition += mSelectPosition;
             Focus(GetMjByObj(obj));
         }

@@ -33,7 +33,7 @@ public class ClickLoginBtn : MonoBehaviour
         CommModule.ClearMsgQueue();
         GlobalData.cutReturnData = null;
         GlobalData.has_enterroom = false;
-        AdjustPosition();
+        if (loginWordSprite != null) AdjustPosition();
 
         if (GlobalData.isStartGameScene)
         {
@@ -263,6 +263,7 @@ public class ClickLoginBtn : MonoBehaviour
                 {
                     StatisticsUtil.addErrorEvent("Connecting", "Msg " + errmsg);
                 }
+                ShowErrorDialog(errMsgStr);
 
 
                 return false;

@@ -146,7 +146,7 @@ namespace Eldeto.Common
 
             public override bool Equals(object obj)
             {
-                if (Object.ReferenceEquals(obj, null) || !(obj is TMsgIds))
+                if (object.ReferenceEquals(obj, null) || !(obj is TMsgIds))
                 {
                     return false;
                 }

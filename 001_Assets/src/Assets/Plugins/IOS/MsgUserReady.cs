@@ -28,7 +28,9 @@ namespace Eldeto.Game.MaJiang.Base
 
         public string Dumps()
         {
-            throw new NotImplementedException("this msg is send to client by server, so client not implement");
+            return "(c__main__\nUserReadyMsg\nq" + PickleUtility.HEX_STR._0x01 + "oq" + PickleUtility.HEX_STR._0x02 + "}q" + PickleUtility.HEX_STR._0x03 +
+                "(U" + PickleUtility.HEX_STR._0x06 + "nMsgIDq" + PickleUtility.HEX_STR._0x04 + PickleUtility.PkInt((int)m_MsgId) +
+                "U" + PickleUtility.HEX_STR._0x04 + "nIdxq" + PickleUtility.HEX_STR._0x05 + PickleUtility.PkInt(m_Idx) + "ub.";
         }
 
         public void Loads(string msgStr, byte[] msgBuff)

@@ -69,7 +69,7 @@ public class MJPUI
     /// </summary>
     /// <param name="direct">方向类型(null为全部方向)</param>
     /// <param name="type">牌类型(null为全部牌型)</param>
-    public void Update(Orientation[] direct, MJPUIType[] type)
+    public void Update(Orientation[] direct, MJPUIType[] type = null)
     {
         List<SitDirection> site = new List<SitDirection>();
         List<MJPUIType> types = new List<MJPUIType>();

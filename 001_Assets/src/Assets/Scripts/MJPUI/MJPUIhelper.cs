@@ -75,7 +75,7 @@ public class MJPUIhelper
                 }
 
                 info.own = (SitDirection)i;
-                if( MJPUI.TurnSite( (SitDirection)i ) == Orientation.Down )
+                if( MJPUI.TurnSite( (SitDirection)i ) == Orientation.Self )
                 {
                     info.value = pai;
                 }
@@ -141,7 +141,7 @@ public class MJPUIhelper
         MJPUIInfo change = new MJPUIInfo();
         MJPUIInfo shouMo = new MJPUIInfo();
 
-        if( MJPUI.TurnSite( site ) != Orientation.Down )
+        if( MJPUI.TurnSite( site ) != Orientation.Self )
         {
             change = moList.Count > 0 ? moList[0] : shouList[shouList.Count - 1];
         }
@@ -176,7 +176,7 @@ public class MJPUIhelper
         change.value = new MaJiangPai( mj.MjType, mj.MjValue );
         change = MJPUI.Instance.Remove( change );
 
-        if( MJPUI.TurnSite( site ) == Orientation.Down )
+        if( MJPUI.TurnSite( site ) == Orientation.Self )
         {
             MJPUI.Instance.Sort( shouList );
             MJPUI.Instance.ReFigureAll();
@@ -207,7 +207,7 @@ public class MJPUIhelper
         }
 
         MJPUIInfo pengInfo = new MJPUIInfo( mj, MJPUIType.SHOU, grab );
-        if( MJPUI.TurnSite( grab ) != Orientation.Down )
+        if( MJPUI.TurnSite( grab ) != Orientation.Self )
         {
             pengInfo.value = new MaJiangPai( MaJiangPaiTypes.Back, MaJiangPaiValues.BACK );
         }
@@ -244,7 +244,7 @@ public class MJPUIhelper
 
         //移除手牌
         MJPUIInfo shouInfo = new MJPUIInfo( mj, MJPUIType.SHOU, grab );
-        if( MJPUI.TurnSite( grab ) != Orientation.Down )
+        if( MJPUI.TurnSite( grab ) != Orientation.Self )
         {
             shouInfo.value = new MaJiangPai( MaJiangPaiTypes.Back, MaJiangPaiValues.BACK );
         }
@@ -505,7 +505,7 @@ public class MJPUIhelper
                 MJPUIInfo info = new MJPUIInfo();
                 info.own = direct;
                 info.from = direct;
-                if( pg.Type == PengGangType.pengPai )
+                if( pg.Type == PengGangType.peng )
                 {
                     info.type = MJPUIType.PENG;
                     if( i == 3 )
@@ -547,11 +547,11 @@ public class MJPUIhelper
             info.type = MJPUIType.SHOU;
             info.own = direct;
             info.value = mj;
-            if( dir != Orientation.Down || info.value == null || info.value.MjType == MaJiangPaiTypes.Back )
+            if( dir != Orientation.Self || info.value == null || info.value.MjType == MaJiangPaiTypes.Back )
             {
                 info.value = new MaJiangPai( MaJiangPaiTypes.Back, MaJiangPaiValues.BACK );
             }
-            if( dir == Orientation.Down && HuUtil.hasHu )
+            if( dir == Orientation.Self && HuUtil.hasHu )
             {
                 info.isGray = true;
             }
@@ -566,11 +566,11 @@ public class MJPUIhelper
             info.type = MJPUIType.MO;
             info.own = direct;
             info.value = pai.mopai;
-            if( dir != Orientation.Down || info.value == null )
+            if( dir != Orientation.Self || info.value == null )
             {
                 info.value = new MaJiangPai( MaJiangPaiTypes.Back, MaJiangPaiValues.BACK );
             }
-            if( dir == Orientation.Down && HuUtil.hasHu )
+            if( dir == Orientation.Self && HuUtil.hasHu )
             {
                 info.isGray = true;
             }

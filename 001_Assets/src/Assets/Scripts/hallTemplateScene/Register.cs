@@ -1,5 +1,5 @@
 using System;
-using Eldeto.Common.HallLogic;
+using static Eldeto.Common.HallLogic;
 using UnityEngine;
 
 public class Register : MonoBehaviour {

@@ -174,7 +174,7 @@ namespace Eldeto.Common
             this._nnRuleID = EM_NNRuleID.QiangZhuang;
             this.dwIP = 0;
             this.dwPort = 0;
-            this.nnRuleID = EM_NNRuleID.DEFAULT;
+            this.nnRuleID = EM_NNRuleID.DEFAULT_or_TongBi;
             this.iLowLimit = 0;
             this.iHighLimit = 0;
         }

@@ -467,7 +467,7 @@ namespace Eldeto.Common
                         }
                 }
             }
-            HallModule.Singleton.DoTaskLogin_3rdParty(emLoginType3rd.ByYDT_YYB, "", "", gameId, false, "", "", str, str2, str3);
+            HallModule.Singleton.DoTaskLogin_3rdParty(emLoginType3rd.ByYDT, "", "", gameId, false, "", "", str, str2, str3);
         }
 
         public static void ChangeLogo(int index)

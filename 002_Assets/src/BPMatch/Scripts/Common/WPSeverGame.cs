@@ -16,6 +16,7 @@ namespace Eldeto.Common
         {
             EM_CUT_MAINSERVER = 0,     // 主服务器被踢出
             EM_CUT_GAMESERVER = 1,     // 游戏服务器被踢出
+            CUT_USER = EM_CUT_MAINSERVER,
         }
 
         public OP CutType { get { return (OP)byCutType; } }

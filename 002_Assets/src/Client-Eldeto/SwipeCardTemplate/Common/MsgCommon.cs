@@ -1019,6 +1019,8 @@ namespace Eldeto.Common
     #region 通行证开门
     public class MsgTemplateGame : MsgUnknownPacker
     {
+        public MsgTemplateGame() { }
+        public MsgTemplateGame(byte idMain, byte idSub, bool isCustomed, uint idRes) : base(idMain, idSub, isCustomed, idRes) { }
     }
     #endregion 通行证开门
 }

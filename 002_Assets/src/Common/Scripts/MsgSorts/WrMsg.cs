@@ -446,7 +446,7 @@ namespace Eldeto.Common
         public string LoginName { get { return Utils.Utf8BytesToUtf8String(strLoginName); } set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(strLoginName, 0); } }
         public string MachineNumber { get { return Utils.Utf8BytesToUtf8String(strMachineNumber); } set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(strMachineNumber, 0); } }
         public string MobileNumber { get { return Utils.Utf8BytesToUtf8String(strMobileNumber); } set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(strMobileNumber, 0); CheckcodeSigned = value; } }
-        public string CheckcodeSigned { get { return Utils.Utf8BytesToUtf8String(strCheckcodeSigned); } set { Utils.Utf8StringToUtf8Bytes(MD5Helper.GetMD5Str(value, out lTimeStamp)).CopyTo(strCheckcodeSigned, 0); } }
+        public string CheckcodeSigned { get { return Utils.Utf8BytesToUtf8String(strCheckcodeSigned); } set { Utils.Utf8StringToUtf8Bytes(MD5Helper.GetMD5Str(value, ref lTimeStamp)).CopyTo(strCheckcodeSigned, 0); } }
   
         public override string ToString()
         {

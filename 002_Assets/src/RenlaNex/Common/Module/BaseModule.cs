@@ -734,7 +734,7 @@ namespace Eldeto.Common
                 Debugger.Log("xSTER---2");
                 if (m_threadEnterRoom != null)
                 {
-                    m_threadEnterRoom.Abort();
+                    m_threadEnterRoom.Join(1000); // Thread.Abort 在 .NET 上不支持; 线程见停止事件自行退出
                 }
             }
             m_threadEnterRoom = null;
@@ -875,7 +875,7 @@ namespace Eldeto.Common
             m_evtConnGsDone.Reset();
             MsgCmdManager.Singleton.RunTask(items, default(VarEnterRoom));
             Thread.Sleep(300);
-            while (!m_evtConnGsDone.WaitOne(50))
+            while (!m_evtConnGsDone.WaitOne(50) && !MsgCmdManager.Singleton.TaskDone) // 任务结束也不再等
             {
                 if (m_evtStopEnterRoomThread.WaitOne(0))
                 {
@@ -883,7 +883,7 @@ namespace Eldeto.Common
                 }
             }
             Debugger.LogTimeErr("################# 10");
-            VarEnterRoom varEnterRoom = (VarEnterRoom)MsgCmdManager.Singleton.Var;
+            VarEnterRoom varEnterRoom = MsgCmdManager.Singleton.Var is VarEnterRoom ? (VarEnterRoom)MsgCmdManager.Singleton.Var : default(VarEnterRoom); // 可能已换成新任务
             while (!MsgCmdManager.Singleton.TaskDone)
             {
             }
@@ -1066,7 +1066,7 @@ namespace Eldeto.Common
                     SySocket.NeedUseIpList = false;
                 }
             }
-            else if (obj is WPServer_Login)
+            else if (obj is WPServer_Login && MsgCmdManager.Singleton.Var is VarFastReg)
             {
                 VarFastReg varFastReg = (VarFastReg)MsgCmdManager.Singleton.Var;
                 WPServer_Login loginMsg = (WPServer_Login)obj;

@@ -55,7 +55,7 @@ public class MJPUIData
     /// <param name="key">����</param>
     /// <param name="data">����</param>
     /// <param name="add">�Ƿ����</param>
-    public void Set(SitDirection site, MJPUIType key, List<MJPUIInfo> data, bool add)
+    public void Set(SitDirection site, MJPUIType key, List<MJPUIInfo> data, bool add = false)
     {
         //����/����4������ͬʱ�洢
         if (key == MJPUIType.GANG)

@@ -65,7 +65,7 @@ namespace Eldeto.Game.Utility.Convert
                 byte[] buf = new byte[PackFormatTypes.Len('i')];
                 int offset = 0;
                 PackUtility.PackInto<int>('i', val, buf, ref offset);
-                return "J" + PackUtility.STR_ENCODING.GetString(buf);
+                return "J" + Encoding.Latin1.GetString(buf);
             }
             throw new ArgumentException("unrecognized integer format");
         }
@@ -144,7 +144,7 @@ namespace Eldeto.Game.Utility.Convert
                 byte[] buf = new byte[PackFormatTypes.Len('i')];
                 int offset = 0;
                 PackUtility.PackInto<int>('i', len, buf, ref offset);
-                return "T" + PackUtility.STR_ENCODING.GetString(buf) + val;
+                return "T" + Encoding.Latin1.GetString(buf) + val;
             }
         }
 

@@ -512,48 +512,15 @@ public class RewardsGameTimeHandler : MonoBehaviour
     }
 
     //计时器 负责处理时间或者发送校时消息
-    private class TimeCountDown
+    private class TimeCountDown : Eldeto.Game.Utility.Common.SecondsCountDown
     {
         public Eldeto.Common.WPServer_GameBegin_Resp RespTimeData; //剩余时间
-
-        private System.DateTime m_BeginTime; //开始倒计时的时间点
-        private bool m_IsCount; //是否已经开始倒计时
-        private int m_BeginLeftSeconds; //开始倒计时的时间点的剩余秒数
-
-        public bool IsCount
-        {
-            get { return this.m_IsCount; }
-        }
-
-        //剩余秒数
-        public int LeftSeconds
-        {
-            get
-            {
-                System.TimeSpan ts = System.DateTime.Now - this.m_BeginTime;
-                int left = (int)(this.m_BeginLeftSeconds - ts.TotalSeconds);
-                return left;
-            }
-        }
 
         //resp begin count down
         public void Begin(Eldeto.Common.WPServer_GameBegin_Resp timeData)
         {
             this.RespTimeData = timeData;
             this.Begin(timeData.iTimeLeft);
-        }
-
-        //left Seconds to begin count
-        public void Begin(int leftSeconds)
-        {
-            this.m_IsCount = true;
-            this.m_BeginTime = System.DateTime.Now;
-            this.m_BeginLeftSeconds = leftSeconds;
-        }
-
-        public void End()
-        {
-            this.m_IsCount = false;
         }
 
         /// <summary>

@@ -229,13 +229,6 @@ public class ButtonPanelUtil
 		
 		addToList(paiList,list_an);
 		addToList(paiList,list_bu);
-		if(list_an != null)
-		{
-			for(int i=1;i<list_an.Length;i++)
-			{
-				paiList.Add(MaJiangPai.Convert(list_an[i]));
-			}
-		}
 		MaJiangPai[] array = new MaJiangPai[paiList.Count];
 		int index = 0;
 		foreach(MaJiangPai p in paiList)

@@ -24,7 +24,7 @@ namespace Eldeto.Game.Utility.Convert
             if (formatLen == 1)
             {
                 ds = new byte[1];
-                ds[0] = (byte)oData;
+                ds[0] = unchecked((byte)System.Convert.ToInt32(oData)); // byte, sbyte, bool
             }
             else
             {
@@ -221,7 +221,7 @@ namespace Eldeto.Game.Utility.Convert
             int len = buff[offset];
             offset++;
             if (len == 0)
-                return null;
+                return new T[0];
 
             T[] s = new T[len];
             for (int i = 0; i < len; i++)

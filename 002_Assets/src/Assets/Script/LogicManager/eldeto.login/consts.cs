@@ -126,6 +126,7 @@ namespace Eldeto.Common
         BOX_HuanYiZhang = BOX_RULE + HuanYiZhang ,
         BOX_FengKuangJiaZhu = BOX_RULE + FengKuangJiaZhu ,
         COUNT_ALL ,
+        NormalType = DEFAULT_or_TongBi,
     }
 
     public enum EM_RESULT
@@ -280,6 +281,8 @@ namespace Eldeto.Common
    {
        MESSAGEBOX = 0,
        HORSE ,
+       EM_ShowType_Dialog = MESSAGEBOX,
+       EM_ShowType_ScrollText = HORSE,
    }
 
    public enum EM_YOU_LEFT_ROOM : byte
@@ -425,6 +428,10 @@ namespace Eldeto.Common
         ReEnterRoom = 2,
         [Obsolete("请使用ReLogin")]
         ReLgoin = ReLogin,
+        Reenter = ReEnterRoom,
+        RoomChange = 3,
+        CUT_RETURN_CUT_ROOM = 4,
+        CUT_RETURN_CUT_ROOM_KEEP_SEAT = 5,
     }
 
     public enum EM_FIELD_TYPE
@@ -435,6 +442,7 @@ namespace Eldeto.Common
         ADVANCED = 2,
         MASTER = 3,
         COUNT = 4,
+        FILE_GENERAL = NORMAL,
     }
 
     public enum EM_GAME_ACTION
@@ -470,6 +478,7 @@ namespace Eldeto.Common
     {
         LOGIN_REQ = 0,
         SERVER_PUSH = 1,
+        EM_SourceType_Server = SERVER_PUSH,
     }
 
     public enum ENUM_ACTION

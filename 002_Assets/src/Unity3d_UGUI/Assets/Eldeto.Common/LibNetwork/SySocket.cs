@@ -511,6 +511,7 @@ namespace Eldeto.Common
 
 						// trigger the Receive Work thread
 						m_thread = new Thread(this.Receive);
+						m_thread.IsBackground = true;
 						Debugger.Log(">>> new a thread [{0}]", m_thread.ManagedThreadId);
 						m_thread.Start();
 
@@ -699,6 +700,7 @@ namespace Eldeto.Common
 			Debugger.LogTime(">>> Receive_Thread Start ... [{0}]", Thread.CurrentThread.ManagedThreadId);
 
 			byte[] buffer = new byte[1024 * 10];
+			Socket sock = mSocket; // 本线程只读自己的连接: mSocket 换成新连接后即退出, 不碰新连接
 			if (State != SocketState.CONNECTED)
 			{
 				if (m_onReceive != null)
@@ -712,12 +714,12 @@ namespace Eldeto.Common
 
 			var len = 0;
 			int nZeros = 0;
-			while (!m_evtWillStop.WaitOne(0) && State == SocketState.CONNECTED)
+			while (!m_evtWillStop.WaitOne(0) && State == SocketState.CONNECTED && sock == mSocket)
 			{
 				try
 				{
 					// WOW! if the server is closed, then the Receive() will return a zero!!!!
-					len = mSocket.Receive(buffer);
+					len = sock.Receive(buffer);
 					if (len <= 0)
 					{
 						Debugger.Log("<ERROR>: Received Cnt is 0 ({0}) ! {1}", len, nZeros++);
@@ -754,7 +756,7 @@ namespace Eldeto.Common
 				}
 				catch (SocketException e)
 				{
-					if (m_evtWillStop.WaitOne(0))
+					if (m_evtWillStop.WaitOne(0) || sock != mSocket)
 					{
 						break;
 					}
@@ -810,9 +812,13 @@ namespace Eldeto.Common
 			Debugger.LogTime(">>> Stop ReceiveThread, Receive");
 			Debugger.LogTime(">>> m_thread[{0}] <- null",
 				m_thread == null ? 0 : m_thread.ManagedThreadId);
-			m_thread = null;
-			Close();
-			mSocket = null;
+			lock (this) // 与 Connect 互斥: 只关闭自己的连接
+			{
+				if (sock != mSocket) return;
+				m_thread = null;
+				Close();
+				mSocket = null;
+			}
 		}
 
 

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
-using Eldeto.Common.Pub;
+using static Eldeto.Common.Pub;
 using Eldeto.Game.Utility.Convert;
 
 namespace Eldeto.Game.MaJiang.Base
@@ -53,7 +53,7 @@ namespace Eldeto.Game.MaJiang.Base
             if (pick != null)
             {
                 string jsonMsg = pick.Dumps();
-                PackUtility.PackOnlyBytes(PackUtility.GetBytes(jsonMsg), 0, buff, ref offset);
+                PackUtility.PackOnlyBytes(Encoding.Latin1.GetBytes(jsonMsg), 0, buff, ref offset); // pickle 文本每个字符即一个字节
                 return true;
             }
             throw new NotImplementedException("not implement Pack method in class MagBase");

@@ -12,6 +12,7 @@ namespace Eldeto.Game.MaJiang.Base
         public enum ProcessState : byte
         {
             Null = 0,
+            Nothing = Null,
             WaitingChoose = 1,      //等待选牌
             Dice = 2,               //摇骰子
             Move = 3,               //移动

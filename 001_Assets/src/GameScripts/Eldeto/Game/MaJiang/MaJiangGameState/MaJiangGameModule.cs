@@ -106,7 +106,7 @@ namespace Eldeto.Game.MaJiang.Base
             }
             if (m_Hall != null)
             {
-                m_Hall.SendCutGameServer();
+                m_Hall.SendCutGameServer(0);
             }
         }
 

@@ -5,7 +5,7 @@ public class SelfUserInfo
 {
 	private SelfUserInfo() {}
 
-	public		static CommonUserInfo	CurrentUser		= new CommonUserInfo();
+	public		static CommonUserInfo	CurrentUser		= GameMain.CurrentUser;
 	private		static string			_Username 		= string.Empty;
 	private		static string			_Password 		= string.Empty;
 	private		static string			_Password_Other 		= string.Empty;

@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Eldeto.Common.Pub;
+using static Eldeto.Common.Pub;
 using Eldeto.Game.Utility.Convert;
 
 namespace Eldeto.Game.MaJiang.Base
@@ -254,9 +254,61 @@ namespace Eldeto.Game.MaJiang.Base
             }
         }
 
+        /// <summary> python2 pickle(协议2) 的 MjBaseResult 列表, 每个字符即一个字节, 布局即 Loads 所读 </summary>
         public static string Dumps(MjBaseResult[] rstList)
         {
-            throw new Exception("--not implement Dumps---");
+            string[] keys = { MEM_m_RealScore, MEM_m_HuType, MEM_m_nHuCard, MEM_m_Score, MEM_extendDefine, MEM_m_nFP };
+            int[] keyMemo = new int[keys.Length];
+            int memo = 2;
+            string str = "\u0080\u0002]q\u0001(";
+            for (int i = 0; i < rstList.Length; i++)
+            {
+                MjBaseResult rst = rstList[i];
+                string[] values = { PickleUtility.PkInt(rst.m_RealScore), PickleUtility.PkInt((int)rst.m_HuType), PickleUtility.PkInt((byte)rst.m_HuCard),
+                    PickleUtility.PkInt(rst.m_Score), DumpsExtend(rst.m_ExtendDefine, ref memo), PickleUtility.PkInt(rst.m_FP) };
+                str += (i == 0 ? "c__main__\nMjBaseResult\nq\u0002" : "h\u0002") + ")\u0081" + PkPut(ref memo) + "}" + PkPut(ref memo) + "(";
+                for (int k = 0; k < keys.Length; k++)
+                {
+                    // 第一个对象写出成员名, 其后的对象以 BINGET 引用
+                    if (i == 0) { keyMemo[k] = memo + 1; str += PickleUtility.PkString(keys[k]) + PkPut(ref memo); }
+                    else { str += "h" + (char)keyMemo[k]; }
+                    str += values[k];
+                }
+                str += "ub";
+            }
+            return str + "e.";
+        }
+
+        /// <summary> 0x500001: [0, 0, 杠番[4], 胡番[4]]; 0x310011: [查叫分, 胡牌列表, 总分, 花猪分, 输分] </summary>
+        private static string DumpsExtend(ExtendDefineInfo ext, ref int memo)
+        {
+            if (ext == null) return PkList(ref memo);
+            if (ext.GangFan != null || ext.HuFan != null)
+            {
+                return PkList(ref memo, PickleUtility.PkInt(0), PickleUtility.PkInt(0),
+                    PkList(ref memo, (ext.GangFan ?? new int[4]).Select(PickleUtility.PkInt).ToArray()), PkList(ref memo, (ext.HuFan ?? new int[4]).Select(PickleUtility.PkInt).ToArray()));
+            }
+            MjHuBaseData[] hus = ext.HuList ?? new MjHuBaseData[0];
+            string[] huStrs = new string[hus.Length];
+            for (int h = 0; h < hus.Length; h++)
+            {
+                huStrs[h] = PkList(ref memo, PickleUtility.PkInt((byte)hus[h].Idx), PickleUtility.PkInt((byte)hus[h].Card), PickleUtility.PkInt(hus[h].Fan));
+            }
+            return PkList(ref memo, PickleUtility.PkInt(ext.CjScore), PkList(ref memo, huStrs), PickleUtility.PkInt(ext.TotalScore), PickleUtility.PkInt(ext.PigScore), PickleUtility.PkInt(ext.LoseScore));
+        }
+
+        private static string PkPut(ref int memo)
+        {
+            return "q" + (char)(++memo);
+        }
+
+        /// <summary> 列表: 空, 单个元素 (APPEND), 多个元素 (MARK ... APPENDS) </summary>
+        private static string PkList(ref int memo, params string[] items)
+        {
+            string put = PkPut(ref memo);
+            if (items.Length == 0) return "]" + put;
+            if (items.Length == 1) return "]" + put + items[0] + "a";
+            return "]" + put + "(" + string.Concat(items) + "e";
         }
 
         public static MjBaseResult[] Loads(byte[] buff, Int32 start, Int32 size, UInt32 msgId)

@@ -9,7 +9,7 @@ namespace Eldeto.Game.MaJiang.Base
         private byte m_TotalScore;
 		private CanHuCardInfo[] m_TingHuCardList;
 
-		public MsgChaTing() : base ((UInt32)MsgId.CHA_TING)
+		public MsgChaTing() : base (MsgFactory.MSG_HBXLCHMJ_CT)
 		{
 
 		}

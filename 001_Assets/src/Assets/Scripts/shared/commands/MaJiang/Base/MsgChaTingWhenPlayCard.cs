@@ -11,7 +11,7 @@ namespace Eldeto.Game.MaJiang.Base
 		private  byte m_Seat;
         private TingBaseInfo[] m_TingPlayCardList;
 
-		public MsgChaTingWhenPlayCard() : base ((UInt32)MsgId.TING_INFO_TING_WHEN_PLAYCARD)
+		public MsgChaTingWhenPlayCard() : base (MsgFactory.MSG_HBXLCHMJ_CT_PLAYCARD)
 		{
 		
 		}

@@ -8,7 +8,7 @@ namespace Eldeto.Game.MaJiang.Base
 		private byte m_Idx;
 		private MjHuBaseData[] m_HuCardList;
 
-		public MsgHuCardInfo() : base ((UInt32)MsgId.HU_CARD_INFO)
+		public MsgHuCardInfo() : base (MsgFactory.MSG_MJ_HUCARDINFO)
 		{
 			
 		}

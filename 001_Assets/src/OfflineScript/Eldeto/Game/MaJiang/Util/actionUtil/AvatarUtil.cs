@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Eldeto.Common;
 using Eldeto.Common.MainHall;
-using Eldeto.Common.HallLogic;
+using static Eldeto.Common.HallLogic;
 
 public class AvatarUtil
 {

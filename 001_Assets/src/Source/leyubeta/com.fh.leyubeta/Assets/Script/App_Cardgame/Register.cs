@@ -33,10 +33,10 @@ public class RegisterOrModify : MonoBehaviour {
 			sex = GlobalData.CurrentUser.Sex;
 			ModifyPwRequest();
 		}else{
-			loginName = Eldeto.Common.Register.loginName;
+			loginName = Register.loginName;
 			password = SelfUserInfo.Password;
-			nickname = Eldeto.Common.Register.nickname;
-			sex = Eldeto.Common.Register.sex;
+			nickname = Register.nickname;
+			sex = Register.sex;
 			SendFillDataRequest ();
 		}
 	}
@@ -126,7 +126,7 @@ public class RegisterOrModify : MonoBehaviour {
 				if(GlobalData.isFromModifyPWScene){
 					Dialog.showResult(TextManager.Get("modify_info_prompt5"),ModifyPWResultDo,true);
 				}else{
-					Eldeto.Common.Register.needRefresh = true;
+					Register.needRefresh = true;
 					Dialog.showResult(TextManager.Get("modify_info_prompt5"),ResultDo,true);
 				}
 				return true;
@@ -156,7 +156,7 @@ public class RegisterOrModify : MonoBehaviour {
 				DebugManager.Log("VIP modify nickname  OK --------");
 				GlobalData.CurrentUser.Nickname = nickname;
 				SelfUserInfo.Nickname = GlobalData.CurrentUser.Nickname;
-				Eldeto.Common.Register.needRefresh = true;
+				Register.needRefresh = true;
 				Dialog.showResult(TextManager.Get("modify_info_prompt9"),ResultDo,true);
 				return true;
 			}else{				

@@ -7,7 +7,7 @@ namespace Eldeto.Game.MaJiang.Base
 	{
 		private  byte m_Seat;
 		private  byte m_IsTrust;
-		public MsgTrustBtn() : base ((UInt32)MsgId.TRUST_BTN)
+		public MsgTrustBtn() : base (MsgFactory.MSG_HBXLCHMJ_TRUST)
 		{
 		
 		}

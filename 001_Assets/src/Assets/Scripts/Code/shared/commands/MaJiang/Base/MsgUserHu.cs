@@ -10,7 +10,7 @@ namespace Eldeto.Game.MaJiang.Base
 		private MjBaseResult[] m_HuRstList;
 		private MjUICardList[] m_CardHand;
 		private MjPileInfoList[] m_CardPiles;
-		public MsgUserHu() : base ((UInt32)MsgId.USER_HU)
+		public MsgUserHu() : base (MsgFactory.MSG_MJ_USERHU)
 		{
 		
 		}
@@ -46,7 +46,9 @@ namespace Eldeto.Game.MaJiang.Base
 			PackUtility.PackInto<uint>('I', m_EndType, buff, ref offset);
             // 胡牌结果
 			string str = MjBaseResult.Dumps(m_HuRstList);
-			PackUtility.PackString('H', str, buff, ref offset);
+			byte[] pk = System.Text.Encoding.Latin1.GetBytes(str); // pickle 每个字符即一个字节
+			PackUtility.PackInto<ushort>('H', (ushort)pk.Length, buff, ref offset);
+			PackUtility.PackOnlyBytes(pk, 0, buff, ref offset);
             
             byte wPlayerIdx = 0;
 			//手牌

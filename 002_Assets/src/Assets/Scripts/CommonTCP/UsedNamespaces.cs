@@ -1,0 +1,4 @@
+// Namespaces that only CommModule's `using` lines name; nothing in them is used.
+namespace Matchsvr { }
+namespace Support { }
+namespace Sm { }

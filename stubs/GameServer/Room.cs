@@ -1,0 +1,12 @@
+// Stand-in for the game's servers: one game server (room) of the room list.
+namespace GameServerStandIn
+{
+    public class Room
+    {
+        public ushort ServerId;
+        public string Name;
+        public byte LevelFlag; // 0x08 novice, 0x10 normal, 0x20 advanced, 0x40 master
+        public ushort Users;
+        public byte NextTable = 1;
+    }
+}
