@@ -62,8 +62,9 @@ namespace Host
                 Player.Platform = RuntimePlatform.WindowsPlayer;
                 if (settings.Data != null) Player.DataFolder = settings.Data;
                 if (settings.Resources != null) Player.ResourcesFolder = settings.Resources;
-                Player.WebProxy = settings.Web;
                 settings.Server = ServerLink.Resolve(settings.Server);
+                settings.Web = ServerLink.ResolveWeb(settings.Web);
+                Player.WebProxy = settings.Web;
                 Environment.SetEnvironmentVariable("GAME_SERVER", settings.Server);
                 Environment.SetEnvironmentVariable("GAME_WEB", settings.Web);
                 HandServerAddress(settings.Server);
@@ -212,6 +213,8 @@ namespace Host
             try { Player.Quit(); }
             finally
             {
+                // Unity ends the process after a quit; here SySocket's static stop signal (set by StopRecvThread) would end the next session's receive thread at once.
+                (Type.GetType("Eldeto.Common.SySocket, Game")?.GetField("m_evtWillStop", (System.Reflection.BindingFlags)40)?.GetValue(null) as ManualResetEvent)?.Reset();
                 Player.Output = Console.Out;
                 one.Release();
             }

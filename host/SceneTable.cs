@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.Internal;
 
@@ -11,24 +12,42 @@ namespace Host
         // scene name -> "object: Script, Script" entries. Every scene also gets the NGUI root (UI Root/Camera) and GlobalInit.
         public static readonly string[][] Scenes =
         {
-            new[] { "Start", "Adapter: Adapter", "AccountSwitcher: AccountSwitcher", "Login: JavLogo" },
+            new[] { "Start", "Adapter: Adapter", "AccountSwitcher: AccountSwitcher", "Login: JavLogo", "CommModule: CommModule" },
             new[] { "Connecting", "Connecting: ClickLoginBtn" },
-            new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController" },
+            new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController", "server_item1: ClickRoom", "server_item2: ClickRoom", "server_item3: ClickRoom",
+                "msg_bar: MessageShow mLabelContent=@msg_bar/Label_content", "chat_dialog: ChatToAll", "btn_help: HelpButton", "btn_info: ModifyInfo", "uid: ChangeUID",
+                "MyBag: UIMyBag", "MyBag/tab2_use: UIMyBagTabSwitch UIBag=@MyBag" },
             new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick", "PanelRoot: MJPUIPanel", "TopBar: TopBar" },
-            new[] { "UserCenter", "UserCenter: Register, RegisterGameInfo" },
+            new[] { "UserCenter", "UserCenter/top_level/Label_top_level: UILabel text=番", "UserCenter: Register, RegisterGameInfo", "UserCenter/btn_back: RegisterBack" },
             new[] { "ModifyPwd", "ModifyPwd: ModifyPW" },
-            new[] { "Message", "Messages: MessageUI" },
-            new[] { "Help", "Help: HelpController, OnFeedback, Adapter" },
-            new[] { "shop", "shop: UIShop" },
-            new[] { "Entity", "Entity: UIShopEntity" },
-            new[] { "Task", "Task: Task, TaskMessageHandler" },
-            new[] { "RankList", "RankList: UIRankList" },
-            new[] { "AwardRoom", "AwardRoom: UIAwardRoomList" },
-            new[] { "AwardGetGoods", "AwardGetGoods: UIAwardGoods" },
-            new[] { "AwardCharge", "AwardCharge: UIAwardCharge" },
+            new[] { "Message", "Messages: MessageUI, WebMessageManager", "Messages/Top/tab/system: UIButtonMessage target=@Messages functionName=OnTabClick",
+                "Messages/Top/tab/announce: UIButtonMessage target=@Messages functionName=OnTabClick" },
+            new[] { "Help", "Help: HelpController, OnFeedback, Adapter", "Help/m_advice: OnInputAdvice", "PageCtrl: PageCtrl Pages=@Help/rule|@Help/about|@Help/feedback",
+                "PageCtrl/tab_rule: ClickPageBtn index=0", "PageCtrl/tab_about: ClickPageBtn index=1", "PageCtrl/tab_feedback: ClickPageBtn index=2" },
+            new[] { "shop", "shop: TabControll, UIShop TabC=@shop", "shop/Tabs/gem: UISprite", "shop/Tabs/coin: UISprite", "shop/Tabs/props: UISprite", "shop/Tabs/vip: UISprite",
+                "shop/Pages/gem: UIShopGem", "shop/Pages/gem/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@shop/Pages/gem",
+                "shop/Pages/gem/SwitchPayType/Current: UISwitchPayTypeItem", "shop/Pages/gem/SwitchPayType: UISwitchPayType Current=@shop/Pages/gem/SwitchPayType/Current",
+                "shop/Pages/gem/SwitchPayType/TemplateItem: UISwitchPayTypeItem, UIButtonMessage functionName=OnClickPayItem target=@shop/Pages/gem/SwitchPayType",
+                "shop/Pages/coin: UIShopCoin", "shop/Pages/coin/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@shop/Pages/coin",
+                "shop/Pages/props: UIShopProps", "shop/Pages/props/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@shop/Pages/props",
+                "shop/Pages/vip/VipPanel/Table/row: UIVipItemInfo", "shop/Pages/vip: UIVipBoard" },
+            new[] { "Entity", "Entity: UIShopEntity", "Entity/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@Entity" },
+            new[] { "Task", "task: Task mainPanel=@task/main, TaskMessageHandler", "task/Top/dayTask: UIButtonMessage functionName=OnTabClick target=@task",
+                "task/Top/lifeTask: UIButtonMessage functionName=OnTabClick target=@task" },
+            new[] { "RankList", "RankList: TabControll, UIRankList TabC=@RankList", "RankList/Tabs/gold: UISprite", "RankList/Tabs/record: UISprite",
+                "RankList/Pages/gold: UIRankGoldController", "RankList/Pages/gold/ItemTpl: UIRankGoldItem",
+                "RankList/Pages/record: UIRankRecordController", "RankList/Pages/record/ItemTpl: UIRankRecordItem" },
+            new[] { "AwardRoom", "AwardRoom/main/ItemList/item/button: UIButtonMessage target=@AwardRoom functionName=EventClickItemButton", "AwardRoom: UIAwardRoomList",
+                "AwardRoom/btn_back: UIButtonMessage target=@AwardRoom functionName=EventClickBack" },
+            new[] { "AwardGetGoods", "AwardGetGoods: UIAwardGoods", "AwardGetGoods/main/btn_submit: UIButtonMessage target=@AwardGetGoods functionName=EvnetClickSubmit" },
+            new[] { "AwardCharge", "AwardCharge: UIAwardCharge", "AwardCharge/main/btn_submit: UIButtonMessage target=@AwardCharge functionName=EvnetClickSubmit" },
             new[] { "MatchWaiting", "MatchWaiting: MatchWaiting" },
             new[] { "MatchResult", "MatchResult: MatchResult" },
-            new[] { "MatchSubList", "MatchSubList: MatchSubEntryPanel", "Top: MatchSubEntryTop" },
+            new[] { "MatchSubList", "MatchSubList/List/Item/FeeLabel: UILabel text=报名费用：", "MatchSubList/List/Item/JoinNumLabel: UILabel text=已报名0人",
+                "MatchSubList/List/Item/BtnJoin/Label: UILabel", "MatchSubList/List/Item/Time/TimeLabel: UILabel", "MatchSubList/List/Item: MatchSubEntryItem TimeLabel=@MatchSubList/List/Item/Time/TimeLabel, UIButtonMessage target=@MatchSubList/List/Item functionName=OnClickItem",
+                "MatchSubList/List/Item/BtnJoin: UIButton, UIButtonMessage target=@MatchSubList/List/Item functionName=OnClickJoinOrQuit", "MatchSubList: MatchSubEntryPanel",
+                "Top/ValueList/Item0: UISprite", "Top/ValueList/Item1: UISprite", "Top/ValueList/Item2: UISprite", "Top/ValueList/Item3: UISprite", "Top: MatchSubEntryTop",
+                "Top/btn_back: UIButtonMessage target=@Top functionName=OnClickBack", "Top/btn_award: UIButtonMessage target=@Top functionName=OnClickAward" },
             new[] { "BindPhone" }, new[] { "ModifyHead" }, new[] { "Verify" },
         };
 
@@ -39,10 +58,20 @@ namespace Host
             { "Prefabs/Game/OutCardAni", "OutCardTipAnim" }, { "Prefabs/Game/PiaoBtnList", "PiaoUtil" }, { "Prefabs/Game/Pig", "PigAnimation" },
             { "Prefabs/Game/HuPaiPanel", "ChaHuPanel" }, { "Prefabs/Game/ButtonPanel", "UIButtonMessage" }, { "Prefabs/Game/ChaTingButton", "UIButtonMessage" },
             { "Prefabs/animFace", "UISpriteAnimationDrasazo" }, { "Prefabs/aFace", "panFaceItemClicked" },
-            { "Prefabs/RewardsLoginPanel", "RewardsLoginPanel" }, { "Prefabs/RewardsSpecialTimePanel", "RewardsSpecialTimePanel" },
-            { "Match/Prefabs/GameRankLife", "GameRankLife" }, { "Match/Prefabs/HallMatchList", "HallMatchRoomList" },
-            { "Match/Prefabs/MatchDetail", "MatchDetailPanel" }, { "Match/Prefabs/MatchSubRoomPanel", "MatchSubRoomPanel" },
-            { "Match/Prefabs/TabsControl", "HallTabs" },
+            { "Prefabs/RewardsLoginPanel", "RewardsLoginPanel" }, { "Prefabs/RewardsLogin", "RewardsModule, RewardsLoginHandler Module=@" },
+            { "Prefabs/DayDoPanel", "RewardsModule, DayDoPanel Module=@; LoginDrawBtn: UIButtonMessage target=@ functionName=OnClickDrawLogin;"
+                + " VipDrawBtn: UIButtonMessage target=@ functionName=OnClickVip; RestoreBtn: UIButtonMessage target=@ functionName=OnClickRestore" }, { "Prefabs/RewardsSpecialTimePanel", "RewardsSpecialTimePanel" },
+            { "Match/Prefabs/GameRankLife", "GameRankLife" }, { "Match/Prefabs/HallMatchList", "RoomTpl: MatchTopRoomClick; RoomTpl/NameLabel: UILabel; HallMatchRoomList" },
+            { "Match/Prefabs/MatchDetail", "MatchDetailPanel" }, { "Match/Prefabs/WaitingFast", "WaitingFastControl" }, { "Match/Prefabs/WaitingWillStart", "WaitingWillStart" },
+            { "Match/Prefabs/WaitingGradeSuccess", "WaitingGradeSuccess" }, { "Match/Prefabs/WaitingGradeWait", "WaitingGradeWait" }, { "Match/Prefabs/WaitingCombineDesk", "WaitingCombineDesk" },
+            { "Match/Prefabs/WaitingBackLife", "WaitingBackLife" }, { "Match/Prefabs/WaitingFail", "WaitingFail" }, { "Match/Prefabs/MatchSubRoomPanel", "MatchSubRoomPanel" },
+            { "Match/Prefabs/TabsControl", "tab_room: UISprite spriteName=tab_room; tab_match: UISprite spriteName=tab_match; HallTabs TabList=@tab_room|@tab_match PanelList=|" }, { "Prefabs/chat_dialog", "ChatToAll" },
+            { "Prefabs/Authentication", "Name: ShowGroup Chars=True|False go=@Name/True|@Name/False; Id: ShowGroup Chars=True|False go=@Id/True|@Id/False;"
+                + " AuthenticationView NameValidState=@Name IdentificationValidState=@Id" },
+            { "Prefabs/ExchangeTel", "UIMyBagExchange InputName= InputAddress=" }, { "Prefabs/ExchangeGoods", "UIMyBagExchange" },
+            { "Shop/ExchangeTel", "ShopExchange InputName=null InputAddress=null" }, { "Shop/ExchangeGoods", "ShopExchange" },
+            { "Prefabs/DayTaskRow", "GetButton: UIButtonMessage functionName=dayGet" },
+            { "Prefabs/LifeTaskData", "sprite: UIButtonMessage functionName=get; texture: UIButtonMessage functionName=get" },
         };
 
         public static void Install()
@@ -57,7 +86,7 @@ namespace Host
             foreach (var p in Prefabs)
             {
                 var scripts = p.Value;
-                Player.Prefabs[p.Key] = root => AddScripts(root, scripts);
+                Player.Prefabs[p.Key] = root => { foreach (var e in scripts.Split(';')) Place(root, e.Contains(':') ? e : ":" + e); };
             }
         }
 
@@ -70,11 +99,55 @@ namespace Host
             camera.AddComponent<Camera>();
             camera.AddComponent<UICamera>();
             AddScripts(new GameObject("GlobalInit"), "GlobalInit");
-            for (int i = 1; i < entries.Length; i++)
+            for (int i = 1; i < entries.Length; i++) Place(null, entries[i]);
+        }
+
+        // "a/b: Script field=value, Script": the object at path a/b (under root, else a scene root; made when missing) gets the
+        // scripts and the field values a scene file held (@path = that object or its component of the field's type, x|y = an array).
+        static void Place(GameObject root, string entry)
+        {
+            int colon = entry.IndexOf(':');
+            var go = At(root, entry.Substring(0, colon).Trim());
+            foreach (var script in entry.Substring(colon + 1).Split(','))
             {
-                var parts = entries[i].Split(':');
-                AddScripts(new GameObject(parts[0].Trim()), parts[1]);
+                var words = script.Trim().Split(' ');
+                var c = go.GetComponent(words[0]);
+                if (c != null) continue; // kept from an earlier scene (DontDestroyOnLoad)
+                AddScripts(go, words[0]);
+                c = go.GetComponent(words[0]);
+                for (int i = 1; c != null && i < words.Length; i++)
+                {
+                    string n = words[i].Split('=')[0], v = words[i].Substring(n.Length + 1);
+                    var f = c.GetType().GetField(n);
+                    if (f != null) f.SetValue(c, Value(root, f.FieldType, v));
+                    else c.GetType().GetProperty(n).SetValue(c, Value(root, c.GetType().GetProperty(n).PropertyType, v));
+                }
             }
+        }
+
+        static GameObject At(GameObject root, string path)
+        {
+            if (path == "") return root;
+            var names = path.Split('/');
+            var t = root != null ? root.transform.Find(names[0]) : (Player.Roots().FirstOrDefault(r => r.name == names[0]) ?? new GameObject(names[0])).transform;
+            foreach (var n in names.Skip(1)) t = t.Find(n);
+            return t.gameObject;
+        }
+
+        static object Value(GameObject root, Type t, string s)
+        {
+            if (t.IsArray)
+            {
+                var parts = s.Split('|');
+                var a = Array.CreateInstance(t.GetElementType(), parts.Length);
+                for (int i = 0; i < parts.Length; i++) a.SetValue(Value(root, t.GetElementType(), parts[i]), i);
+                return a;
+            }
+            if (s == "null") return null;
+            if (s == "" && !t.IsValueType) return null;
+            if (!s.StartsWith("@")) return t.IsEnum ? Enum.Parse(t, s) : Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
+            var go = At(root, s.Substring(1));
+            return t == typeof(GameObject) ? go : t == typeof(Transform) ? go.transform : (object)go.GetComponent(t);
         }
 
         static void AddScripts(GameObject go, string scripts)

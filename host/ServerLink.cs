@@ -15,6 +15,16 @@ namespace Host
             return "127.0.0.1:" + Server.Port;
         }
 
+        /// <summary>The web proxy to hand to the engine: the one the settings name, else the web side of the stand-in started here.</summary>
+        public static string ResolveWeb(string web)
+        {
+            if (!string.IsNullOrEmpty(web) || Server == null) return web;
+            if (Web == null) Web = WebServer.Start(Server);
+            return Web.Url;
+        }
+
+        static WebServer Web;
+
         public static string Command(string line)
         {
             return Server == null ? "no server stand-in in this process (the settings name the server)" : Server.Command(line);

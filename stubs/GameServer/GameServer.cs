@@ -21,6 +21,14 @@ namespace GameServerStandIn
         public readonly List<Client> Clients = new List<Client>();
         /// <summary> Commands of the stdin loop and of Command(line), by name; each gets the words of the line. </summary>
         public readonly Dictionary<string, Func<string[], string>> Commands = new Dictionary<string, Func<string[], string>>();
+        /// <summary> The mahjong table (Table.cs): seats the user with robots and runs the hand. </summary>
+        public Table Table { get; private set; }
+        /// <summary> The hall side screens' requests and web pages (SideScreens.cs). </summary>
+        public SideScreens Side { get; private set; }
+        /// <summary> Shop, gems and user data (Shop.cs), tasks (Tasks.cs), rank lists (Ranks.cs); props (Bag.cs) and VIP (Vip.cs) go with the shop. </summary>
+        public Shop Shop { get; private set; }
+        public Tasks Tasks { get; private set; }
+        public Ranks Ranks { get; private set; }
 
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;
@@ -83,6 +91,10 @@ namespace GameServerStandIn
             On(5, 16, null, (c, r) => Send(c, new WRServer_CheckCode_Common_Res(), "iRes strFailInfo"));
             On(5, 18, null, (c, r) => Send(c, Wire.With(new WRServer_NewPassWord_Common_Res(), "strInfo", "新密码已通过短信发送"), "iRes strInfo"));
 
+            Table = new Table(this);
+            Side = new SideScreens(this);
+            Shop = new Shop(this); Tasks = new Tasks(this); Ranks = new Ranks(this, Shop); Vip.Register(this); Bag.Register(this, Shop);
+            new Match(this); new Rewards(this); // match server (Match.cs), award room and rewards (Rewards.cs)
             Commands["help"] = a => string.Join(" ", Commands.Keys.OrderBy(k => k));
             Commands["port"] = a => Port.ToString();
             Commands["accounts"] = a => string.Join(" ", Accounts.Values.Select(x => x.Name + ":" + x.UserId));

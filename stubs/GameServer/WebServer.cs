@@ -1,6 +1,7 @@
 // Stand-in for the game's web servers (config.example ...): an HTTP server on 127.0.0.1 serving the pages the client
 // fetches (WWW sends every request here, keeping its path), built from the game server's state.
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -16,39 +17,42 @@ namespace GameServerStandIn
         public int[] BaseScores = { 10, 50, 200 };
         public int[] MinPoints = { 1000, 5000, 20000 };
         private readonly GameServer m_game;
-        private readonly HttpListener m_listener = new HttpListener();
+        private TcpListener m_listener;
 
         public static WebServer Start(GameServer game, int port = 0)
         {
-            if (port == 0)
-            {
-                var probe = new TcpListener(IPAddress.Loopback, 0);
-                probe.Start();
-                port = ((IPEndPoint)probe.LocalEndpoint).Port;
-                probe.Stop();
-            }
-            var w = new WebServer(game) { Port = port };
-            w.m_listener.Prefixes.Add(w.Url);
+            var w = new WebServer(game);
+            w.m_listener = new TcpListener(IPAddress.Loopback, port);
             w.m_listener.Start();
+            w.Port = ((IPEndPoint)w.m_listener.LocalEndpoint).Port;
             new Thread(w.Loop) { IsBackground = true }.Start();
             return w;
         }
 
         private WebServer(GameServer game) { m_game = game; }
 
-        public void Stop() { m_listener.Close(); }
+        public void Stop() { m_listener.Stop(); }
 
+        // One request a connection: the request line's path (any Host) gives the page.
         private void Loop()
         {
-            while (m_listener.IsListening)
+            while (true)
             {
-                HttpListenerContext ctx;
-                try { ctx = m_listener.GetContext(); } catch (Exception) { return; }
-                string page = Page(ctx.Request.Url.AbsolutePath);
-                byte[] body = Encoding.UTF8.GetBytes(page ?? "not found");
-                ctx.Response.StatusCode = page == null ? 404 : 200;
-                ctx.Response.OutputStream.Write(body, 0, body.Length);
-                ctx.Response.Close();
+                TcpClient c;
+                try { c = m_listener.AcceptTcpClient(); } catch (Exception) { return; }
+                using (c)
+                using (var reader = new StreamReader(c.GetStream()))
+                {
+                    string[] request = (reader.ReadLine() ?? "").Split(' ');
+                    string line;
+                    while (!string.IsNullOrEmpty(line = reader.ReadLine())) { }
+                    string page = request.Length > 1 ? Page(new Uri("http://x" + request[1]).AbsolutePath) : null;
+                    byte[] body = Encoding.UTF8.GetBytes(page ?? "not found");
+                    byte[] head = Encoding.ASCII.GetBytes(string.Format("HTTP/1.1 {0}\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: {1}\r\nConnection: close\r\n\r\n",
+                        page == null ? "404 Not Found" : "200 OK", body.Length));
+                    c.GetStream().Write(head, 0, head.Length);
+                    c.GetStream().Write(body, 0, body.Length);
+                }
             }
         }
 

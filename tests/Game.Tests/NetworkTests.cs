@@ -8,11 +8,13 @@ using UnityEngine;
 using UnityEngine.Internal;
 using Xunit;
 
+// The engine (Player) and the network modules are static: the tests that drive them must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Game.Tests
 {
     // The client's network path end to end over loopback to the server stand-in, messages reaching a UI handler
-    // through CommModule's coroutine as in the game. The engine and the modules are static: one collection.
-    [Collection("Player")]
+    // through CommModule's coroutine as in the game.
     public class NetworkTests
     {
         static readonly GameServer Srv = GameServer.Start(0);

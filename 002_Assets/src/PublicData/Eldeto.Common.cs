@@ -146,7 +146,9 @@ public enum ENUM_VERSION_CONFIG
 {
 	PROP = 0,
 	VIP = 1,
-	SHOP = 2
+	SHOP = 2,
+	PropsConfig = PROP,
+	SHOP_LIST = SHOP,
 }
 }
 
@@ -340,6 +342,7 @@ public enum PRISE_CATEGORY
 	WEALTHBOX = 103, //聚宝盆
 	RECOVERCURY = 104, //负债填坑
 	END = 200,		//结束
+	PRISE_CATEGORY_DOLE = DAILY,
 }
 }
 
@@ -355,6 +358,7 @@ public enum eMatchTopType : ushort
 	VIP			   = 106,
 	CARD		   = 107,
 	RealProduct	   = 108,
+	MatchTopHot = Hot, MatchTopHonor = Glory, MatchTopJetton = Jetton, MatchTopJinquan = GOLDPoint, MatchTopPhone = CARD,
 }
 }
 
@@ -370,7 +374,8 @@ namespace Eldeto.Common {
 	{
 		SignUp = 1,
 		Cancel,
-		Abandon
+		Abandon,
+		Apply = SignUp, Join = SignUp, Quit = Cancel, MatchRequestType_LeaveMatch = Cancel, MatchRequestType_LeaveMatchForce = Abandon,
 	}
 }
 
@@ -380,6 +385,7 @@ public enum eUiHintUpdate
 	FullMatch_Wait,
 	NextRound_Wait,
 	SelfRank,
+	QuickMatching = FullMatch_Wait, Grade = NextRound_Wait, Rank = SelfRank,
 }
 }
 
@@ -388,7 +394,8 @@ public enum eHotLabel
 {
 	NewMatch   = 1,
 	Hot		   = 2,
-	Soon	   = 3
+	Soon	   = 3,
+	NEW = NewMatch, RECOMMEND = Hot, INSTANT = Soon,
 }
 }
 
@@ -407,6 +414,9 @@ public enum eUiHintPush
 	eUI_MatchStart_Faile,
 	eUI_MatchGroup_Wait,
 	eUI_NextRound_Hint,
+	QuickMatching = eUI_FullMatch_Wait, BeforeStart = eUI_TimeMatch_Signup_Hint, BeforeStartCountdown = eUI_TimeMatch_PreHint, WillStart = eUI_TimeMatch_Wait,
+	GradeWaiting = eUI_NextRound_Wait, GradeSuccess = eUI_NextRound_Success, GradeFail = eUI_NextRound_Failed, BackLifeGrade = eUI_NextRound_Heath,
+	GameOver = eUI_EndRound_Rank, TakeAwayMatchJoin = eUI_MatchStart_Faile, CombineDesk = eUI_MatchGroup_Wait, RoundBegin = eUI_NextRound_Hint,
 }
 }
 namespace Eldeto.Common {
@@ -414,7 +424,8 @@ public enum eRuleStrType
 {
 	Start,
 	Dieout,
-	Process
+	Process,
+	StartProcess = Start, OutingWay = Dieout, RaceProcess = Process,
 }
 }
 
@@ -477,6 +488,7 @@ public enum emMatchType : byte
 	TIME = 1,
 	PERIOD = 2,
 	VIRTUAL = 100,
+	SUPERFAST = SUPER, SuperFast = SUPER, Timeing = TIME, MATCH_NUMBER = 3,
 }
 }
 

@@ -4,7 +4,6 @@ using Eldeto.Common;
 
 namespace Eldeto.Game.PublicModule.AwardRoom
 {
-    public delegate void AwardDelegate();
     public class UIAwardRoomList : MonoBehaviour
     {
         private static UIAwardRoomList mSelf;

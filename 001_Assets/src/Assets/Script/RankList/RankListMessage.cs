@@ -49,8 +49,9 @@ public class RankListMessage
     public static bool HMSG_Treasure_Rank_Resp(object msg)
     {
         WPServer_Treasure_Rank_Resp instance = (WPServer_Treasure_Rank_Resp)msg;
+        if (instance.Items.Count == 0 && (!instance.isTail || instance.newRefTime == RankListData.LastTimeGold)) return true; // 尾包才有全部行; 榜未变则用缓存
         RankGoldCache cache = new RankGoldCache();
-        cache.time = instance.flag;
+        cache.time = RankListData.LastTimeGold = instance.newRefTime;
         foreach (var i in instance.Items)
         {
             cache.Items.Add(ToRankGoldItem(i, cache.Items.Count == 0));
@@ -89,8 +90,9 @@ public class RankListMessage
     public static bool HMSG_Grade_Rank_Resp(object msg)
     {
         WPServer_Grade_Rank_Resp instance = (WPServer_Grade_Rank_Resp)msg;
+        if (instance.Items.Count == 0 && (!instance.isTail || instance.newRefTime == RankListData.LastTimeRecord)) return true; // 尾包才有全部行; 榜未变则用缓存
         RankRecordCache cache = new RankRecordCache();
-        cache.time = instance.flag;
+        cache.time = RankListData.LastTimeRecord = instance.newRefTime;
         foreach (var i in instance.Items)
         {
             cache.Items.Add(ToRankRecordItem(i, cache.Items.Count == 0));

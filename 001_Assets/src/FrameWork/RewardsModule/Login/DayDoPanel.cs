@@ -637,7 +637,7 @@ public class DayDoPanel : MonoBehaviour
 
     protected void SendReqMsgs()
     {
-        SendMsg(new WPServer_ReqLoginPriseInfo() { wGameID = (ushort)RewardsModule.GameId, dwUserID = RewardsModule.LoginUserId });
+        SendMsg(new WPServer_ReqLoginPriseInfo() { wGameID = (short)RewardsModule.GameId, dwUserID = RewardsModule.LoginUserId });
 
         if (IsVip)
         {

@@ -46,6 +46,7 @@ namespace Eldeto.Common
             HTEX_LOGIN_DUPLICATE = 0x400,    // 登录时重复，比如PC已登录，又登录手机，返回本框架错误
             HTEX_ROOM_KICKED = 0x800,        // 被踢出房间
         }
+        public enum Level { Sub_LOOP_HINT_MSG_NEED_CLOSE = OP.HTEX_CUTREASON, Sub_LOOP_HINT_MSG_MIX_NET_FAULT = OP.HTEX_GAMEFRAME, Sub_LOOP_HINT_MSG_WARNING_EXIT_MIX = OP.HTEX_LOGIN_DUPLICATE }
 
         // 私有房间ID
         public enum EM_STRID

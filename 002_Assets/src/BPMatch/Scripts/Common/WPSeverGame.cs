@@ -16,7 +16,8 @@ namespace Eldeto.Common
         {
             EM_CUT_MAINSERVER = 0,     // 主服务器被踢出
             EM_CUT_GAMESERVER = 1,     // 游戏服务器被踢出
-            CUT_USER = EM_CUT_MAINSERVER,
+            CUT_USER = EM_CUT_MAINSERVER, OP_CUT_USER_CUT = CUT_USER,
+            CUT = EM_CUT_MAINSERVER, OP_Shutdown = EM_CUT_MAINSERVER, OP_Free = EM_CUT_GAMESERVER,
         }
 
         public OP CutType { get { return (OP)byCutType; } }

@@ -7,6 +7,8 @@ using System.Collections.Generic;
  * */
 public class TaskDataManager {
 
+	public enum TASK_AREA_TYPE { ACTIVITY_TASK_AREA = EM_TASK_AREATYPE.ACTIVITY }
+
 	private Dictionary<int, TaskData> taskMap = new Dictionary<int,TaskData>();
 
 	private List<TaskSimpleInfo> tasklist;

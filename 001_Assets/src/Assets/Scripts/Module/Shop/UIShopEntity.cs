@@ -22,6 +22,7 @@ public class UIShopEntity : MonoBehaviour {
     void Start() {
         mSelf = this;
         this.Template.SetActive(false);
+        ShopMsgHandle.Init();
         ShopMsgHandle.ShopListLoad(ENUM_SHOP_TYPE.ENTITY);
         // 0.5s 由于界面onenable可能会比ShopListLoadHandle晚
         Timer.Wait(0.5f, delegate() {

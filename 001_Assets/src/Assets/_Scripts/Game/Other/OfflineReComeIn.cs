@@ -46,8 +46,8 @@ public class OfflineReComeIn
 		FileLog.Log("AllMSG", FileLog.Level.I, "OfflineReComeIn", "HandleEnterRoomRespMsg--HallLogic.curr_station="+HallLogic.curr_station+"--roomID="+ret.roomID +"--roomStation="+ret.roomStation);
 
 		HallLogic.curr_station =(byte)(ret.roomStation-1);
-		if (ret.CutReturnType == EM_CUT_RETURN_TYPE.EM_CUT_RETURN_TYPE_INGAME
-		    || ret.CutReturnType == EM_CUT_RETURN_TYPE.EM_CUT_RETURN_TYPE_INGAME_AND_END )
+		if (ret.CutReturnType == EM_CUT_RETURN_TYPE.Reenter
+		    || ret.CutReturnType == EM_CUT_RETURN_TYPE.RoomChange )
 		{
 			ChangeDesk.LastRoomId = ret.roomID;
 			ChangeDesk.LastRoomStation = ret.roomStation;
@@ -65,7 +65,7 @@ public class OfflineReComeIn
 		}
 		
 		if (Application.loadedLevelName.Equals("gaming") &&
-		    ret.CutReturnType == EM_CUT_RETURN_TYPE.EM_CUT_RETURN_TYPE_NONE )
+		    ret.CutReturnType == EM_CUT_RETURN_TYPE.None )
 		{
 			SceneManager.LoadScenes("gaming");
 		}

@@ -387,7 +387,7 @@ public class Task: MonoBehaviour
 
     void loadImageFromUrl(UITexture uITexture,string imageUrl)
     {
-        uITexture.gameObject.AddComponent("NetImageLoader");
+        uITexture.gameObject.AddComponent<NetImageLoader>();
         uITexture.gameObject.GetComponent<NetImageLoader>().setImage(imageUrl);
     }
 

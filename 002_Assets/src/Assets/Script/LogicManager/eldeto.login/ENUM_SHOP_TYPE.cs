@@ -7,5 +7,6 @@ namespace Eldeto.Common
         JETTON,     // 筹  码
         VIP,          //vip
         GOLDPOINT,  // 金  豆
+        COIN = JETTON, PROPS = PROP, ENTITY = GOLDPOINT, // 商店页的叫法
     }
 }

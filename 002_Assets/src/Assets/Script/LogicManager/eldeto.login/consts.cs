@@ -53,7 +53,8 @@ namespace Eldeto.Common
         RANDOM = 200,//代表此道具的抽奖
         ANTETYPE = 300 ,
         LUCKY_BAG = 400 ,      // 通宝红包
-        END = 1099
+        END = 1099,
+        COIN = JETTON, GOLDEN = GOLDINGOT,
     }
 
     public enum EM_ERROR_FLAG
@@ -141,7 +142,8 @@ namespace Eldeto.Common
         CANNOT_FETCH = -1 ,
         CAN_FETCH ,
         FETCHING ,
-        FETCHED
+        FETCHED,
+        EM_FETCH_STATE_UNABLE = CANNOT_FETCH, EM_FETCH_STATE_NO = CAN_FETCH, EM_FETCH_STATE_FETCHING = FETCHING, EM_FETCH_STATE_HASFETCH = FETCHED,
     }
 
     public enum EM_SUPPLEMENT
@@ -190,6 +192,7 @@ namespace Eldeto.Common
        GAME_UNSET,
        STATE_ERROR,
        DB_ERROR,
+       EM_VIP_PRISE_Res_Succ = SUCCESS,
    }
 
    public enum EM_ERR_ENTER_ROOM

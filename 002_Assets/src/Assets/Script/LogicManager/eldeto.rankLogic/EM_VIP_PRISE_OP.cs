@@ -5,6 +5,7 @@ namespace Eldeto.Common
     {
         QUERY = 0,// 查询奖品列表
         FETCH,    // 提取奖品
+        EM_VIP_PRISE_OP_Q = QUERY, EM_VIP_PRISE_OP_GET = FETCH,
     }
 
    public enum EM_VIPPOS_RET

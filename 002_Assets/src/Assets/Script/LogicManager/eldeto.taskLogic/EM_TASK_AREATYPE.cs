@@ -12,5 +12,6 @@ namespace Eldeto.Common
         CHECKONCE = 6 , //首次任务
         REPEAT = 7 , // 日常任务
         REPEATEX = 8 , // 活动重复任务
+        EM_TASK_AREATYPE_DAY = NORMAL, EM_TASK_AREATYPE_LIFE = ACHIEVEMENT, EM_TASK_AREATYPE_ACTIVITIES = ACTIVITY, // 任务界面的叫法
     }
 }

@@ -156,7 +156,9 @@ namespace Eldeto.Common
             ME_SignUp_Close = 3,
             ME_Cancel_NotFind = 4,
             ME_Matching = 5,
+            HasParticiped = ME_SignUp_Already, WithdrawHaveTimeOut = ME_Cancel_NotFind,
         }
+        public const eResult MSA_RESULT_ALREADY_APPLY = eResult.ME_SignUp_Already, MSA_RESULT_NOT_APPLY = eResult.ME_Cancel_NotFind;
 
         public byte reqType;
         public uint dwUserID;

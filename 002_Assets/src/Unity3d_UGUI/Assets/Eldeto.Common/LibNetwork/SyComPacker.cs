@@ -25,7 +25,7 @@ namespace Eldeto.Common
         private volatile bool m_stopUnpacker;
         private byte[] m_buf = new byte[Pub.MAX_BUF_LEN];
         private int m_len;
-        private Timer m_heartTimer;
+        private System.Threading.Timer m_heartTimer;
         private int m_heartMissed;
 
         private SyComPacker()
@@ -249,7 +249,7 @@ namespace Eldeto.Common
             {
                 StopHeartBeat();
                 m_heartMissed = 0;
-                m_heartTimer = new Timer(_ => HeartBeat(), null, ms, ms);
+                m_heartTimer = new System.Threading.Timer(_ => HeartBeat(), null, ms, ms);
             }
         }
 

@@ -148,8 +148,8 @@ namespace Eldeto.Game.PublicModule.Match
             {
                 MatchSvr_MatchRankUpdate msg = (MatchSvr_MatchRankUpdate)item.msg;
                 MatchData.RankTotal = (int)msg.rankTotal;
-                MatchData.ReliveTotal = msg.reliveTotal;
-                MatchData.CurRelive = msg.curRelive;
+                MatchData.ReliveTotal = (byte)msg.reliveTotal;
+                MatchData.CurRelive = (byte)msg.curRelive;
                 if (msg.dwTargetUserID == MatchAdapt.SelfUid)
                 {
                     MatchData.SelfRank = (int)msg.dwTargetRank;
@@ -263,9 +263,9 @@ namespace Eldeto.Game.PublicModule.Match
                     MatchWaiting.LoadScene(MatchWaiting.WaitingType.WillStart);
                     break;
                 case eUiHintPush.GradeWaiting:
-                    MatchData.GradeWaitPlayerNum = (uint)msg.param1;
-                    MatchData.SelfRank = (uint)msg.param2;
-                    MatchData.CanGradeNum = (uint)msg.param3;
+                    MatchData.GradeWaitPlayerNum = (int)msg.param1;
+                    MatchData.SelfRank = (int)msg.param2;
+                    MatchData.CanGradeNum = (int)msg.param3;
                     MatchWaiting.LoadScene(MatchWaiting.WaitingType.GradeWait);
                     break;
                 case eUiHintPush.GradeSuccess:
@@ -276,7 +276,7 @@ namespace Eldeto.Game.PublicModule.Match
                     break;
                 case eUiHintPush.GradeFail:
                     MatchData.SelfLife = msg.param1;
-                    MatchData.SelfRank = (uint)msg.param2;
+                    MatchData.SelfRank = (int)msg.param2;
                     MatchData.IsMatchGaming = false;
                     if(msg.param3 == -1)
                     {
@@ -300,8 +300,8 @@ namespace Eldeto.Game.PublicModule.Match
                     MatchData.SelfLife = msg.param1;
                     MatchData.NeedAddLife = msg.param2;
                     MatchData.WaitBackLifeTime = msg.param3;
-                    MatchData.SelfRank = (uint)msg.param4;
-                    MatchData.CanGradeNum = (uint)msg.param5;
+                    MatchData.SelfRank = (int)msg.param4;
+                    MatchData.CanGradeNum = (int)msg.param5;
                     MatchWaiting.LoadScene(MatchWaiting.WaitingType.BackLife);
                     break;
                 case eUiHintPush.GameOver:
@@ -316,14 +316,14 @@ namespace Eldeto.Game.PublicModule.Match
                     }
                     else
                     {
-                        MatchData.SelfRank = (uint)msg.param1;
+                        MatchData.SelfRank = (int)msg.param1;
                         MatchData.MatchAward = msg.AwardList;
                         MatchResult.Show(MatchResult.ResultTypes.Win);
                     }
                     break;
                 case eUiHintPush.CombineDesk:
                     MatchData.GroupDeskStatus = (byte)msg.param1;
-                    MatchData.GradeWaitPlayerNum = (uint)msg.param2;
+                    MatchData.GradeWaitPlayerNum = (int)msg.param2;
                     MatchWaiting.LoadScene(MatchWaiting.WaitingType.CombineDesk);
                     break;
                 case eUiHintPush.RoundBegin:
@@ -348,15 +348,15 @@ namespace Eldeto.Game.PublicModule.Match
             switch (hint)
             {
                 case eUiHintUpdate.QuickMatching:
-                    MatchData.CurJoinNum = (uint)msg.param1;
-                    MatchData.SuperLimitNum = (uint)msg.param2;
+                    MatchData.CurJoinNum = (int)msg.param1;
+                    MatchData.SuperLimitNum = (int)msg.param2;
                     break;
                 case eUiHintUpdate.Grade:
-                    MatchData.GradeWaitPlayerNum = (uint)msg.param1;
-                    MatchData.SelfRank = (uint)msg.param2;
+                    MatchData.GradeWaitPlayerNum = (int)msg.param1;
+                    MatchData.SelfRank = (int)msg.param2;
                     break;
                 case eUiHintUpdate.Rank:
-                    MatchData.SelfRank = (uint)msg.param1;
+                    MatchData.SelfRank = (int)msg.param1;
                     break;
             }
             return true;

@@ -51,7 +51,7 @@ namespace Eldeto.Game.PublicModule.Match
             if (item.idMain != (ushort)eMainMsgCmdDef.en_MainMsgCmd_Match)
                 return false;
 
-            switch (item.idSub)
+            switch ((ushort)item.idSub)
             {
                 case (ushort)eMatchSubMsg.eMatchDetailResp: //返回比赛详细信息
                     HandleDetailResp(item);

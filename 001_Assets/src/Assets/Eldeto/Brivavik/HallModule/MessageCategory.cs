@@ -1,0 +1,5 @@
+namespace Eldeto.Common
+{
+    // 主消息号
+    public enum MessageCategory { COMM = 3 }
+}

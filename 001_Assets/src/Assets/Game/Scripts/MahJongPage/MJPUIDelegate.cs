@@ -1,0 +1,4 @@
+/// <summary>
+/// 麻将牌动画完成的回调
+/// </summary>
+public delegate void MJPUIDelegate();

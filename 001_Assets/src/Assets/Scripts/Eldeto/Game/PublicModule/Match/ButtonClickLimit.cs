@@ -1,0 +1,23 @@
+using UnityEngine;
+
+// 按钮点击后在一段时间内不能再点
+public class ButtonClickLimit : MonoBehaviour
+{
+    float mSeconds;
+
+    public static void Add(GameObject button, float seconds)
+    {
+        (button.GetComponent<ButtonClickLimit>() ?? button.AddComponent<ButtonClickLimit>()).mSeconds = seconds;
+    }
+
+    void OnClick()
+    {
+        gameObject.collider.enabled = false;
+        Invoke("Enable", mSeconds);
+    }
+
+    void Enable()
+    {
+        gameObject.collider.enabled = true;
+    }
+}

@@ -1,0 +1,6 @@
+// 道具回应: 由服务器消息转成
+public interface PropsRepData
+{
+    PropsOpType type();
+    PropsRepData MsgToObj(object msg);
+}

@@ -1,0 +1,9 @@
+using Eldeto.Common;
+
+// 任务状态 (服务器的 EM_USERTASK_STATE): 未接, 进行中, 完成可领奖
+public enum EM_TASK_STATE
+{
+    EM_TASK_STATE_NO = (int)EM_USERTASK_STATE.UNACCPECTED,
+    EM_TASK_STATE_NOT_FETCH = (int)EM_USERTASK_STATE.ACCPECTED,
+    EM_TASK_STATE_OK = (int)EM_USERTASK_STATE.COMPECTED,
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+// 任务界面的加载遮罩: 等任务数据时显示
+public class EnterTask : MonoBehaviour
+{
+    static EnterTask mInstance;
+    public GameObject Loading;
+
+    public static void addEnterTask()
+    {
+        if (mInstance == null) mInstance = new GameObject("EnterTask").AddComponent<EnterTask>();
+    }
+
+    public static EnterTask GetInstance()
+    {
+        addEnterTask();
+        return mInstance;
+    }
+
+    public void startLoading()
+    {
+        Loading.GetComponent<UILabel>().text = TaskHelper.GetLanguageText("loading");
+        Loading.SetActive(true);
+    }
+
+    public void endLoading()
+    {
+        Loading.SetActive(false);
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+//卸载其他场景的Assets
+public class UnloadAssets
+{
+    public static void Append()
+    {
+        Resources.UnloadUnusedAssets();
+        System.GC.Collect();
+    }
+}

@@ -1,0 +1,27 @@
+namespace Eldeto.Game.MaJiang.Base
+{
+    /// <summary> 麻将消息ID, 与 MsgFactory 中注册的ID一致 </summary>
+    public enum MaJiangMsgDef : uint
+    {
+        MSGID_SETTING_GET = MsgFactory.MSG_GAME_SETTING,
+        MSGID_BASEINFO_GET = MsgFactory.MSG_GAME_BASE_INFO,
+        MSGID_SCORE_MGR_SETTING = MsgFactory.MSG_GAME_USER_SCORE_SET,
+        MSGID_SCORE_MGR_REFUSE = MsgFactory.MSG_GAME_REFUSE_SCORE_SET,
+        MSGID_SCORE_MGR_OK = MsgFactory.MSG_GAME_AGREE_SCORE_SET,
+        MSGID_KICK_SELF = MsgFactory.MSG_GAME_USER_KICK_SELF,
+        MSGID_BASEINFO_RESP = MsgFactory.MSG_GAME_BASE_INFO2,
+        MSGID_MJ_DEAL_CARDS = MsgFactory.MSG_MJBASE_DEAL_CARDS,
+        MSGID_MJ_NEW_CARD = MsgFactory.MSG_MJBASE_NEW_CARD,
+        MSGID_MJ_DICE = MsgFactory.MSG_MJBASE_DICE,
+        MSGID_MJ_OPER_FLAG = MsgFactory.MSG_MJBASE_OPER_FLAGS,
+        MSGID_MJ_PLAY_OUT = MsgFactory.MSG_MJBASE_PLAY_CARDS,
+        MSGID_MJ_OPER_PENG = MsgFactory.MSG_MJBASE_OPER_PENG,
+        MSGID_MJ_OPER_GANG = MsgFactory.MSG_MJBASE_OPER_GANG,
+        MSGID_MJ_OPER_TING = MsgFactory.MSG_MJBASE_OPER_TING,
+        MSGID_MJ_OPER_HU = MsgFactory.MSG_MJBASE_OPER_HU,
+        MSGID_MJ_PLAY_GIVEUP = MsgFactory.MSG_MJBASE_GRAB_CANCEL,
+        MSGID_MJ_PLAY_GRAB = MsgFactory.MSG_MJBASE_PLAY_GRAB,
+        MSGID_MJ_PAN_DICE = MsgFactory.MSG_MJBASE_PUREDICE,
+        MSGID_MJ_WALL_CUT = MsgFactory.MSG_MJBASE_CUTWALL
+    }
+}

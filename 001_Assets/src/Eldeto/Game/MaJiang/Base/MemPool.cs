@@ -1,0 +1,2 @@
+// MsgMaJiang.cs 的 using 所指的命名空间, 其中无类被用到
+namespace Eldeto.Game.Utility.MemPool { }

@@ -1,0 +1,4 @@
+namespace Eldeto.Common.Define
+{
+    public delegate void EvtOnClick(object o);
+}

@@ -1,0 +1,4 @@
+namespace Eldeto.Common.Define
+{
+    public delegate void SetEnabled(bool isEnabled);
+}

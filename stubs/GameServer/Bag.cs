@@ -1,0 +1,72 @@
+// Stand-in for the game's item server: the prop and effect config (3,232 -> 3,233 + 3,178), the user's bag
+// (3,179 -> 3,180 + 3,181) and using an item (3,182 -> 3,183, then 3,176 and 3,181), from the shop's wallets.
+using System.Collections.Generic;
+using System.Linq;
+using Eldeto.Common;
+
+namespace GameServerStandIn
+{
+    public static class Bag
+    {
+        // prop id -> (name, valid seconds, effect id): 1 face pack, 4 kick card, 6 bugle, 7 revive card
+        static readonly Dictionary<int, (string Name, int Valid, int Effect)> Config = new Dictionary<int, (string, int, int)>
+        {
+            { 1, ("表情包", 7 * 86400, 1) }, { 4, ("踢人卡", 3600, 4) }, { 6, ("喇叭", 60, 6) }, { 7, ("复活卡", 60, 0) },
+        };
+
+        public static void Register(GameServer srv, Shop shop)
+        {
+            srv.On(3, 232, null, (c, r) =>
+            {
+                Lists.SendParts(srv, c, () => Wire.With(new WPServer_PropConfigInfo(), "iVer", Shop.Version), "bNum flag iVer buff",
+                    Config.Select(p => Lists.Sized(p.Key, p.Key, 0, 1, p.Value.Valid, -1, 0, 0, 0, 0, 0, 0, 0, 0, p.Value.Effect, 0, 0,
+                        Lists.LenStr(p.Value.Name), Lists.LenStr(p.Value.Name), Lists.LenStr(""))).ToList());
+                Lists.SendParts(srv, c, () => new WPServer_ItemEffectConfigInfo(), "bNum flag buff",
+                    Config.Where(p => p.Value.Effect != 0).Select(p => Lists.Unit(p.Value.Effect, 0, 0, p.Value.Valid)).ToList());
+            });
+            srv.On(3, 179, null, (c, r) =>
+            {
+                Wallet w = shop.Of(c);
+                List<byte[]> items;
+                lock (w) items = w.Items.Where(p => p.Value > 0).Select(p => Item(p.Key, p.Value, 0, 0)).ToList();
+                srv.Send(c, Lists.Fill(Wire.With(new WPServer_UserItemResp(), "iNum", items.Count), "strBuff", items), "iNum strBuff");
+                Effects(srv, c, w);
+            });
+            srv.On(3, 182, null, (c, r) =>
+            {
+                Wallet w = shop.Of(c);
+                int id = Shop.Int(r, 0);
+                bool ok;
+                lock (w)
+                {
+                    ok = w.Items.TryGetValue(id, out int n) && n > 0 && Config.ContainsKey(id);
+                    if (ok) { w.Items[id] = n - 1; w.Expire[id] = (int)Utils.NowSeconds + Config[id].Valid; }
+                }
+                srv.Send(c, Wire.With(new WPServer_UseItemResp(), "iItemID", id, "iResult", ok ? 0 : 3), "iItemID iResult");
+                if (!ok) return;
+                Update(srv, c, w, id);
+                Effects(srv, c, w);
+            });
+            srv.Commands["expire"] = a => { Wallet w = shop.Of(a[1]); lock (w) foreach (int k in w.Expire.Keys.ToList()) w.Expire[k] = (int)Utils.NowSeconds - 1; return "expired"; };
+        }
+
+        static byte[] Item(int id, int num, int expire, int sta) { return Lists.Unit(id, num, expire, sta, -1); }
+
+        /// <summary> (3,176): the item's new count (opt 0 = update, 1 = removed). </summary>
+        public static void Update(GameServer srv, Client c, Wallet w, int id)
+        {
+            int n;
+            lock (w) n = w.Items.TryGetValue(id, out int x) ? x : 0;
+            var unit = Lists.Unit((byte)(n > 0 ? 0 : 1), Item(id, n, 0, 0));
+            srv.Send(c, Lists.Fill(Wire.With(new WPServer_ItembagUpdate(), "iUpdateNum", 1), "strBuff", new List<byte[]> { unit }), "iUpdateNum strBuff");
+        }
+
+        /// <summary> (3,181): the items in effect and until when. </summary>
+        static void Effects(GameServer srv, Client c, Wallet w)
+        {
+            List<byte[]> list;
+            lock (w) list = w.Expire.Select(p => Item(p.Key, 1, p.Value, 1)).ToList();
+            srv.Send(c, Lists.Fill(Wire.With(new WPServer_UserEffectList(), "iNum", list.Count, "dwUserID", c.Account?.UserId ?? 0), "strBuff", list), "iNum dwUserID strBuff");
+        }
+    }
+}

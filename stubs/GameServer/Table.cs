@@ -1,0 +1,239 @@
+// Stand-in for the game's table server: after the client asks for the game info it seats the user with three robot
+// seats; on ready it deals a shuffled 108-tile wall and runs the turns (the current seat draws, robots discard what
+// they draw, the user discards through the client) and ends the hand with a settlement when the wall is empty.
+// `table NAME [values]` sends the other table events (see TableCommand).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Eldeto.Common;
+using Eldeto.Game.MaJiang.Base;
+
+namespace GameServerStandIn
+{
+    public class Table
+    {
+        public int RobotDelayMs = 700;
+        public readonly List<MsgBase> Received = new List<MsgBase>();
+        private const string ComeInFields = "_userID roomID roomStation bSex bRunAway bCut Money iScore dwWinNum dwLoseNum dwTotalNum strNickName i64Honour"
+            + " iPlayerStatus iUserData1 iUserData2 iUserData3";
+
+        private readonly GameServer m_Srv;
+        private readonly Random m_Rnd = new Random();
+        private Client m_User;
+        private int m_Self, m_Turn = -1;
+        private int m_LastFrom = -1;
+        private MjUICardType m_LastCard = MjUICardType.NULL;
+        private List<MjUICardType> m_Wall = new List<MjUICardType>();
+        private readonly List<MjUICardType>[] m_Hands = new List<MjUICardType>[4];
+        private readonly int[] m_Scores = new int[4];
+        private MjBaseDef m_Offer; // armed grab offer, sent after the next robot discard
+        private bool m_Waiting; // an offer is out: the turns wait for the user's answer
+
+        public Table(GameServer srv)
+        {
+            m_Srv = srv;
+            srv.On(18, 54, null, (c, r) => OnGame(c, (byte[])r));
+            srv.On(3, 82, null, (c, r) => Later(300, () => Ready(c)));
+            srv.Commands["table"] = TableCommand;
+        }
+
+        public int Seat { get { return m_Self; } }
+        public int Turn { get { return m_Turn; } }
+        public int WallCount { get { return m_Wall.Count; } }
+        public List<MjUICardType> Hand(int seat) { lock (this) return m_Hands[seat] == null ? new List<MjUICardType>() : m_Hands[seat].ToList(); }
+
+        private void OnGame(Client c, byte[] body)
+        {
+            MsgBase m = MsgFactory.CreateMsgById(BitConverter.ToUInt32(body, 4));
+            if (m == null || !m.UnPack(body, 8)) return;
+            lock (Received) Received.Add(m);
+            lock (this)
+            {
+                if (m is MsgGetGameBaseInfo) SeatUser(c);
+                else if (m is MsgMjPlayCard) UserDiscard(((MsgMjPlayCard)m).Card);
+                else if (m is MsgMjUserPeng) Grab(MjBaseDef.MJ_GRABTYPE_PENG, 2);
+                else if (m is MsgMjUserGang) Grab(MjBaseDef.MJ_MAX_USER, 3);
+                else if (m is MsgMjUserCancelGrab) Resume();
+                else if (m is MsgMjUserHu) Hu();
+            }
+        }
+
+        private void Later(int ms, Action a)
+        {
+            System.Threading.Timer t = null;
+            t = new System.Threading.Timer(_ => { lock (this) a(); t.Dispose(); }, null, ms, System.Threading.Timeout.Infinite);
+        }
+
+        private void Send(MsgBase m)
+        {
+            byte[] d = new byte[8192];
+            int n = m.PackMe(d);
+            Array.Resize(ref d, n);
+            m_User.Send(d);
+        }
+
+        private void SeatUser(Client c)
+        {
+            m_User = c;
+            m_Self = c.Chair - 1;
+            for (int i = 0; i < 4; i++)
+            {
+                bool me = i == m_Self;
+                var msg = new WP_WPServe_UserComeInRoomEX { _userID = me ? c.Account.UserId : (uint)(90001 + i), roomID = c.Table, roomStation = (byte)(i + 1),
+                    bSex = me ? c.Account.Sex : (byte)(i % 2), Money = me ? c.Account.Money : 10000 + 1000 * i };
+                Wire.SetStr(msg, "strNickName", me ? c.Account.NickName : "机器人" + i);
+                m_Srv.Send(c, msg, ComeInFields);
+            }
+            for (int i = 0; i < 4; i++)
+                if (i != m_Self) Send(new MsgUserReady { Idx = (byte)i });
+        }
+
+        private void Ready(Client c)
+        {
+            if (m_User != c) return;
+            Send(new MsgUserReady { Idx = (byte)m_Self });
+            m_Wall = Enumerable.Range(0, 108).Select(i => (MjUICardType)(i / 36 * 10 + i % 9)).OrderBy(x => m_Rnd.Next()).ToList();
+            for (int i = 0; i < 4; i++) m_Hands[i] = Take(13);
+            SitDirection banker = (SitDirection)m_Self;
+            Send(new MsgGameBegin2 { Banker = banker });
+            Send(new MsgBanker { Banker = banker });
+            Send(new MsgMjDice { Dice1 = (byte)m_Rnd.Next(1, 7), Dice2 = (byte)m_Rnd.Next(1, 7) });
+            Send(new MsgGameState(MjGameStateType.DealBaseCard));
+            foreach (int n in new[] { 4, 8, 12, 13 })
+                Send(new MsgMjDealCards { Turn = banker, MyCards = m_Hands[m_Self].Take(n).ToArray() });
+            Draw(m_Self, true);
+        }
+
+        private List<MjUICardType> Take(int n)
+        {
+            List<MjUICardType> r = m_Wall.Take(n).ToList();
+            m_Wall.RemoveRange(0, r.Count);
+            return r;
+        }
+
+        private void Draw(int seat, bool first = false)
+        {
+            m_Turn = seat;
+            if (m_Wall.Count == 0)
+            {
+                Settle();
+                return;
+            }
+            MjUICardType card = Take(1)[0];
+            if (m_Offer != 0 && seat != m_Self)
+            {
+                // a grab offer is armed: this robot draws (and so discards) a tile the user holds twice, when the wall has one
+                int k = m_Wall.FindIndex(x => m_Hands[m_Self].Count(y => y == x) >= 2);
+                if (k >= 0) { m_Wall.Add(card); card = m_Wall[k]; m_Wall.RemoveAt(k); }
+            }
+            m_Hands[seat].Add(card);
+            Send(new MsgMjNewCard { Turn = (SitDirection)seat, Card = seat == m_Self ? card : MjUICardType.NULL });
+            if (first) Send(new MsgGameState(MjGameStateType.PlayCard));
+            Send(new MsgShowWallNum { Num = (byte)m_Wall.Count });
+            Send(new MsgGameSetTurn((SitDirection)seat, 15));
+            if (seat != m_Self) Later(RobotDelayMs, () => Discard(seat, card));
+        }
+
+        private void Discard(int seat, MjUICardType card)
+        {
+            m_Hands[seat].Remove(card);
+            m_LastFrom = seat;
+            m_LastCard = card;
+            Send(new MsgMjPlayCard { Turn = (SitDirection)seat, Card = card });
+            if (seat != m_Self && m_Offer != 0)
+            {
+                var oper = new Dictionary<MjBaseDef, MjUICardList>();
+                if ((m_Offer & MjBaseDef.MJ_PLAY_GANG_ZHI) != 0) oper[MjBaseDef.MJ_MAX_USER] = new MjUICardList(new[] { card });
+                Send(new MsgMjOperFlag { Flag = m_Offer, PlayedCard = card, OperCards = oper });
+                m_Offer = 0;
+                m_Waiting = true;
+                return;
+            }
+            Later(RobotDelayMs, () => Draw((seat + 1) % 4));
+        }
+
+        private void UserDiscard(MjUICardType card)
+        {
+            if (m_Turn != m_Self || m_Waiting || !m_Hands[m_Self].Contains(card)) return;
+            Discard(m_Self, card);
+        }
+
+        /// <summary> The user's pong (2 tiles from the hand) or kong (3) of the last discard: then the user plays. </summary>
+        private void Grab(MjBaseDef type, int fromHand)
+        {
+            if (!m_Waiting) return;
+            m_Waiting = false;
+            for (int i = 0; i < fromHand; i++) m_Hands[m_Self].Remove(m_LastCard);
+            Send(new MsgMjPlayGrab { OperTurn = (SitDirection)m_Self, DestTurn = (SitDirection)m_LastFrom, OperID = type, OperCard = m_LastCard,
+                OperCardList = Enumerable.Repeat(m_LastCard, fromHand + 1).ToArray() });
+            if (type == MjBaseDef.MJ_MAX_USER) Draw(m_Self);
+            else
+            {
+                m_Turn = m_Self;
+                Send(new MsgGameSetTurn((SitDirection)m_Self, 15));
+            }
+        }
+
+        private void Resume()
+        {
+            if (!m_Waiting) return;
+            m_Waiting = false;
+            Draw((m_LastFrom + 1) % 4);
+        }
+
+        /// <summary> The user wins on the last discard (blood battle: the hand goes on with the next seat). </summary>
+        private void Hu()
+        {
+            if (!m_Waiting) return;
+            m_Scores[m_Self] += 6;
+            m_Scores[m_LastFrom] -= 6;
+            Send(new MsgUserHu { EndType = 0, HuRstList = Results(m_LastCard), CardHand = Hands(), CardPiles = Piles() });
+            Resume();
+        }
+
+        private MjBaseResult[] Results(MjUICardType huCard)
+        {
+            return Enumerable.Range(0, 4).Select(i => new MjBaseResult
+            {
+                Score = m_Scores[i], RealScore = m_Scores[i], HuType = m_Scores[i] > 0 ? HuTypes.BASE : HuTypes.NULL, HuCard = m_Scores[i] > 0 ? huCard : MjUICardType.NULL,
+                ExtendDefine = new MjBaseResult.ExtendDefineInfo { TotalScore = m_Scores[i], LoseScore = Math.Min(0, m_Scores[i]), HuList = new MjHuBaseData[0] }
+            }).ToArray();
+        }
+
+        private MjUICardList[] Hands() { return m_Hands.Select(h => new MjUICardList(h.ToArray())).ToArray(); }
+        private MjPileInfoList[] Piles() { return Enumerable.Range(0, 4).Select(i => new MjPileInfoList(new MjPileInfo[0])).ToArray(); }
+
+        private void Settle()
+        {
+            m_Turn = -1;
+            Send(new MsgGameState(MjGameStateType.GameEnd));
+            Send(new MsgMjGameResult { EndType = 0, HuRstList = Results(MjUICardType.NULL), CardHand = Hands(), CardPiles = Piles() });
+            Array.Clear(m_Scores, 0, 4);
+        }
+
+        /// <summary> `table offer peng|gang|hu...` arms a grab offer for the next robot discard; `table dice a b`,
+        /// `table wall n`, `table trust SEAT 0|1`, `table pig 0|1`, `table score n`, `table settle` send that event now. </summary>
+        private string TableCommand(string[] a)
+        {
+            lock (this)
+            {
+                if (m_User == null) return "no table";
+                switch (a.Length > 1 ? a[1] : "")
+                {
+                    case "offer":
+                        foreach (string w in a.Skip(2))
+                            m_Offer |= w == "peng" ? MjBaseDef.MJ_PLAY_PENG : w == "gang" ? MjBaseDef.MJ_PLAY_GANG_ZHI : w == "hu" ? MjBaseDef.MJ_PLAY_HU : 0;
+                        return "offer armed: " + m_Offer;
+                    case "dice": Send(new MsgMjDice { Dice1 = byte.Parse(a[2]), Dice2 = byte.Parse(a[3]) }); break;
+                    case "wall": Send(new MsgShowWallNum { Num = byte.Parse(a[2]) }); break;
+                    case "trust": Send(new MsgTrustBtn { Seat = (SitDirection)int.Parse(a[2]), IsTrust = a[3] == "1" }); break;
+                    case "pig": Send(new MsgFlowerPig { IsPig = a[2] == "1" }); break;
+                    case "score": Send(new MsgBaseScore { Score = uint.Parse(a[2]) }); break;
+                    case "settle": m_Wall.Clear(); Settle(); break;
+                    default: return "table: offer dice wall trust pig score settle";
+                }
+                return "sent " + a[1];
+            }
+        }
+    }
+}
