@@ -17,7 +17,8 @@ namespace Host
             new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController", "server_item1: ClickRoom", "server_item2: ClickRoom", "server_item3: ClickRoom",
                 "msg_bar: MessageShow mLabelContent=@msg_bar/Label_content", "chat_dialog: ChatToAll", "btn_help: HelpButton", "btn_info: ModifyInfo", "uid: ChangeUID",
                 "MyBag: UIMyBag", "MyBag/tab2_use: UIMyBagTabSwitch UIBag=@MyBag" },
-            new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick", "PanelRoot: MJPUIPanel", "TopBar: TopBar" },
+            new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick", "PanelRoot: MJPUIPanel, GameButtonMessager", "TopBar: TopBar",
+                "TopBar/button_leave: UIButtonMessage target=@TopBar functionName=LeaveClick" },
             new[] { "UserCenter", "UserCenter/top_level/Label_top_level: UILabel text=番", "UserCenter: Register, RegisterGameInfo", "UserCenter/btn_back: RegisterBack" },
             new[] { "ModifyPwd", "ModifyPwd: ModifyPW" },
             new[] { "Message", "Messages: MessageUI, WebMessageManager", "Messages/Top/tab/system: UIButtonMessage target=@Messages functionName=OnTabClick",
@@ -54,10 +55,11 @@ namespace Host
         // Resources path -> scripts on the prefab's root object.
         public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
         {
-            { "Prefabs/Game/Count", "Count" }, { "Prefabs/Game/DiceAni", "DiceAnimation" }, { "Prefabs/Game/GameGuideTip", "GameGuideTip" },
+            { "Prefabs/Game/Count", "Count; BtnLeft: UIButtonMessage target=@ functionName=OnMoveLeft; BtnRight: UIButtonMessage target=@ functionName=OnMoveRight;"
+                + " BtnContinue: UIButtonMessage target=@ functionName=OnContinueGame; BtnBack: UIButtonMessage target=@ functionName=OnBackHall" }, { "Prefabs/Game/DiceAni", "DiceAnimation NumSprites=@NumberObj/num1|@NumberObj/num2" }, { "Prefabs/Game/GameGuideTip", "GameGuideTip" },
             { "Prefabs/Game/OutCardAni", "OutCardTipAnim" }, { "Prefabs/Game/PiaoBtnList", "PiaoUtil" }, { "Prefabs/Game/Pig", "PigAnimation" },
             { "Prefabs/Game/HuPaiPanel", "ChaHuPanel" }, { "Prefabs/Game/ButtonPanel", "UIButtonMessage" }, { "Prefabs/Game/ChaTingButton", "UIButtonMessage" },
-            { "Prefabs/animFace", "UISpriteAnimationDrasazo" }, { "Prefabs/aFace", "panFaceItemClicked" },
+            { "Prefabs/MJPUI", "PAI/SHOU/MJ: MJPUIOp" }, { "Prefabs/animFace", "UISpriteAnimationDrasazo" }, { "Prefabs/aFace", "panFaceItemClicked" },
             { "Prefabs/RewardsLoginPanel", "RewardsLoginPanel" }, { "Prefabs/RewardsLogin", "RewardsModule, RewardsLoginHandler Module=@" },
             { "Prefabs/DayDoPanel", "RewardsModule, DayDoPanel Module=@; LoginDrawBtn: UIButtonMessage target=@ functionName=OnClickDrawLogin;"
                 + " VipDrawBtn: UIButtonMessage target=@ functionName=OnClickVip; RestoreBtn: UIButtonMessage target=@ functionName=OnClickRestore" }, { "Prefabs/RewardsSpecialTimePanel", "RewardsSpecialTimePanel" },

@@ -33,6 +33,8 @@ namespace GameServerStandIn
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;
         private uint m_nextUserId = 10001;
+        private int m_refuse; // `refuse N [text]`: the next (8,96) is answered with iRet N
+        private string m_refuseText;
 
         public static GameServer Start(int port = 0)
         {
@@ -51,7 +53,7 @@ namespace GameServerStandIn
             AddAccount("test", "123456", "测试玩家");
             Rooms.Add(new Room { ServerId = 101, Name = "新手场", LevelFlag = 0x08, Users = 12 });
             Rooms.Add(new Room { ServerId = 102, Name = "初级场", LevelFlag = 0x10, Users = 30 });
-            Rooms.Add(new Room { ServerId = 103, Name = "中级场", LevelFlag = 0x20, Users = 8 });
+            Rooms.Add(new Room { ServerId = 103, Name = "中级场", LevelFlag = 0x20, Users = 8, LowLimit = 20000 });
             Rooms.Add(new Room { ServerId = 104, Name = "高级场", LevelFlag = 0x40, Users = 3 });
 
             On(2, 4, null, (c, r) => ProxyRet(c));
@@ -100,6 +102,7 @@ namespace GameServerStandIn
             Commands["accounts"] = a => string.Join(" ", Accounts.Values.Select(x => x.Name + ":" + x.UserId));
             Commands["adduser"] = a => AddAccount(a[1], a[2], a.Length > 3 ? a[3] : a[1]).UserId.ToString();
             Commands["received"] = a => { lock (Received) return string.Join(" ", Received.Select(x => x.Main + "," + x.Sub)); };
+            Commands["refuse"] = a => { m_refuse = a[1] == "off" ? 0 : int.Parse(a[1]); m_refuseText = string.Join(" ", a.Skip(2)); return m_refuse == 0 ? "entering rooms" : "refusing the next room entry: " + m_refuse; };
             Commands["drop"] = a => { foreach (Client c in ClientList()) c.Socket.Shutdown(SocketShutdown.Both); return "dropped"; };
         }
 
@@ -257,13 +260,15 @@ namespace GameServerStandIn
                 + " dwBeginExperience dwThisExperience dwCurrExperience dwDegreeID iCharms bySerialNumberJY byBFSessionID iReliveTime eBankMoney eGold eBankGold");
         }
 
-        /// <summary> (3,33) always (the login step waits for it), and on success (3,79) and (3,142). </summary>
+        /// <summary> (3,33) always (the login step waits for it), and on success (3,79), (3,142) and (3,130). </summary>
         private void SendServerList(Client c, bool full)
         {
             var list = new WPServer_ServerListRet();
             var ex = new WPServer_ServerListEXRet();
+            var limits = new WPServer_ScoreLimit();
             int n = full ? Math.Min(12, Rooms.Count) : 0;
             list.count = ex.bSize = (byte)n;
+            limits.wUserNum = (ushort)n;
             for (int i = 0; i < n; i++)
             {
                 Room r = Rooms[i];
@@ -272,11 +277,13 @@ namespace GameServerStandIn
                 Wire.Write(node, "dwIP dwPort wUsers wMaxUsers wFlagId wActID wGameID strName").CopyTo(list.listInfo, i * ServerNode._SIZE);
                 var nodeEx = new ServerNodeEX { wServerID = r.ServerId, byLevelFlag = r.LevelFlag };
                 Wire.Write(nodeEx, "wServerID byLevelFlag byUserData dwUserData0 nnRuleId bBoxSn bUserData22 wUserData23").CopyTo(Wire.Bytes(ex, "listInfo"), i * ServerNodeEX._SIZE);
+                Wire.Write(new ST_GameScoreLimit { serverID = r.ServerId, iLowLimit = r.LowLimit, iHighLimit = int.MaxValue }, "serverID iLowLimit iHighLimit").CopyTo(limits.listInfo, i * ST_GameScoreLimit._SIZE);
             }
             Send(c, list, "count listInfo");
             if (!full) return;
             Send(c, ex, "bSize listInfo");
             GsUsers(c);
+            Send(c, limits, "wUserNum listInfo");
         }
 
         private void GsUsers(Client c)
@@ -333,7 +340,7 @@ namespace GameServerStandIn
         {
             var req = (WPServer_EnterRoomReq)r;
             Room room = Rooms.FirstOrDefault(x => x.ServerId == req.serverID);
-            var resp = new WPServer_EnterRoomResp { iRet = room == null || c.Account == null ? 1 : 0, userID = req.userID };
+            var resp = new WPServer_EnterRoomResp { iRet = m_refuse != 0 ? m_refuse : room == null || c.Account == null ? 1 : 0, userID = req.userID };
             if (resp.iRet == 0)
             {
                 c.Room = room;
@@ -346,7 +353,8 @@ namespace GameServerStandIn
                 resp.bSex = c.Account.Sex;
                 Wire.SetStr(resp, "strName", c.Account.NickName);
             }
-            Wire.SetStr(resp, "strRetInfo", resp.iRet == 0 ? "进入房间成功" : "房间不存在!");
+            Wire.SetStr(resp, "strRetInfo", resp.iRet == 0 ? "进入房间成功" : m_refuse != 0 ? m_refuseText : "房间不存在!");
+            m_refuse = 0;
             Send(c, resp, "iRet userID strMoneyName sReadyTimeOut bPopMatchMsg iTableGameFee iconfig1 iconfig2 iconfig3 iconfig4 iconfig5 iconfig6"
                 + " iconfig7 iconfig8 iScore eMoney dwRight iTotal iWin iLose bRunAway Cut iMinScore wDifScore bHasBankPsw bMaxCut bMaxRunAway"
                 + " eBankValue i64Honour iRoomRole bCutReturn bRoomType bState roomID roomStation bSex strName strRetInfo iSvrID_InOtherGS"

@@ -7,6 +7,7 @@ namespace GameServerStandIn
         public string Name;
         public byte LevelFlag; // 0x08 novice, 0x10 normal, 0x20 advanced, 0x40 master
         public ushort Users;
+        public int LowLimit; // (3,130): the money a user needs to enter
         public byte NextTable = 1;
     }
 }

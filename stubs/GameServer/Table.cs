@@ -17,6 +17,10 @@ namespace GameServerStandIn
         private const string ComeInFields = "_userID roomID roomStation bSex bRunAway bCut Money iScore dwWinNum dwLoseNum dwTotalNum strNickName i64Honour"
             + " iPlayerStatus iUserData1 iUserData2 iUserData3";
 
+        // the client's requests by id (MsgFactory knows only what the server sends)
+        private static readonly Dictionary<uint, Type> Requests = typeof(MsgBase).Assembly.GetTypes()
+            .Where(t => t.IsSubclassOf(typeof(MsgBase)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+            .GroupBy(t => ((MsgBase)Activator.CreateInstance(t)).MsgId).ToDictionary(g => g.Key, g => g.First());
         private readonly GameServer m_Srv;
         private readonly Random m_Rnd = new Random();
         private Client m_User;
@@ -44,7 +48,8 @@ namespace GameServerStandIn
 
         private void OnGame(Client c, byte[] body)
         {
-            MsgBase m = MsgFactory.CreateMsgById(BitConverter.ToUInt32(body, 4));
+            Type t;
+            MsgBase m = Requests.TryGetValue(BitConverter.ToUInt32(body, 4), out t) ? (MsgBase)Activator.CreateInstance(t) : null;
             if (m == null || !m.UnPack(body, 8)) return;
             lock (Received) Received.Add(m);
             lock (this)
@@ -61,7 +66,7 @@ namespace GameServerStandIn
         private void Later(int ms, Action a)
         {
             System.Threading.Timer t = null;
-            t = new System.Threading.Timer(_ => { lock (this) a(); t.Dispose(); }, null, ms, System.Threading.Timeout.Infinite);
+            t = new System.Threading.Timer(_ => { try { lock (this) a(); } catch (Exception) { } t.Dispose(); }, null, ms, System.Threading.Timeout.Infinite);
         }
 
         private void Send(MsgBase m)
@@ -76,6 +81,8 @@ namespace GameServerStandIn
         {
             m_User = c;
             m_Self = c.Chair - 1;
+            m_Offer = 0;
+            m_Waiting = false;
             for (int i = 0; i < 4; i++)
             {
                 bool me = i == m_Self;
@@ -187,16 +194,18 @@ namespace GameServerStandIn
             if (!m_Waiting) return;
             m_Scores[m_Self] += 6;
             m_Scores[m_LastFrom] -= 6;
-            Send(new MsgUserHu { EndType = 0, HuRstList = Results(m_LastCard), CardHand = Hands(), CardPiles = Piles() });
+            Send(new MsgUserHu { EndType = 0, HuRstList = Results(m_LastCard, true), CardHand = Hands(), CardPiles = Piles() });
             Resume();
         }
 
-        private MjBaseResult[] Results(MjUICardType huCard)
+        // a hu (0x500001) carries the gang and hu fan of each seat, the settlement (0x310011) the score lines
+        private MjBaseResult[] Results(MjUICardType huCard, bool hu = false)
         {
+            int[] fan = m_Scores.Select(x => x > 0 ? 1 : 0).ToArray();
             return Enumerable.Range(0, 4).Select(i => new MjBaseResult
             {
                 Score = m_Scores[i], RealScore = m_Scores[i], HuType = m_Scores[i] > 0 ? HuTypes.BASE : HuTypes.NULL, HuCard = m_Scores[i] > 0 ? huCard : MjUICardType.NULL,
-                ExtendDefine = new MjBaseResult.ExtendDefineInfo { TotalScore = m_Scores[i], LoseScore = Math.Min(0, m_Scores[i]), HuList = new MjHuBaseData[0] }
+                ExtendDefine = hu ? new MjBaseResult.ExtendDefineInfo { GangFan = new int[4], HuFan = fan } : new MjBaseResult.ExtendDefineInfo { TotalScore = m_Scores[i], LoseScore = Math.Min(0, m_Scores[i]), HuList = new MjHuBaseData[0] }
             }).ToArray();
         }
 

@@ -72,18 +72,24 @@ namespace Game.Tests
         [Fact]
         public void RoomListShowsBaseScoresAndLocksRoomsAboveTheMoney()
         {
-            string output = Host(NewData(), Login("test", "123456").Concat(new[] { "show server_info1", "show server_info2", "show server_item1" }).ToArray());
+            string output = Host(NewData(), Login("test", "123456").Concat(new[] { "show server_info1", "show server_info2", "show server_item1", "show server_item2", "show server_item3" }).ToArray());
             Assert.Contains("server_info1 label=\"" + Web.BaseScores[0] + "\"", output);
             Assert.Contains("server_info2 label=\"" + Web.BaseScores[1] + "\"", output);
-            Assert.DoesNotContain("room_lock", output);
+            // only the third room's (3,130) limit (20000) is above the test account's 10000
+            Assert.Contains("server_item3 [ClickRoom]\n  room_lock(Clone)\n    lock_bg sprite=suo3", output);
+            Assert.Single(output.Split('\n'), l => l.Contains("room_lock"));
         }
 
         [Fact]
         public void EnteringARoomShowsTheLoadingAndOpensTheGame()
         {
-            string output = Host(NewData(), Login("test", "123456").Concat(new[] { "click server_item1", "show server_item1", "wait 3", "scene" }).ToArray());
+            Assert.StartsWith("refusing", Srv.Command("refuse 5 房间人数已满")); // the first try is refused: dialog, still in the hall
+            string output = Host(NewData(), Login("test", "123456").Concat(new[] { "click server_item1", "wait 3", "scene", "show Dialog", "show server_item1", "click Dialog/btn_ok",
+                "click server_item1", "show server_item1", "wait 3", "scene" }).ToArray());
+            Assert.Contains("Label label=\"进入房间失败 房间人数已满\"", output);
+            Assert.Contains("server_item1 [ClickRoom]\nclicked Dialog/btn_ok", output); // the loading is gone
             Assert.Contains("loading(Clone)", output);
-            Assert.Equal(new[] { "RoomChoose", "gaming" }, Scenes(output));
+            Assert.Equal(new[] { "RoomChoose", "RoomChoose", "gaming" }, Scenes(output));
             lock (Srv.Received) Assert.Contains(Srv.Received, r => r.Main == 8 && r.Sub == 96);
         }
     }

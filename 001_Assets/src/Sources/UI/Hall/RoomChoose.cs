@@ -573,6 +573,7 @@ public class RoomChoose : MonoBehaviour {
 			}
 			else{
 				ClickRoom.StopAnimationOnly();
+				ClickRoom.showeComeInRoomError( enterRoomResp.RetInfo, null );
 			}
 	}
 
