@@ -128,7 +128,9 @@ namespace Host
         void Execute(string line)
         {
             if (line == "" || line.StartsWith("#")) return;
-            var words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            // a PATH that holds a space ("UI Root/...") is written in double quotes
+            var m = System.Text.RegularExpressions.Regex.Match(line.Trim(), "^(\\S+)(?:\\s+(\"[^\"]*\"|\\S+))?(?:\\s+(.*))?$");
+            var words = new[] { m.Groups[1].Value, m.Groups[2].Value.Trim('"'), m.Groups[3].Value }.Where(w => w != "").ToArray();
             string arg(int i) => words.Length > i ? words[i] : null;
             switch (words[0])
             {
@@ -154,7 +156,7 @@ namespace Host
                     Pump(double.Parse(arg(1), System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "show":
-                    foreach (var g in words.Length > 1 ? new[] { Find(line.Substring(5).Trim()) } : Player.Roots().ToArray())
+                    foreach (var g in words.Length > 1 ? new[] { Find(line.Substring(5).Trim().Trim('"')) } : Player.Roots().ToArray())
                         Show(g.transform, 0);
                     break;
                 case "server":

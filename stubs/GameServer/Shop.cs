@@ -102,9 +102,9 @@ namespace GameServerStandIn
         }
 
         /// <summary> The gem catalogue (pay.example/pay/chargeinfo.aspx): gems for real money, paid through the billing stand-in. </summary>
-        public string Page(System.Net.HttpListenerRequest req)
+        public string Page(string path)
         {
-            if (!req.Url.AbsolutePath.EndsWith("/chargeinfo.aspx")) return null;
+            if (!path.EndsWith("/chargeinfo.aspx")) return null;
             return "<charge codepayid=\"3\"><item itemid=\"1\" name=\"60宝石\" price=\"6\" hot=\"0\" picpass=\"\" rate=\"10\" count=\"60\" expand=\"\"/>"
                 + "<item itemid=\"2\" name=\"300宝石\" price=\"30\" hot=\"1\" picpass=\"\" rate=\"10\" count=\"300\" expand=\"\"/></charge>";
         }

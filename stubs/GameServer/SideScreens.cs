@@ -35,7 +35,7 @@ namespace GameServerStandIn
                 foreach (Client c in game.ClientList().Where(x => x.Account != null)) SendNotices(c);
                 return "notice " + Notices.Count;
             };
-            game.Commands["broadcast"] = a => Broadcast((byte)Array.IndexOf(new[] { "system", "user", "horn" }, a[1]), string.Join(" ", a.Skip(2)), 0);
+            game.Commands["broadcast"] = a => Broadcast((byte)Array.IndexOf(new[] { "system", "horn", "user" }, a[1]), string.Join(" ", a.Skip(2)), 0);
             game.Commands["realname"] = a => string.Join(" ", RealNames.Select(x => x.Key + ":" + x.Value));
             game.Commands["feedback"] = a => string.Join("\n", Feedback);
         }
@@ -124,7 +124,7 @@ namespace GameServerStandIn
             }
         }
 
-        /// <summary> (3,107) to every logged-in client; type 0 system, 1 to one user, 2 horn. </summary>
+        /// <summary> (3,107) to every logged-in client; type 0 system, 1 horn, 2 to one user. </summary>
         public string Broadcast(byte type, string text, uint from)
         {
             var msg = Wire.With(new WPServer_BroadcastEX_Msg(), "byChatType", type, "iTime", (int)Utils.NowSeconds, "iUserData0", (int)from, "strInfo", text);
@@ -143,16 +143,15 @@ namespace GameServerStandIn
             if (n <= 0) return;
             Bag.Update(m_game, c, w, id);
             Chats.Add(text);
-            Broadcast(2, c.Account.NickName + ": " + text, c.Account.UserId);
+            Broadcast(1, c.Account.NickName + ": " + text, c.Account.UserId);
         }
 
         /// <summary> The web pages of the side screens, or null: feedback (answers "1|" when it has a question) and web messages. </summary>
-        public string Page(HttpListenerRequest req)
+        public string Page(Uri url, string body)
         {
-            string path = req.Url.AbsolutePath;
+            string path = url.AbsolutePath;
             if (path.EndsWith("/feedback.aspx"))
             {
-                string body = new StreamReader(req.InputStream).ReadToEnd();
                 var q = body.Split('&').Select(p => p.Split('=')).ToDictionary(p => p[0], p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "");
                 if (!q.ContainsKey("question") || q["question"].Trim() == "") return "0|empty";
                 lock (Feedback) Feedback.Add(q["question"]);
@@ -160,7 +159,7 @@ namespace GameServerStandIn
             }
             if (path.EndsWith("/getMessageInfo.aspx"))
             {
-                var sb = new System.Text.StringBuilder("<messages gameid=\"" + req.QueryString["gameid"] + "\">");
+                var sb = new System.Text.StringBuilder("<messages gameid=\"" + System.Web.HttpUtility.ParseQueryString(url.Query)["gameid"] + "\">");
                 for (int i = 0; i < Notices.Count; i++)
                     sb.AppendFormat("<message ChatID=\"{0}\" ChatTitle=\"{1}\" ChatBody=\"{2}\" ChatColor=\"ffffff\" StartDate=\"{3:yyyy-MM-dd}\"/>",
                         i + 1, WebUtility.HtmlEncode(Notices[i].Title), WebUtility.HtmlEncode(Notices[i].Body), DateTime.Now);

@@ -45,8 +45,12 @@ namespace GameServerStandIn
                 {
                     string[] request = (reader.ReadLine() ?? "").Split(' ');
                     string line;
-                    while (!string.IsNullOrEmpty(line = reader.ReadLine())) { }
-                    string page = request.Length > 1 ? Page(new Uri("http://x" + request[1]).AbsolutePath) : null;
+                    int len = 0;
+                    while (!string.IsNullOrEmpty(line = reader.ReadLine())) if (line.StartsWith("Content-Length:", StringComparison.OrdinalIgnoreCase)) len = int.Parse(line.Substring(15));
+                    var buf = new char[len];
+                    for (int n = 0, r = 1; n < len && r > 0; n += r) r = reader.Read(buf, n, len - n);
+                    Uri uri = request.Length > 1 ? new Uri("http://x" + request[1]) : null;
+                    string page = uri != null ? Page(uri.AbsolutePath) ?? m_game.Side.Page(uri, new string(buf)) : null;
                     byte[] body = Encoding.UTF8.GetBytes(page ?? "not found");
                     byte[] head = Encoding.ASCII.GetBytes(string.Format("HTTP/1.1 {0}\r\nContent-Type: text/xml; charset=utf-8\r\nContent-Length: {1}\r\nConnection: close\r\n\r\n",
                         page == null ? "404 Not Found" : "200 OK", body.Length));
@@ -69,7 +73,7 @@ namespace GameServerStandIn
                 }
                 return sb.Append("</config>").ToString();
             }
-            return null;
+            return m_game.Shop.Page(path);
         }
     }
 }
