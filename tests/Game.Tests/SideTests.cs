@@ -1,0 +1,220 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameServerStandIn;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // The hall's side screens (user centre, password, real name, account switch, messages, horn, help, bag), driven through the host.
+    public class SideTests
+    {
+        static readonly GameServer Srv = Server();
+        static readonly WebServer Web = WebServer.Start(Srv);
+        static GameServer Server() { ServerLink.Resolve(null); return ServerLink.Server; }
+
+        // Logs `user` in (made on the server when new) and waits for the hall.
+        static HostApp Hall(string user, string psw = "123456")
+        {
+            if (!Srv.Accounts.ContainsKey(user)) Srv.AddAccount(user, psw, user + "昵称");
+            var app = HostApp.Start(new HostSettings { Data = Path.Combine(Path.GetTempPath(), "side-tests-" + Guid.NewGuid().ToString("N")), Web = Web.Url });
+            app.Run("wait 0.2");
+            app.Run("type Login/input_name " + user);
+            app.Run("type Login/input_password " + psw);
+            app.Run("click Login/btn_login");
+            WaitFor(app, "RoomChoose", "uid [ChangeUID]");
+            return app;
+        }
+
+        static string WaitFor(HostApp app, string scene, params string[] texts)
+        {
+            string shown = "";
+            for (int i = 0; i < 60; i++)
+            {
+                app.Pump(0.2);
+                if (Application.loadedLevelName == scene && texts.All((shown = app.Run("show")).Contains)) return shown;
+            }
+            throw new TimeoutException("scene " + Application.loadedLevelName + " never showed " + string.Join(", ", texts) + ":\n" + shown);
+        }
+
+        // Runs `send`/`type` commands (Ui for paths under "UI Root": the host's commands split at blanks), then returns the dialog's text and closes it.
+        static string Dialog(HostApp app, params object[] commands)
+        {
+            foreach (object c in commands) if (c is Action a) a(); else app.Run((string)c);
+            string text = WaitFor(app, Application.loadedLevelName, "Dialog");
+            app.Run("click Dialog/btn_ok");
+            app.Run("wait 0.1");
+            return text;
+        }
+
+        static Action Ui(string command, string path, string arg = null) => () =>
+        {
+            GameObject g = HostApp.Find(path);
+            if (command == "type") { var i = g.GetComponent<UIInput>(); i.value = arg; i.Submit(); } else g.SendMessage(arg);
+        };
+
+        [Fact]
+        public void UserCentreShowsTheUserAndSavesANewNickname()
+        {
+            using (HostApp app = Hall("side_uc"))
+            {
+                app.Run("click btn_info");
+                WaitFor(app, "UserCenter", "Label_money label=\"10000\"", "input=\"side_uc昵称\"", "Label_win_rate label=\"0%\"");
+                const string nick = "type UserCenter/info_Panel/Panel_nickname/Input ";
+                Assert.Contains("昵称不能为空", Dialog(app, nick, "send UserCenter ModifyData"));
+                Assert.Contains("昵称长度为4-24个字符", Dialog(app, nick + "abcdefghijklmnopqrstuvwxyz", "send UserCenter ModifyData"));
+                app.Run(nick + "新的昵称");
+                app.Run("send UserCenter ModifyData");
+                WaitFor(app, "UserCenter", "资料修改成功");
+                Assert.Equal("新的昵称", Srv.Accounts["side_uc"].NickName);
+            }
+        }
+
+        [Fact]
+        public void PasswordRulesAreCheckedAndTheNewPasswordLogsIn()
+        {
+            using (HostApp app = Hall("side_pw"))
+            {
+                app.Run("click btn_info");
+                WaitFor(app, "UserCenter");
+                app.Run("send UserCenter DoModifyPW");
+                WaitFor(app, "ModifyPwd", "ModifyPanel");
+                app.Run("type ModifyPwd/OldPw_Input 123456");
+                const string pw = "type ModifyPwd/NewPw_Input ", go = "send ModifyPwd DoModify";
+                Assert.Contains("密码长度为6-16位", Dialog(app, pw + "12", go));
+                Assert.Contains("密码不能与用户名相同", Dialog(app, pw + "side_pw", go));
+                Assert.Contains("密码不能包含中文", Dialog(app, pw + "密码密码密码", go));
+                Assert.Contains("密码不能包含空格", Dialog(app, pw + "abc 1234", go));
+                Assert.Contains("新密码不能与原密码相同", Dialog(app, pw + "123456", go));
+                app.Run(pw + "654321");
+                app.Run(go);
+                WaitFor(app, "ModifyPwd", "资料修改成功");
+                app.Run("click Dialog/btn_ok"); // the wait dialog, under the result's
+                app.Run("click Dialog/btn_ok");
+                WaitFor(app, "UserCenter");
+                Assert.Equal("654321", Srv.Accounts["side_pw"].Password);
+            }
+            using (HostApp app = Hall("side_pw", "654321")) Assert.Equal("RoomChoose", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void RealNameChecksEachFieldAndSubmits()
+        {
+            using (HostApp app = Hall("side_rn"))
+            {
+                UICamera.current = UICamera.list[0];
+                AuthenticationDialog.Show();
+                const string view = "UI Root/Camera/Authentication(Clone)";
+                Ui("type", view + "/NameInputField", "张三")();
+                Ui("send", view, "OnEndEditName")();
+                string mark = app.Run("show " + view + "/Name");
+                Assert.True(mark.Contains("True") && !mark.Contains("False"), mark);
+                foreach (var (id, toast) in new[] { ("110105194912310021", "身份证认证失败"), ("110105202001010023", "您未成年"), ("1101051949", "身份证认证失败") })
+                {
+                    Ui("type", view + "/IdentificationInputField", id)();
+                    Ui("send", view, "OnEndEditIdentification")();
+                    Assert.Contains(toast, app.Run("show Toast"));
+                    app.Run("wait 2.1");
+                }
+                Ui("send", view, "OnAuthentication")();
+                Assert.Contains("认证失败", app.Run("show Toast"));
+                Ui("type", view + "/IdentificationInputField", "11010519491231002X")();
+                Ui("send", view, "OnEndEditIdentification")();
+                Ui("send", view, "OnAuthentication")();
+                WaitFor(app, "RoomChoose", "您已实名认证成功");
+                Assert.Equal("张三|11010519491231002X", Srv.Side.RealNames[Srv.Accounts["side_rn"].UserId]);
+            }
+        }
+
+        [Fact]
+        public void SwitchingAccountDisconnectsAndShowsTheLoginScreenWithoutPassword()
+        {
+            using (HostApp app = Hall("side_sw"))
+            {
+                app.Run("send uid OnClickChangeUID");
+                string shown = WaitFor(app, "Start", "input_password");
+                Assert.Contains("input_password input=\"\"", shown);
+                app.Run("wait 1");
+                Assert.Equal("Start", Application.loadedLevelName);
+                Assert.DoesNotContain(Srv.ClientList(), c => c.Account?.Name == "side_sw");
+            }
+        }
+
+        [Fact]
+        public void NoticesAndBroadcastsReachTheHallAndTheMessageScene()
+        {
+            MessageHandler.HasRequestedAnnounce = false; // asked once a process: the host runs its apps in one
+            using (HostApp app = Hall("side_msg"))
+            {
+                Assert.Contains("欢迎来到血流成河!", WaitFor(app, "RoomChoose", "announce_dialog"));
+                Srv.Command("broadcast system 系统维护通知");
+                WaitFor(app, "RoomChoose", "Label_content label=\"系统维护通知\"");
+                Srv.Command("broadcast user 个人消息一");
+                WaitFor(app, "RoomChoose", "number label=\"");
+                Application.LoadLevel("Message");
+                Assert.Contains("个人消息一", WaitFor(app, "Message", "个人消息一"));
+                app.Run("click Messages/Top/tab/announce");
+                Assert.Contains("sprite=announce_up", app.Run("show Messages/Top/tab"));
+            }
+        }
+
+        [Fact]
+        public void HornChatNeedsATrumpetAndComesBackAsABroadcast()
+        {
+            using (HostApp app = Hall("side_horn"))
+                Assert.Contains("您还没有“喇叭”道具", Dialog(app, "send msg_bar CallMsg"));
+            Srv.Shop.Of("side_horn").Items[(int)Eldeto.Common.ENUM_PROPS_ID.BUGLE] = 1;
+            using (HostApp app = Hall("side_horn"))
+            {
+                app.Run("wait 1");
+                app.Run("send msg_bar CallMsg");
+                Assert.DoesNotContain("Dialog", app.Run("show"));
+                app.Run("type chat_dialog/mUIInput 大家好");
+                app.Run("send chat_dialog SendChatContent");
+                WaitFor(app, "RoomChoose", "Label_content label=\"side_horn昵称: 大家好\"");
+                Assert.Equal(0, Srv.Shop.Of("side_horn").Items[(int)Eldeto.Common.ENUM_PROPS_ID.BUGLE]);
+            }
+        }
+
+        [Fact]
+        public void HelpShowsRulesAndTabsAndPostsFeedback()
+        {
+            using (HostApp app = Hall("side_help"))
+            {
+                app.Run("click btn_help");
+                WaitFor(app, "Help", "gameRule label=\"");
+                app.Run("click PageCtrl/tab_feedback");
+                string shown = app.Run("show Help");
+                Assert.Contains("feedback", shown);
+                Assert.DoesNotContain("  rule", shown);
+                Assert.Contains("内容为空", Dialog(app, "type Help/m_advice ", "click Help"));
+                app.Run("type Help/m_advice 很好玩");
+                app.Run("send Help/m_advice OnInput");
+                Assert.Contains("还可以输入 497 字", app.Run("show Help/m_advice"));
+                app.Run("click Help");
+                WaitFor(app, "Help", "您的意见已提交,谢谢!");
+                Assert.Contains("很好玩", Srv.Side.Feedback);
+            }
+        }
+
+        [Fact]
+        public void BagListsPropsAndTheExchangeFormChecksItsFields()
+        {
+            using (HostApp app = Hall("side_bag"))
+            {
+                WaitFor(app, "RoomChoose", "des label=\"复活卡\"");
+                UIMyBagExchange.Show(7, 2);
+                const string form = "UI Root/Camera/ExchangeGoods(Clone)";
+                Assert.Contains("11位手机号码", Dialog(app, Ui("type", form + "/InputTel", "1380000"), Ui("send", form, "EventClickSubmit")));
+                Assert.Contains("收货人姓名", Dialog(app, Ui("type", form + "/InputTel", "13800000000"), Ui("type", form + "/InputName", "张"), Ui("send", form, "EventClickSubmit")));
+                Assert.Contains("收货地址", Dialog(app, Ui("type", form + "/InputName", "张三"), Ui("type", form + "/InputAddress", "北京"), Ui("send", form, "EventClickSubmit")));
+                Ui("type", form + "/InputAddress", "北京市海淀区中关村")();
+                Ui("send", form, "EventClickSubmit")();
+                app.Run("wait 0.5");
+                lock (Srv.Received) Assert.Contains(Srv.Received, r => r.Main == 3 && r.Sub == 194);
+            }
+        }
+    }
+}
