@@ -16,9 +16,13 @@ namespace Host
             new[] { "Connecting", "Connecting: ClickLoginBtn" },
             new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController", "server_item1: ClickRoom", "server_item2: ClickRoom", "server_item3: ClickRoom",
                 "msg_bar: MessageShow mLabelContent=@msg_bar/Label_content", "chat_dialog: ChatToAll", "btn_help: HelpButton", "btn_info: ModifyInfo", "uid: ChangeUID",
-                "MyBag: UIMyBag", "MyBag/tab2_use: UIMyBagTabSwitch UIBag=@MyBag" },
-            new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick", "PanelRoot: MJPUIPanel, GameButtonMessager", "TopBar: TopBar",
-                "TopBar/button_leave: UIButtonMessage target=@TopBar functionName=LeaveClick" },
+                "MyBag: UIMyBag", "MyBag/tab2_use: UIMyBagTabSwitch UIBag=@MyBag",
+                "btn_shop: BtnEvents tag=btn_shop", "btn_task: BtnEvents tag=btn_task", "btn_msg: BtnEvents tag=btn_msg", "btn_prop: BtnEvents tag=btn_prop",
+                "btn_daydo: BtnEvents tag=btn_daydo", "btn_activity: BtnEvents tag=btn_activity", "btn_ranklist: BtnEvents tag=btn_ranklist", "btn_entity: BtnEvents tag=btn_entity" },
+            new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick",
+                "GameTimeBox: RewardsModule, RewardsGameTimeHandler Module=@GameTimeBox", "GameTimeBox/BoxSprite: UISprite, UIButtonMessage target=@GameTimeBox functionName=OnBoxClick", "PanelRoot: MJPUIPanel, GameButtonMessager", "TopBar: TopBar",
+                "TopBar/button_leave: UIButtonMessage target=@TopBar functionName=LeaveClick",
+                "TopBar/button_set: UIButtonMessage target=@TopBar functionName=SetClick" },
             new[] { "UserCenter", "UserCenter/top_level/Label_top_level: UILabel text=番", "UserCenter: Register, RegisterGameInfo", "UserCenter/btn_back: RegisterBack" },
             new[] { "ModifyPwd", "ModifyPwd: ModifyPW" },
             new[] { "Message", "Messages: WebMessageManager, MessageUI mSystemItem=@Messages/system/system_panel/item mAnnouceItem=@Messages/announce/announce_panel/item", "Messages/Top/tab/system: UISprite, UIButtonMessage target=@Messages functionName=OnTabClick",
@@ -69,6 +73,9 @@ namespace Host
             { "Match/Prefabs/WaitingGradeSuccess", "WaitingGradeSuccess" }, { "Match/Prefabs/WaitingGradeWait", "WaitingGradeWait" }, { "Match/Prefabs/WaitingCombineDesk", "WaitingCombineDesk" },
             { "Match/Prefabs/WaitingBackLife", "WaitingBackLife" }, { "Match/Prefabs/WaitingFail", "WaitingFail" }, { "Match/Prefabs/MatchSubRoomPanel", "MatchSubRoomPanel" },
             { "Match/Prefabs/TabsControl", "tab_room: UISprite spriteName=tab_room; tab_match: UISprite spriteName=tab_match; HallTabs TabList=@tab_room|@tab_match PanelList=|" }, { "Prefabs/chat_dialog", "ChatToAll" },
+            { "Prefabs/Setting", "music: UIToggle, UIButtonMessage target=@ functionName=OnMusic; bg_music: UIToggle, UIButtonMessage target=@ functionName=OnBgMusic;"
+                + " effect: UIToggle, UIButtonMessage target=@ functionName=OnEffect; radio1: UIToggle group=1, UIButtonMessage target=@ functionName=OnRadio1;"
+                + " radio2: UIToggle group=1, UIButtonMessage target=@ functionName=OnRadio2; Setting ObjMusic=@music ObjBgMusic=@bg_music ObjEffect=@effect ObjRadio1=@radio1 ObjRadio2=@radio2" },
             { "Prefabs/Authentication", "Name: ShowGroup Chars=True|False go=@Name/True|@Name/False; Id: ShowGroup Chars=True|False go=@Id/True|@Id/False;"
                 + " AuthenticationView NameValidState=@Name IdentificationValidState=@Id" },
             { "Prefabs/ExchangeTel", "UIMyBagExchange InputName= InputAddress=" }, { "Prefabs/ExchangeGoods", "UIMyBagExchange" },

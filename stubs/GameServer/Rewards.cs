@@ -12,7 +12,7 @@ namespace GameServerStandIn
     public class Rewards
     {
         public class Prize { public long Id; public byte Type; public int Coins; public string Name, Desc; public bool Taken; public string Tel = "", Address = ""; }
-        public class State { public readonly List<Prize> Prizes = new List<Prize>(); public int Day = 3; public bool LoginTaken, VipTaken, BoxOpen; }
+        public class State { public readonly List<Prize> Prizes = new List<Prize>(); public int Day = 3; public bool LoginTaken, VipTaken, BoxOpen; public DateTime BoxEnd = DateTime.Now.AddSeconds(60); }
 
         public static readonly int[] LoginCoins = { 500, 800, 1000, 1500, 2000, 3000, 5000 };
         public const int VipCoins = 2000, BoxCoins = 300;
@@ -108,7 +108,7 @@ namespace GameServerStandIn
             State s = Of(Uid(c));
             int num = 0, res = 0;
             if (category == (int)PRISE_CATEGORY.DAILY) { if (s.LoginTaken) res = -4; else { s.LoginTaken = true; num = LoginCoins[s.Day - 1]; } }
-            else if (category == (int)PRISE_CATEGORY.WEALTHBOX) { if (!s.BoxOpen) res = -6; else { s.BoxOpen = false; num = BoxCoins; } }
+            else if (category == (int)PRISE_CATEGORY.WEALTHBOX) { if (!s.BoxOpen) res = -6; else { s.BoxOpen = false; s.BoxEnd = DateTime.Now.AddSeconds(m_BoxLeft); num = BoxCoins; } }
             else res = -1;
             if (res == 0) AddMoney(c, num);
             m_Srv.Send(c, Wire.With(new WPServer_FetchPriseResp(), "dwUserID", Uid(c), "lAskID", AskId(c), "iCategory", category, "iPriseType", (int)EM_MONEY_TYPE.COIN,
@@ -131,8 +131,10 @@ namespace GameServerStandIn
         private void Box(Client c)
         {
             State s = Of(Uid(c));
+            int left = Math.Max(0, (int)Math.Ceiling((s.BoxEnd - DateTime.Now).TotalSeconds));
+            s.BoxOpen |= left == 0;
             m_Srv.Send(c, Wire.With(new WPServer_WealthBoxResp(), "dwUserID", Uid(c), "lAskID", AskId(c), "iCategory", (int)PRISE_CATEGORY.WEALTHBOX,
-                "iPriseType", (int)EM_MONEY_TYPE.COIN, "iPriseNum", BoxCoins, "iTimeRemain", s.BoxOpen ? 0 : m_BoxLeft), "dwUserID lAskID iCategory iPriseType iPriseNum iTimeRemain");
+                "iPriseType", (int)EM_MONEY_TYPE.COIN, "iPriseNum", BoxCoins, "iTimeRemain", s.BoxOpen ? 0 : left), "dwUserID lAskID iCategory iPriseType iPriseNum iTimeRemain");
         }
 
         private int m_BoxLeft = 60;
@@ -148,6 +150,7 @@ namespace GameServerStandIn
                 case "box":
                     m_BoxLeft = int.Parse(a[3]);
                     s.BoxOpen = m_BoxLeft <= 0;
+                    s.BoxEnd = DateTime.Now.AddSeconds(m_BoxLeft);
                     m_Srv.Send(c, Wire.With(new WPServer_GameBegin_Resp(), "iTimeLeft", m_BoxLeft, "dwServerID", 101u, "wRoomID", (ushort)1, "dwUserID", Uid(c)), "wGameID wRoomID dwServerID dwUserID iTimeLeft");
                     Box(c);
                     break;

@@ -29,6 +29,7 @@ namespace GameServerStandIn
         private MjUICardType m_LastCard = MjUICardType.NULL;
         private List<MjUICardType> m_Wall = new List<MjUICardType>();
         private readonly List<MjUICardType>[] m_Hands = new List<MjUICardType>[4];
+        private readonly List<MjUICardType>[] m_Rivers = new List<MjUICardType>[4];
         private readonly int[] m_Scores = new int[4];
         private MjBaseDef m_Offer; // armed grab offer, sent after the next robot discard
         private bool m_Waiting; // an offer is out: the turns wait for the user's answer
@@ -100,7 +101,7 @@ namespace GameServerStandIn
             if (m_User != c) return;
             Send(new MsgUserReady { Idx = (byte)m_Self });
             m_Wall = Enumerable.Range(0, 108).Select(i => (MjUICardType)(i / 36 * 10 + i % 9)).OrderBy(x => m_Rnd.Next()).ToList();
-            for (int i = 0; i < 4; i++) m_Hands[i] = Take(13);
+            for (int i = 0; i < 4; i++) { m_Hands[i] = Take(13); m_Rivers[i] = new List<MjUICardType>(); }
             SitDirection banker = (SitDirection)m_Self;
             Send(new MsgGameBegin2 { Banker = banker });
             Send(new MsgBanker { Banker = banker });
@@ -146,6 +147,7 @@ namespace GameServerStandIn
             m_Hands[seat].Remove(card);
             m_LastFrom = seat;
             m_LastCard = card;
+            m_Rivers[seat].Add(card);
             Send(new MsgMjPlayCard { Turn = (SitDirection)seat, Card = card });
             if (seat != m_Self && m_Offer != 0)
             {
@@ -171,6 +173,7 @@ namespace GameServerStandIn
             if (!m_Waiting) return;
             m_Waiting = false;
             for (int i = 0; i < fromHand; i++) m_Hands[m_Self].Remove(m_LastCard);
+            m_Rivers[m_LastFrom].RemoveAt(m_Rivers[m_LastFrom].Count - 1);
             Send(new MsgMjPlayGrab { OperTurn = (SitDirection)m_Self, DestTurn = (SitDirection)m_LastFrom, OperID = type, OperCard = m_LastCard,
                 OperCardList = Enumerable.Repeat(m_LastCard, fromHand + 1).ToArray() });
             if (type == MjBaseDef.MJ_MAX_USER) Draw(m_Self);
@@ -212,6 +215,29 @@ namespace GameServerStandIn
         private MjUICardList[] Hands() { return m_Hands.Select(h => new MjUICardList(h.ToArray())).ToArray(); }
         private MjPileInfoList[] Piles() { return Enumerable.Range(0, 4).Select(i => new MjPileInfoList(new MjPileInfo[0])).ToArray(); }
 
+        // the tiles that complete a hand of 3n+1 tiles to four sets and a pair (given ones when the command names them)
+        private CanHuCardInfo[] Ting(List<MjUICardType> hand, IEnumerable<MjUICardType> given)
+        {
+            var r = given.Any() ? given : Enumerable.Range(0, 29).Select(t => (MjUICardType)t)
+                .Where(t => Win(hand.Append(t).Aggregate(new int[30], (n, x) => { n[(int)x]++; return n; }), false));
+            return r.Select(t => new CanHuCardInfo { Card = t, CardNum = (byte)m_Wall.Count(x => x == t), Fan = 1 }).ToArray();
+        }
+
+        private static bool Win(int[] n, bool pair)
+        {
+            int i = Array.FindIndex(n, x => x > 0);
+            if (i < 0) return pair;
+            foreach (int[] set in new[] { new[] { i, i }, new[] { i, i, i }, new[] { i, i + 1, i + 2 } })
+            {
+                if (set.Length == 2 && pair || set.Any(k => k >= 30 || n[k] < set.Count(x => x == k))) continue;
+                foreach (int k in set) n[k]--;
+                bool ok = Win(n, pair || set.Length == 2);
+                foreach (int k in set) n[k]++;
+                if (ok) return true;
+            }
+            return false;
+        }
+
         private void Settle()
         {
             m_Turn = -1;
@@ -221,12 +247,17 @@ namespace GameServerStandIn
         }
 
         /// <summary> `table offer peng|gang|hu...` arms a grab offer for the next robot discard; `table dice a b`,
-        /// `table wall n`, `table trust SEAT 0|1`, `table pig 0|1`, `table score n`, `table settle` send that event now. </summary>
+        /// `table wall n`, `table trust SEAT 0|1`, `table pig 0|1`, `table score n`, `table settle` and the others below send
+        /// that event now (SEAT 0-3, CARD the wire id suit*10+value-1; values left out come from the table). </summary>
         private string TableCommand(string[] a)
         {
             lock (this)
             {
                 if (m_User == null) return "no table";
+                Func<int, MjUICardType[]> cards = i => a.Skip(i).Select(x => (MjUICardType)byte.Parse(x)).ToArray();
+                Func<int, int, int> num = (i, d) => a.Length > i && int.TryParse(a[i], out int v) ? v : d;
+                int seat = num(2, m_Self), from = num(3, m_LastFrom < 0 ? seat : m_LastFrom);
+                MjUICardType card = a.Length > 4 && byte.TryParse(a[4], out byte id) ? (MjUICardType)id : m_LastCard;
                 switch (a.Length > 1 ? a[1] : "")
                 {
                     case "offer":
@@ -239,7 +270,44 @@ namespace GameServerStandIn
                     case "pig": Send(new MsgFlowerPig { IsPig = a[2] == "1" }); break;
                     case "score": Send(new MsgBaseScore { Score = uint.Parse(a[2]) }); break;
                     case "settle": m_Wall.Clear(); Settle(); break;
-                    default: return "table: offer dice wall trust pig score settle";
+                    case "oper": // oper peng|gang|hu...: the grab offer on the last discard, now
+                        var flag = a.Skip(2).Aggregate((MjBaseDef)0, (f, w) => f | (w == "peng" ? MjBaseDef.MJ_PLAY_PENG : w == "gang" ? MjBaseDef.MJ_PLAY_GANG_ZHI : w == "hu" ? MjBaseDef.MJ_PLAY_HU : 0));
+                        Send(new MsgMjOperFlag { Flag = flag, PlayedCard = m_LastCard, OperCards = new Dictionary<MjBaseDef, MjUICardList> { { MjBaseDef.MJ_MAX_USER, new MjUICardList(new[] { m_LastCard }) } } });
+                        m_Waiting = true; break;
+                    case "grab": // grab peng|gang|an|hu SEAT [FROM [CARD]]
+                        seat = num(3, m_Self); from = num(4, from); card = a.Length > 5 ? cards(5)[0] : m_LastCard;
+                        var type = a[2] == "peng" ? MjBaseDef.MJ_GRABTYPE_PENG : a[2] == "gang" ? MjBaseDef.MJ_MAX_USER : a[2] == "an" ? MjBaseDef.MJ_GRABTYPE_GANG_AN : MjBaseDef.MJ_GRABTYPE_HU;
+                        Send(new MsgMjPlayGrab { OperTurn = (SitDirection)seat, DestTurn = (SitDirection)from, OperID = type, OperCard = card,
+                            OperCardList = Enumerable.Repeat(card, type == MjBaseDef.MJ_GRABTYPE_PENG ? 3 : type == MjBaseDef.MJ_GRABTYPE_HU ? 1 : 4).ToArray() }); break;
+                    case "ting": Send(new MsgChaTing { TingHuCardList = Ting(m_Hands[m_Self], cards(2)) }); break; // ting [CARD...]
+                    case "tingplay": // tingplay [PLAY HU...]: for each discard its winning tiles
+                        Send(new MsgChaTingWhenPlayCard { TingPlayCardList = (a.Length > 2 ? cards(2).Take(1) : m_Hands[m_Self].Distinct()).Select(c => new TingBaseInfo { CanPlayCard = c,
+                            CanHuCardList = Ting(m_Hands[m_Self].Where((x, k) => k != m_Hands[m_Self].IndexOf(c)).ToList(), cards(3)) }).Where(t => t.CanHuCardList.Length > 0).ToArray() }); break;
+                    case "hu": // hu SEAT [FROM [CARD]]: FROM = SEAT is a self-drawn win
+                        for (int i = 0; i < 4; i++) if (i != seat && (from == seat || from == i)) { m_Scores[i] -= 6; m_Scores[seat] += 6; }
+                        Send(new MsgUserHu { EndType = 0, HuRstList = Results(card, true), CardHand = Hands(), CardPiles = Piles() }); break;
+                    case "hucards": // hucards SEAT [FROM [CARD...]]
+                        Send(new MsgHuCardInfo { Idx = (SitDirection)seat, HuCardList = (a.Length > 4 ? cards(4) : new[] { m_LastCard }).Select(c => new MjHuBaseData { Idx = (SitDirection)from, Fan = 1, Card = c }).ToArray() }); break;
+                    case "check": Send(Wire.With(new MsgCheckHandCards(), "m_Idx", (byte)seat)); break; // check [SEAT]
+                    case "choose": // choose SEAT [C C C]: the seat's three tiles of one suit leave its hand
+                        var three = a.Length > 3 ? cards(3) : m_Hands[seat].GroupBy(x => (int)x / 10).First(g => g.Count() >= 3).Take(3).ToArray();
+                        foreach (var c in three) m_Hands[seat].Remove(c);
+                        Send(new MsgChooseCards { Idx = (SitDirection)seat, ChooseCards = three }); break;
+                    case "changed": // changed [C C C]: the three tiles the user gets (from the wall when not given)
+                        var got = a.Length > 2 ? cards(2) : Take(3).ToArray();
+                        m_Hands[m_Self].AddRange(got);
+                        Send(Wire.With(new MsgShowChangeCard { ChangedCards = got }, "m_Idx", (byte)m_Self)); break;
+                    case "changedice": Send(new MsgDiceChangeCard { Dice1 = byte.Parse(a[2]), Dice2 = byte.Parse(a[3]) }); break;
+                    case "piaolist": Send(new PiaoValuesMsg { PiaoList = a.Skip(2).Select(byte.Parse).ToArray() }); break; // piaolist V...
+                    case "piao": Send(new PlayerPiaoMsg { Idx = (SitDirection)seat, PiaoVal = byte.Parse(a[3]) }); break; // piao SEAT V
+                    case "reconnect": // the snapshot a returning user gets: rivers, hands (others face down), turn, change-three done
+                        Send(new MsgMjExtendInfo { LeftTimeOut = 15, Banker = (SitDirection)m_Self, Turn = (SitDirection)Math.Max(m_Turn, 0), BaseScore = 1, DiceNum = new byte[] { 1, 1 } });
+                        Send(new MsgMjPlayCardInfo { HandCardNum = m_Hands.Select(h => (byte)h.Count).ToArray(), CardRiver = m_Rivers.Select(r => new MjUICardList(r.ToArray())).ToArray(),
+                            Flower = Enumerable.Range(0, 4).Select(i => new MjUICardList(new MjUICardType[0])).ToArray(), CardPiles = Piles(),
+                            CardHand = Enumerable.Range(0, 4).Select(i => new MjUICardList(i == m_Self ? m_Hands[i].ToArray() : Enumerable.Repeat(MjUICardType.NULL, m_Hands[i].Count).ToArray())).ToArray() });
+                        Send(new MsgChangCardUserComeIn2 { ModuleProcess = MsgChangCardUserComeIn2.ProcessState.End, ChangeCards = new MjUICardType[0] }); break;
+                    case "kick": m_Srv.Send(m_User, Wire.With(new WPServer_YouLeftRoom(), "byRequest", 0), "byRequest"); break;
+                    default: return "table: offer oper grab ting tingplay hu hucards check choose changed changedice dice piaolist piao wall trust pig score reconnect kick settle";
                 }
                 return "sent " + a[1];
             }

@@ -85,5 +85,36 @@ namespace Game.Tests
                 Until(app, () => Application.loadedLevelName == "shop", "shop");
             }
         }
+
+
+        [Fact]
+        public void GameTimeBoxCountsDownAtTheTableAndPaysItsPrizeWhenOpen()
+        {
+            using (HostApp app = Table(out string name))
+            {
+                Srv().Command("rewards " + name + " box 4");           // a hand begins, (3,162): 4 s to the box
+                Until(app, () => Show(app, "GameTimeBox/TimeLabel").Contains("00:03"), "countdown");
+                Assert.Contains("game_time_box_close", Show(app, "GameTimeBox/BoxSprite"));
+                Until(app, () => Show(app, "GameTimeBox/TimeLabel").Contains("00:01"), "counting down");
+            }
+            using (HostApp app = Table(out string name))
+            {
+                Srv().Command("rewards " + name + " box 0");           // no time left: open, (3,163) -> (3,164) gives the prize
+                Until(app, () => Show(app, "GameTimeBox/BoxSprite").Contains("game_time_box_open"), "box open");
+                Click(app, "GameTimeBox/BoxSprite");
+                Until(app, () => Srv().Accounts[name].Money == 10300, "prize paid");
+                Until(app, () => app.Run("show").Contains("宝箱已开启, 获得300金币"), "prize shown");
+                Assert.Contains("game_time_box_close", Show(app, "GameTimeBox/BoxSprite"));
+            }
+        }
+
+        static HostApp Table(out string name)
+        {
+            HostApp app = Hall(out name);
+            app.Run("click server_item1");
+            Until(app, () => Application.loadedLevelName == "gaming", "table");
+            app.Run("wait 2");                                          // seated: the (3,94) for the user hides the box
+            return app;
+        }
     }
 }

@@ -196,6 +196,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TableCommand_SendsTheNamedEventWithItsValuesToTheSeatedUser()
+        {
+            var srv = GameServerStandIn.GameServer.Start(0);
+            using (var tcp = new System.Net.Sockets.TcpClient("127.0.0.1", srv.Port))
+            {
+                while (srv.ClientList().Count == 0) System.Threading.Thread.Sleep(10);
+                var c = srv.ClientList()[0];
+                (c.Account, c.Chair) = (srv.Accounts["test"], 1);
+                byte[] buf = new byte[64 * 1024];
+                tcp.GetStream().Write(buf, 0, new MsgGetGameBaseInfo().PackMe(buf));
+                while (srv.Command("table dice 2 5") == "no table") System.Threading.Thread.Sleep(10);
+                foreach (string cmd in new[] { "ting 3 4", "hucards 2 1 7", "grab peng 1 2 5", "changedice 1 6", "piao 3 2", "check 2" })
+                    Assert.Equal("sent " + cmd.Split(' ')[0], srv.Command("table " + cmd));
+                var got = new List<MsgBase>();
+                int len = 0;
+                tcp.ReceiveTimeout = 3000;
+                while (got.Count < 10)
+                {
+                    len += tcp.GetStream().Read(buf, len, buf.Length - len);
+                    foreach (byte[] f in SyComPacker.Unframe(buf, ref len))
+                        if (MsgHead.Unpack(f).idMain == 18) { int offset = 8; got.Add(MsgFactory.UnPackMsg(f, ref offset)); }
+                }
+                srv.Stop();
+                Assert.Equal((2, 5), got.OfType<MsgMjDice>().Select(m => ((int)m.Dice1, (int)m.Dice2)).Single());
+                Assert.Equal(Cards(3, 4), got.OfType<MsgChaTing>().Single().TingHuCardList.Select(x => x.Card));
+                var hu = got.OfType<MsgHuCardInfo>().Single();
+                Assert.Equal((SitDirection.West, SitDirection.South, (MjUICardType)7), (hu.Idx, hu.HuCardList[0].Idx, hu.HuCardList[0].Card));
+                var grab = got.OfType<MsgMjPlayGrab>().Single();
+                Assert.Equal((SitDirection.South, SitDirection.West, MjBaseDef.MJ_GRABTYPE_PENG), (grab.OperTurn, grab.DestTurn, grab.OperID));
+                Assert.Equal(Cards(5, 5, 5), grab.OperCardList);
+                Assert.Equal((1, 6), got.OfType<MsgDiceChangeCard>().Select(m => ((int)m.Dice1, (int)m.Dice2)).Single());
+                Assert.Equal((SitDirection.North, (byte)2), got.OfType<PlayerPiaoMsg>().Select(m => (m.Idx, m.PiaoVal)).Single());
+                Assert.Single(got.OfType<MsgCheckHandCards>());
+            }
+        }
+
+        [Fact]
         public void GameFrame_18_54_IsTurnedIntoTheMessageForItsId()
         {
             MaJiangGameModule game = MaJiangGameModule.Instance;

@@ -95,6 +95,27 @@ namespace Game.Tests
     
 
         [Fact]
+        public void DetailPanelShowsConditionsPrizesAndRules()
+        {
+            using (HostApp app = Hall(out _))
+            {
+                OpenSubList(app);
+                Click(app, "MatchSubList/List/Entry_0");
+                string panel = Cam + "AnchorBottom/MatchDetailPanel";
+                Until(app, () => Show(app, panel).Contains("共两轮"), "detail with rules");
+                string shown = Show(app, panel);
+                Assert.Contains("TitleLabel label=\"四人快速赛\"", shown);
+                Assert.Contains("FeeLabel label=\"100金币\"", shown);
+                Assert.Contains("AwardList label=\"第1名：  [ff8800]5000金币[-]\"", shown);
+                Assert.Contains("满4人开赛", Show(app, panel + "/RuleList/RuleStart/Info"));
+                Assert.Contains("每局淘汰分数最低者", Show(app, panel + "/RuleList/RuleDieOut/Info"));
+                Assert.Contains("共两轮", Show(app, panel + "/RuleList/RuleProcess/Info"));
+                Assert.Contains("JoinQuitBtn label=\"报 名\"", shown);
+            }
+        }
+    
+
+        [Fact]
         public void QuickMatchWaitsFillsAndEndsWithTheResult()
         {
             using (HostApp app = Hall(out string name))

@@ -216,5 +216,22 @@ namespace Game.Tests
                 lock (Srv.Received) Assert.Contains(Srv.Received, r => r.Main == 3 && r.Sub == 194);
             }
         }
+
+        [Fact]
+        public void SettingsOnTheTableStoreMusicSoundAndEffects()
+        {
+            using (HostApp app = Hall("side_set"))
+            {
+                app.Run("click server_item1");
+                WaitFor(app, "gaming", "TopBar");
+                app.Run("click TopBar/button_set");
+                Func<string, string, bool> click = (a, b) => UICamera.Click(HostApp.Find("UI Root/Camera/Setting(Clone)/" + a)) && UICamera.Click(HostApp.Find("UI Root/Camera/Setting(Clone)/" + b));
+                Assert.True(click("music", "bg_music") && click("effect", "radio2"));
+                Assert.Equal((0f, 0f, 0, "Pth"), (PlayerPrefs.GetFloat("Sound"), PlayerPrefs.GetFloat("Seting_BGSound"), PlayerPrefs.GetInt("Setting_Effect"), PlayerPrefs.GetString("Setting_DefaultSound")));
+                Assert.False(GameMain.IsEffect || GameMain.Music > 0 || GameMain.BgMusic > 0);
+                Assert.True(click("music", "bg_music") && click("effect", "radio1"));
+                Assert.Equal((1f, 1f, 1, "Default"), (PlayerPrefs.GetFloat("Sound"), PlayerPrefs.GetFloat("Seting_BGSound"), PlayerPrefs.GetInt("Setting_Effect"), GameMain.DefualtSound));
+            }
+        }
     }
 }

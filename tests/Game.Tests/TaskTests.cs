@@ -15,6 +15,8 @@ namespace Game.Tests
         [Fact]
         public void TasksBadgeListClaimAndUnfinishedCannotBeClaimed()
         {
+            // a new process has no task list yet (an account switch in an earlier test leaves an empty one, which stops the request)
+            TaskDataManager.getInstance().allTaskDataList = null;
             using (HostApp app = Hall(out string name))
             {
                 Until(app, () => Shown(app, "taskHint").Contains("number label=\"1\""), "hall badge");
