@@ -8,8 +8,6 @@ public class panFaceItemClicked : MonoBehaviour {
         DebugManager.LogError("panFaceItemClicked: [{0}] {1}", new object[] { index, panFaceInit.ChatFaces[index] });
 		ClickBtnChatFace.OnClickFaceItem( index );
 
-        CommModule.ReqSayIcon(index, 0);
-
 		panChatFace.Hide();
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for the game's item server: the prop and effect config (3,232 -> 3,233 + 3,178), the user's bag
-// (3,179 -> 3,180 + 3,181) and using an item (3,182 -> 3,183, then 3,176 and 3,181), from the shop's wallets.
+// (3,179 -> 3,180 + 3,181), using an item (3,182 -> 3,183, then 3,176 and 3,181), a face (3,184 -> 3,185 + 3,186) and
+// a kick card (3,187 -> 3,188, then 3,176 and the target's leaving 3,54), from the shop's wallets.
 using System.Collections.Generic;
 using System.Linq;
 using Eldeto.Common;
@@ -46,6 +47,31 @@ namespace GameServerStandIn
                 if (!ok) return;
                 Update(srv, c, w, id);
                 Effects(srv, c, w);
+            });
+            srv.On(3, 184, null, (c, r) =>
+            {
+                // a face needs the face pack in effect (or VIP): answered (3,185), shown to the table (3,186)
+                Wallet w = shop.Of(c);
+                bool ok;
+                lock (w) ok = w.Vip != 0 || w.Expire.TryGetValue(1, out int end) && end > Utils.NowSeconds;
+                srv.Send(c, Wire.With(new WPServer_SayIconResp(), "iResult", ok ? 1 : 0), "iResult");
+                if (ok) srv.Send(c, Wire.With(new WPServer_SayIcon(), "dwUserID", c.Account.UserId, "iIconMainID", Shop.Int(r, 0), "iIconSubID", Shop.Int(r, 4)), "dwUserID iIconMainID iIconSubID");
+            });
+            srv.On(3, 187, null, (c, r) =>
+            {
+                // a kick spends a kick card (4): 0 kicked, 2 never had one, 3 none left, 4 nobody such at the table
+                Wallet w = shop.Of(c);
+                uint target = (uint)Shop.Int(r, 0);
+                int res, n = 0;
+                lock (w)
+                {
+                    res = !srv.Table.HasRobot(target) ? 4 : !w.Items.TryGetValue(4, out n) ? 2 : n <= 0 ? 3 : 0;
+                    if (res == 0) w.Items[4] = n - 1;
+                }
+                srv.Send(c, Wire.With(new WPServer_ItemKickUserResp(), "iTargetUserID", target, "iResult", res), "iTargetUserID iResult");
+                if (res != 0) return;
+                Update(srv, c, w, 4);
+                srv.Send(c, Wire.With(new WP_WPServer_UserLeftRoom(), "_userID", target), "_userID");
             });
             srv.Commands["expire"] = a => { Wallet w = shop.Of(a[1]); lock (w) foreach (int k in w.Expire.Keys.ToList()) w.Expire[k] = (int)Utils.NowSeconds - 1; return "expired"; };
         }

@@ -35,6 +35,8 @@ namespace GameServerStandIn
         private uint m_nextUserId = 10001;
         private int m_refuse; // `refuse N [text]`: the next (8,96) is answered with iRet N
         private string m_refuseText;
+        private bool m_heart = true; // `heart off`: heart beats are held (a stalled line: the client's signal falls), `heart on` answers them
+        private readonly List<(Client, object)> m_held = new List<(Client, object)>();
 
         public static GameServer Start(int port = 0)
         {
@@ -61,7 +63,7 @@ namespace GameServerStandIn
             On(3, 1, null, (c, r) => Send(c, new WPServer_ProxyReg_Ret(), "iRes"));
             On(3, 5, typeof(WPServer_Login), Login);
             On(3, 15, typeof(WPServer_Login_MD5), Login);
-            On(3, 145, typeof(WPServer_Heart_Rate), (c, r) => Send(c, r, "byRequest"));
+            On(3, 145, typeof(WPServer_Heart_Rate), (c, r) => { lock (m_held) if (m_heart) Send(c, r, "byRequest"); else m_held.Add((c, r)); });
             On(5, 7, typeof(WRServer_Register_TGIDFast), FastRegister);
             On(8, 96, typeof(WPServer_EnterRoomReq), EnterRoom);
             On(3, 141, null, (c, r) => GsUsers(c));
@@ -103,6 +105,17 @@ namespace GameServerStandIn
             Commands["adduser"] = a => AddAccount(a[1], a[2], a.Length > 3 ? a[3] : a[1]).UserId.ToString();
             Commands["received"] = a => { lock (Received) return string.Join(" ", Received.Select(x => x.Main + "," + x.Sub)); };
             Commands["refuse"] = a => { m_refuse = a[1] == "off" ? 0 : int.Parse(a[1]); m_refuseText = string.Join(" ", a.Skip(2)); return m_refuse == 0 ? "entering rooms" : "refusing the next room entry: " + m_refuse; };
+            Commands["heart"] = a =>
+            {
+                lock (m_held)
+                {
+                    m_heart = a.Length < 2 || a[1] != "off";
+                    if (!m_heart) return "heart beats held";
+                    foreach (var (c, r) in m_held) Send(c, r, "byRequest");
+                    m_held.Clear();
+                }
+                return "heart beats answered";
+            };
             Commands["drop"] = a => { foreach (Client c in ClientList()) c.Socket.Shutdown(SocketShutdown.Both); return "dropped"; };
         }
 
@@ -254,10 +267,13 @@ namespace GameServerStandIn
             Send(c, ret, "iRes dwRetVal szFailInfo");
             if (res != 0) return;
             c.Account = a;
-            var ud = new WPServer_Login_UserData { _userID = a.UserId, serverID = 0, userLogo = a.Logo, eMoney = a.Money, eGold = a.Gold };
+            Client seated = Table.Seated(a); // logged in again while seated at a hand: back to that table (3,51)
+            if (seated != null) { c.Room = seated.Room; c.Table = seated.Table; c.Chair = seated.Chair; }
+            var ud = new WPServer_Login_UserData { _userID = a.UserId, serverID = seated != null ? seated.Room.ServerId : 0u, userLogo = a.Logo, eMoney = a.Money, eGold = a.Gold };
             Wire.SetStr(ud, "strNickName", a.NickName);
             Send(c, ud, "_userID serverID dynamic_userID _bf_Sex_Type userLogo wLoginType eMoney wSort bIsBindMac strNickName lTotalTime"
                 + " dwBeginExperience dwThisExperience dwCurrExperience dwDegreeID iCharms bySerialNumberJY byBFSessionID iReliveTime eBankMoney eGold eBankGold");
+            if (seated != null) Send(c, Wire.With(new WP_WPServe_CutUser_Return(), "roomID", c.Table, "roomStation", c.Chair), "roomID roomStation");
         }
 
         /// <summary> (3,33) always (the login step waits for it), and on success (3,79), (3,142) and (3,130). </summary>

@@ -23,6 +23,7 @@ namespace GameServerStandIn
         public readonly string[] Rules = { "满4人开赛", "每局淘汰分数最低者", "共两轮, 决出冠军" };
         private readonly GameServer m_Srv;
         private readonly Dictionary<uint, int> m_Life = new Dictionary<uint, int>();   // running match: user -> life
+        private readonly Dictionary<uint, int> m_Relive = new Dictionary<uint, int>(); // user -> revives used (of 2)
 
         public Match(GameServer srv)
         {
@@ -151,7 +152,7 @@ namespace GameServerStandIn
 
         private void Rank(Client c, Entry e, byte type)
         {
-            var rows = Ranking(c, e).Select((x, i) => Lists.Unit(x.Uid, (ushort)(i + 1), x.Life, (byte)(i < 2 ? 1 : 0), Lists.Fixed(x.Name, 49))).ToList();
+            var rows = Ranking(c, e).Select((x, i) => Lists.Unit(x.Uid, (ushort)(i + 1), x.Life, (byte)(x.Life <= 0 ? 1 : 0), Lists.Fixed(x.Name, 49))).ToList();
             Lists.SendParts(m_Srv, c, () => Wire.With(new MatchSvr_MatchRank_Resp(), "dwUserID", Uid(c), "dwEntryID", e.Id, "rankType", type, "entryName", e.Name),
                 "dwUserID dwEntryID flag rankType entryName bNum buff", rows);
         }
@@ -160,6 +161,7 @@ namespace GameServerStandIn
         public void Fill(Client c, Entry e)
         {
             lock (m_Life) m_Life[Uid(c)] = 1000;
+            c.Table = 1; c.Chair = 1;   // the match table: the user on the first chair, robots on the others (Table.cs)
             m_Srv.Send(c, Wire.With(new MatchSvr_MatchPushUI_Update(), "dwUserID", Uid(c), "hintType", (byte)eUiHintUpdate.FullMatch_Wait, "param1", e.Start, "param2", e.Start), "dwUserID hintType param1 param2");
             m_Srv.Send(c, Wire.With(new MatchSvr_ReqClientLogin_GS(), "dwUserID", Uid(c), "dwEntryID", e.Id, "wServerid", (ushort)101), "dwUserID dwEntryID wServerid dwIP wPort");
             m_Srv.Send(c, Wire.With(new WP_WPServe_UserComeInRoomEX(), "_userID", Uid(c), "roomID", (ushort)1, "roomStation", (byte)1, "Money", 1000, "strNickName", c.Account.NickName),
@@ -170,12 +172,13 @@ namespace GameServerStandIn
         public void RankUpdate(Client c, Entry e)
         {
             var rows = Ranking(c, e);
-            int at = rows.FindIndex(x => x.Uid == Uid(c)) + 1;
+            int at = rows.FindIndex(x => x.Uid == Uid(c)) + 1, used;
+            lock (m_Relive) m_Relive.TryGetValue(Uid(c), out used);
             m_Srv.Send(c, Wire.With(new MatchSvr_MatchRankUpdate(), "dwSelfUserID", Uid(c), "dwTargetUserID", Uid(c), "dwTargetRank", (uint)at, "rankTotal", (uint)rows.Count,
-                "curRelive", (ushort)0, "reliveTotal", (ushort)2), "dwSelfUserID dwTargetUserID dwTargetRank rankTotal curRelive reliveTotal");
+                "curRelive", (ushort)used, "reliveTotal", (ushort)2), "dwSelfUserID dwTargetUserID dwTargetRank rankTotal curRelive reliveTotal");
         }
 
-        // match NAME sign ID|unsign ID|fill|life N|backlife|grade|gradewait|combine|willstart|win|fail|robot|push HINT p1 p2 p3 p4 p5 [text]
+        // match NAME sign ID|unsign ID|fill|life N|relive USED|backlife|grade|gradewait|combine|willstart|win|fail|robot|push HINT p1 p2 p3 p4 p5 [text]
         private string Command(string[] a)
         {
             Client c = m_Srv.ClientList().LastOrDefault(x => x.Account != null && x.Account.Name == a[1]);
@@ -188,12 +191,16 @@ namespace GameServerStandIn
                 case "fill": Fill(c, e); break;
                 case "sign": lock (Find(uint.Parse(a[3])).Signed) Find(uint.Parse(a[3])).Signed.Add(uid); break;
                 case "unsign": lock (Find(uint.Parse(a[3])).Signed) Find(uint.Parse(a[3])).Signed.Remove(uid); break;
-                case "life": lock (m_Life) m_Life[uid] = int.Parse(a[3]); RankUpdate(c, e); break;
+                case "life":
+                    lock (m_Life) m_Life[uid] = int.Parse(a[3]);
+                    m_Srv.Send(c, Wire.With(new WP_WPServerUpdateScoreMoney(), "_userID", uid, "eMoney", int.Parse(a[3])), "_userID iScore eMoney");
+                    RankUpdate(c, e); break;
+                case "relive": lock (m_Relive) m_Relive[uid] = int.Parse(a[3]); RankUpdate(c, e); break;
                 case "willstart": Push(c, e, eUiHintPush.WillStart, 60, Joined(e), (int)e.Parent); break;
                 case "gradewait": Push(c, e, eUiHintPush.GradeWaiting, 8, rank, 2); break;
                 case "grade": Push(c, e, eUiHintPush.GradeSuccess, 1000, 10, rank); break;
                 case "combine": Push(c, e, eUiHintPush.CombineDesk, 0, 3); break;
-                case "backlife": Push(c, e, eUiHintPush.BackLifeGrade, 0, 500, 30, rank, 2); break;
+                case "backlife": RankUpdate(c, e); Push(c, e, eUiHintPush.BackLifeGrade, 0, 500, 30, rank, 2); break;
                 case "win": Done(c, e); Push(c, e, eUiHintPush.GameOver, 1, 0, 0, 1, 0, "", 5000); break;
                 case "fail": Done(c, e); Push(c, e, eUiHintPush.GradeFail, 0, rank, 0, 0, 0, "", 100); break;
                 case "robot": Done(c, e); Push(c, e, eUiHintPush.GradeFail, 0, rank, -2); break;
@@ -209,6 +216,7 @@ namespace GameServerStandIn
         {
             lock (e.Signed) e.Signed.Remove(Uid(c));
             lock (m_Life) m_Life.Remove(Uid(c));
+            lock (m_Relive) m_Relive.Remove(Uid(c));
         }
     }
 }

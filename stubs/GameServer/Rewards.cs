@@ -1,5 +1,5 @@
-// Stand-in for the game's award room (match prizes) and rewards servers: each user's prizes and claims, the 7-day
-// login calendar, the VIP daily prize and the restore (gold ingots back) state; answers (7,54), (7,45)/(7,46),
+// Stand-in for the game's award room (match prizes) and rewards servers: each user's prizes and claims, the 6-day
+// login calendar, today's special-time prize, the VIP daily prize and the restore (gold ingots back) state; answers (7,54), (7,45)/(7,46),
 // (3,160), (3,165)/(3,167), (3,169), (3,247), (3,249), (3,163) and sends (3,80) money updates.
 using System;
 using System.Collections.Generic;
@@ -12,10 +12,10 @@ namespace GameServerStandIn
     public class Rewards
     {
         public class Prize { public long Id; public byte Type; public int Coins; public string Name, Desc; public bool Taken; public string Tel = "", Address = ""; }
-        public class State { public readonly List<Prize> Prizes = new List<Prize>(); public int Day = 3; public bool LoginTaken, VipTaken, BoxOpen; public DateTime BoxEnd = DateTime.Now.AddSeconds(60); }
+        public class State { public readonly List<Prize> Prizes = new List<Prize>(); public int Day = 3, Special = 600; public bool LoginTaken, SpecialTaken, VipTaken, BoxOpen, RestoreTaken; public DateTime BoxEnd = DateTime.Now.AddSeconds(60); }
 
-        public static readonly int[] LoginCoins = { 500, 800, 1000, 1500, 2000, 3000, 5000 };
-        public const int VipCoins = 2000, BoxCoins = 300;
+        public static readonly int[] LoginCoins = { 500, 800, 1000, 1500, 2000, 3000 };
+        public const int VipCoins = 2000, BoxCoins = 300, RestoreGems = 20;
         private readonly GameServer m_Srv;
         private readonly Dictionary<uint, State> m_Users = new Dictionary<uint, State>();
 
@@ -29,9 +29,8 @@ namespace GameServerStandIn
             srv.On(3, 165, null, (c, r) => Fetch(c, BitConverter.ToInt32((byte[])r, 12)));
             srv.On(3, 167, null, (c, r) => Fetch(c, BitConverter.ToInt32((byte[])r, 13)));
             srv.On(3, 169, null, (c, r) => Vip(c, ((byte[])r)[0]));
-            srv.On(3, 247, null, (c, r) => m_Srv.Send(c, Wire.With(new WPServer_UserGoldIngotsBackStatResp(), "iSta", 0, "sDesc", "首充后可领取元宝返还"),
-                "iSta iGoldIngots iGoldIngotsConsumeWeek iReserved1 iReserved2 sDesc"));
-            srv.On(3, 249, null, (c, r) => m_Srv.Send(c, Wire.With(new WPServer_UserPickUpGoldIngotsBackResp(), "iResult", 1, "szFailInfo", "没有可领取的返还"), "iResult szFailInfo"));
+            srv.On(3, 247, null, (c, r) => RestoreStat(c));
+            srv.On(3, 249, null, (c, r) => RestorePick(c));
             srv.On(3, 163, null, (c, r) => Box(c));
             srv.Commands["rewards"] = Command;
         }
@@ -89,8 +88,9 @@ namespace GameServerStandIn
         }
 
         private long AskId(Client c) { return 1000L + Uid(c); }
+        private long m_AskId = 5000;                // each (3,161) a new ask id (the real one is a time stamp): the client keeps one answer's units
 
-        // the 7-day calendar: days before today taken, today's prize open until drawn
+        // the 6-day calendar: days before today taken, today's prize open until drawn; then today's special-time prize
         private void LoginInfo(Client c)
         {
             State s = Of(Uid(c));
@@ -98,8 +98,11 @@ namespace GameServerStandIn
             for (int i = 0; i < LoginCoins.Length; i++)
                 Lists.Unit(LoginCoins[i], (byte)(i < s.Day - 1 || i == s.Day - 1 && s.LoginTaken ? 1 : 0)).CopyTo(cfg, i * 5);
             byte[] unit = Lists.Unit((int)PRISE_CATEGORY.DAILY, (int)EM_MONEY_TYPE.COIN, s.Day, LoginCoins.Length, cfg);
-            var msg = Wire.With(new WPServer_RespLoginPriseInfo(), "byState", (byte)0x0a, "lAskID", AskId(c), "dwUserID", Uid(c));
+            var spec = new byte[6 * 31];
+            Lists.Unit((byte)1, s.Special, (byte)(s.SpecialTaken ? 1 : 0)).CopyTo(spec, 0);
+            var msg = Wire.With(new WPServer_RespLoginPriseInfo(), "byState", (byte)0x0a, "lAskID", System.Threading.Interlocked.Increment(ref m_AskId), "dwUserID", Uid(c));
             unit.CopyTo(Wire.Bytes(msg, "strBuff"), 0);
+            Lists.Unit((int)PRISE_CATEGORY.SPECIALTIME, (int)EM_MONEY_TYPE.COIN, 1, spec).CopyTo(Wire.Bytes(msg, "strBuff"), LoginAwardRespUnit._SIZE);
             m_Srv.Send(c, msg, "byState bIsOrder lAskID dwUserID strBuff");
         }
 
@@ -108,6 +111,7 @@ namespace GameServerStandIn
             State s = Of(Uid(c));
             int num = 0, res = 0;
             if (category == (int)PRISE_CATEGORY.DAILY) { if (s.LoginTaken) res = -4; else { s.LoginTaken = true; num = LoginCoins[s.Day - 1]; } }
+            else if (category == (int)PRISE_CATEGORY.SPECIALTIME) { if (s.SpecialTaken) res = -4; else { s.SpecialTaken = true; num = s.Special; } }
             else if (category == (int)PRISE_CATEGORY.WEALTHBOX) { if (!s.BoxOpen) res = -6; else { s.BoxOpen = false; s.BoxEnd = DateTime.Now.AddSeconds(m_BoxLeft); num = BoxCoins; } }
             else res = -1;
             if (res == 0) AddMoney(c, num);
@@ -125,6 +129,27 @@ namespace GameServerStandIn
             if (op == 1 && res == 0) { s.VipTaken = true; AddMoney(c, VipCoins); }
             m_Srv.Send(c, Wire.With(new WPServer_VIPPriseResp(), "byOP", op, "wGameID", m_Srv.GameId, "iUserID", (int)Uid(c), "iPriseType", (int)EM_MONEY_TYPE.COIN,
                 "iPriseNum", VipCoins, "iState", state, "iResult", res), "byOP wGameID iUserID iPriseType iPriseNum iState iResult iUserData0 iUserData1");
+        }
+
+        // restore (gold ingots back): 0 until the first-pay task (301) is done, then 1 open, 1000 taken
+        private int Restore(Client c)
+        {
+            var t = m_Srv.Tasks.States(Uid(c));
+            return !t.ContainsKey(301) || t[301].State < 2 ? 0 : Of(Uid(c)).RestoreTaken ? 1000 : 1;
+        }
+
+        private void RestoreStat(Client c)
+        {
+            int sta = Restore(c);
+            m_Srv.Send(c, Wire.With(new WPServer_UserGoldIngotsBackStatResp(), "iSta", sta, "iGoldIngots", RestoreGems,
+                "sDesc", sta == 0 ? "首充后可领取元宝返还" : sta == 1 ? "本周可领取返还" + RestoreGems + "元宝" : "本周返还已领取"), "iSta iGoldIngots iGoldIngotsConsumeWeek iReserved1 iReserved2 sDesc");
+        }
+
+        private void RestorePick(Client c)
+        {
+            bool ok = Restore(c) == 1;
+            if (ok) { Of(Uid(c)).RestoreTaken = true; m_Srv.Shop.Of(c).Gems += RestoreGems; }
+            m_Srv.Send(c, Wire.With(new WPServer_UserPickUpGoldIngotsBackResp(), "iResult", ok ? 0 : 1, "szFailInfo", ok ? "" : "没有可领取的返还"), "iResult szFailInfo");
         }
 
         // the game-time box: `rewards NAME box SECONDS` starts its countdown at the table (a hand begins: (3,162)), 0 opens it

@@ -1,4 +1,4 @@
-// Stand-in for the game's servers: the hall side screens' requests (user info, password, VIP nickname, real name,
+// Stand-in for the game's servers: the hall side screens' requests (user info and its completion award, password, VIP nickname, real name,
 // notices, broadcasts and horn chat) and their web pages (feedback, web messages), from the accounts it holds.
 using System;
 using System.Collections.Generic;
@@ -17,6 +17,8 @@ namespace GameServerStandIn
         public readonly Dictionary<uint, string> RealNames = new Dictionary<uint, string>();
         public readonly List<string> Feedback = new List<string>();
         public readonly List<string> Chats = new List<string>();
+        /// <summary> The award for completing the user info, sent on (3,155): type (3 = gold coins), id, number. </summary>
+        public readonly List<(int Type, int Id, int Num)> PerfectAward = new List<(int, int, int)> { (3, 0, 1000) };
 
         public SideScreens(GameServer game)
         {
@@ -29,6 +31,8 @@ namespace GameServerStandIn
             On(8, 92, typeof(WPServer2_RealName_Req), "strRealName strIdCard userId userData0 userData1 userData2 userData3 strExtentInfo", RealName);
             On(3, 108, typeof(WPServer_Notice_Req), "iUserID iGameID iCurIndex iVersion", (c, r) => SendNotices(c));
             On(3, 194, typeof(WPServer_UseItemReqWithStr), "iItemID strParam", UseItemWithStr);
+            m_game.On(3, 155, null, (c, r) => m_game.Send(c, Lists.Fill(Wire.With(new WPServer_PerfectAwardInfo_Resp(), "iNum", PerfectAward.Count), "strData",
+                PerfectAward.Select(a => Lists.Unit(a.Type, a.Id, a.Num)).ToList()), "iNum strData"));
             game.Commands["notice"] = a =>
             {
                 Notices.Add((a[2], string.Join(" ", a.Skip(3)), (byte)(a[1] == "marquee" ? 1 : 0)));

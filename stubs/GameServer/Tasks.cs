@@ -10,7 +10,7 @@ namespace GameServerStandIn
     {
         public class Def { public int Id, Area, Goal, Prize, Coins; public string Title, Info; }
 
-        // area 0 = day, 1 = life; user states: 1 in progress, 2 finished (claimable), 4 claimed
+        // area 0 = day, 1 = life, 3 = activity; user states: 1 in progress, 2 finished (claimable), 4 claimed
         public readonly List<Def> Defs = new List<Def>
         {
             new Def { Id = 101, Area = 0, Goal = 1, Prize = 1, Coins = 1000, Title = "每日登录", Info = "登录一次游戏" },
@@ -18,6 +18,7 @@ namespace GameServerStandIn
             new Def { Id = 103, Area = 0, Goal = 1, Prize = 1, Coins = 1000, Title = "赢一局", Info = "赢得1局游戏" },
             new Def { Id = 201, Area = 1, Goal = 10, Prize = 3, Coins = 10000, Title = "初出茅庐", Info = "累计完成10局" },
             new Def { Id = 202, Area = 1, Goal = 1, Prize = 2, Coins = 3000, Title = "首次胡牌", Info = "胡牌1次" },
+            new Def { Id = 301, Area = 3, Goal = 1, Prize = 3, Coins = 10000, Title = "首充", Info = "首次充值任意金额" },   // activity area, shown: the first pay (billing never pays it)
         };
         private readonly Dictionary<uint, Dictionary<int, (int State, int Done)>> m_users = new Dictionary<uint, Dictionary<int, (int, int)>>();
         private readonly GameServer m_srv;
@@ -28,7 +29,7 @@ namespace GameServerStandIn
             srv.On(3, 212, null, (c, r) => Lists.SendParts(srv, c, () => Wire.With(new WPServer_Task_Userinfo_Resp(), "iUserID", Uid(c)), "iUserID flag bNum buff",
                 States(Uid(c)).Select(p => Lists.Unit(p.Key, p.Value.State, p.Value.Done)).ToList()));
             srv.On(3, 208, null, (c, r) => Lists.SendParts(srv, c, () => new WPServer_Task_Antetype_Resp(), "flag bNum buff",
-                Defs.Select((d, i) => Lists.Unit(d.Id, d.Area, i + 1, d.Goal, (byte)i, (byte)1, (byte)1, (byte)0, 0, d.Prize, 0, 0, Lists.Fixed(d.Title, 24), Lists.Fixed(d.Info, 48))).ToList()));
+                Defs.Select((d, i) => Lists.Unit(d.Id, d.Area, i + 1, d.Goal, (byte)i, (byte)1, (byte)1, (byte)(d.Area == 3 ? 1 : 0), 0, d.Prize, 0, 0, Lists.Fixed(d.Title, 24), Lists.Fixed(d.Info, 48))).ToList()));
             srv.On(3, 210, null, (c, r) => Lists.SendParts(srv, c, () => new WPServer_Task_PriseInfo_Resp(), "flag bNum buff",
                 new[] { 1, 2, 3 }.Select(p => Lists.Unit(p, p, 1, 0, p == 1 ? 1000 : p == 2 ? 3000 : 10000, Lists.Fixed((p == 1 ? 1000 : p == 2 ? 3000 : 10000) + "金币", 48))).ToList()));
             srv.On(3, 215, null, (c, r) => Claim(c, Shop.Int(r, 4)));

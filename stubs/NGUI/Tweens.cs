@@ -13,7 +13,7 @@ public abstract class UITweener : MonoBehaviour
     public float delay;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
-    [System.NonSerialized] public GameObject eventReceiver;
+    public GameObject eventReceiver;
     public string callWhenFinished;
 
     bool mStarted;
@@ -198,7 +198,8 @@ public class UISpriteAnimation : MonoBehaviour
     int mIndex;
     float mDelta;
 
-    public bool isPlaying { get { return enabled && mActive && mSpriteNames.Count > 1; } }
+    // the frames are read from the atlas at Start, or when asked before it (an animation without frames has ended)
+    public bool isPlaying { get { if (mSpriteNames.Count == 0) RebuildSpriteList(); return enabled && mActive && mSpriteNames.Count > 1; } }
 
     void Start() { RebuildSpriteList(); }
 

@@ -214,7 +214,8 @@ namespace UnityEngine
         public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
-        public Transform Find(string name) { return Player.FindChild(this, name, true); }
+        // no blank is made for a name the code gives itself: the code puts those up itself (and looks first whether one is up)
+        public Transform Find(string name) { return Player.FindChild(this, name, !Player.CodeMade.Contains(name)); }
         public Transform FindChild(string name) { return Find(name); }
 
         public Vector3 position

@@ -23,6 +23,8 @@ namespace UnityEngine.Internal
         public static readonly List<KeyValuePair<string, Action>> Scenes = new List<KeyValuePair<string, Action>>();
         /// <summary>The prefab table: Resources path and the code that fills the prefab's root object.</summary>
         public static readonly Dictionary<string, Action<GameObject>> Prefabs = new Dictionary<string, Action<GameObject>>();
+        /// <summary>Names the scenes never held: the code gives them to objects it puts up itself (Find makes no blank for them).</summary>
+        public static readonly HashSet<string> CodeMade = new HashSet<string>();
         public static bool QuitRequested { get; internal set; }
         public static string SceneName { get; private set; } = "";
         public static int SceneIndex { get; private set; } = -1;

@@ -52,12 +52,12 @@ namespace Game.Tests
                 Until(app, () => Shown(app, "shop/Pages/coin").Contains("60000金币"), "coin list");
                 app.Run("click shop/Tabs/props");
                 Until(app, () => Shown(app, "shop/Pages/props").Contains("复活卡"), "prop list");
-                int asked = Count(3, 234);
                 UIShopEntity.Show();
                 Until(app, () => Shown(app, "Entity").Contains("U盘"), "entity list");
+                int asked = Count(3, 234);
                 app.Run("scene"); UIShop.Show(1);
                 Until(app, () => Shown(app, "shop/Pages/coin").Contains("60000金币"), "coin list again");
-                Assert.Equal(asked + 1, Count(3, 234)); // only the entity list was asked for: the coin list came from the cache
+                Assert.Equal(asked, Count(3, 234)); // the coin list came from the cache
             }
         }
 

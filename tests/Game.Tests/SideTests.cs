@@ -16,16 +16,27 @@ namespace Game.Tests
         static GameServer Server() { ServerLink.Resolve(null); return ServerLink.Server; }
 
         // Logs `user` in (made on the server when new) and waits for the hall.
-        static HostApp Hall(string user, string psw = "123456")
+        static HostApp Hall(string user, string psw = "123456", string data = null)
         {
             if (!Srv.Accounts.ContainsKey(user)) Srv.AddAccount(user, psw, user + "昵称");
-            var app = HostApp.Start(new HostSettings { Data = Path.Combine(Path.GetTempPath(), "side-tests-" + Guid.NewGuid().ToString("N")), Web = Web.Url });
+            Props.MyProps = new System.Collections.Generic.List<Eldeto.Common.ItemData>(); // the last user's bag (static) until this user's arrives
+            var app = HostApp.Start(new HostSettings { Data = data ?? Path.Combine(Path.GetTempPath(), "side-tests-" + Guid.NewGuid().ToString("N")), Web = Web.Url });
             app.Run("wait 0.2");
             app.Run("type Login/input_name " + user);
             app.Run("type Login/input_password " + psw);
             app.Run("click Login/btn_login");
             WaitFor(app, "RoomChoose", "uid [ChangeUID]");
             return app;
+        }
+
+        // The hall's bag lists the props the server sent before it opened: once they are here, back to the hall from Help.
+        static string Bag(HostApp app)
+        {
+            for (int i = 0; i < 100 && !(Props.MyProps.Count > 0 && Props.ItemList.ContainsKey(7)); i++) app.Pump(0.1);
+            app.Run("click btn_help");
+            WaitFor(app, "Help");
+            app.Run("key Escape");
+            return WaitFor(app, "RoomChoose", "des label=\"复活卡\"");
         }
 
         static string WaitFor(HostApp app, string scene, params string[] texts)
@@ -100,6 +111,46 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AVipUserChangesTheNicknameThroughTheVipRequest()
+        {
+            if (!Srv.Accounts.ContainsKey("side_vip")) Srv.AddAccount("side_vip", "123456", "side_vip昵称");
+            Wallet w = Srv.Shop.Of("side_vip");
+            w.Vip = 201;
+            w.VipExpired = (int)Eldeto.Common.Utils.NowSeconds + 86400;
+            using (HostApp app = Hall("side_vip"))
+            {
+                app.Run("click btn_info");
+                WaitFor(app, "UserCenter", "input=\"side_vip昵称\"");
+                app.Run("type UserCenter/info_Panel/Panel_nickname/Input VIP新昵称");
+                app.Run("send UserCenter ModifyData");
+                WaitFor(app, "UserCenter", "VIP昵称修改成功");
+                Assert.Equal("VIP新昵称", Srv.Accounts["side_vip"].NickName);
+                lock (Srv.Received) Assert.Contains(Srv.Received, r => r.Main == 3 && r.Sub == 251);
+            }
+        }
+
+        [Fact]
+        public void AnAccountBoundElsewhereSetsAFirstPasswordThroughTheResetRequest()
+        {
+            using (HostApp app = Hall("side_set_pw"))
+                try
+                {
+                    GlobalData.HasBindOtherAccount = "qq"; // what a third-party login leaves: no own password, the old one's MD5
+                    SelfUserInfo.Password_Other = Eldeto.Common.CSecurity.GetEncodePassword("123456");
+                    app.Run("click btn_info");
+                    WaitFor(app, "UserCenter");
+                    app.Run("send UserCenter DoModifyPW");
+                    Assert.DoesNotContain("ModifyPanel", WaitFor(app, "ModifyPwd", "setPanel"));
+                    Assert.Contains("密码长度为6-16位", Dialog(app, "type ModifyPwd/SetPW_Input 123", "send ModifyPwd DoModify"));
+                    app.Run("type ModifyPwd/SetPW_Input 777777");
+                    app.Run("send ModifyPwd DoModify");
+                    WaitFor(app, "ModifyPwd", "密码设置成功");
+                    Assert.Equal("777777", Srv.Accounts["side_set_pw"].Password);
+                }
+                finally { GlobalData.HasBindOtherAccount = SelfUserInfo.Password_Other = string.Empty; }
+        }
+
+        [Fact]
         public void RealNameChecksEachFieldAndSubmits()
         {
             using (HostApp app = Hall("side_rn"))
@@ -128,12 +179,15 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void SwitchingAccountDisconnectsAndShowsTheLoginScreenWithoutPassword()
+        [Theory]
+        [InlineData("send uid OnClickChangeUID")]
+        [InlineData("send AccountSwitcher SwitchAccount")]
+        [InlineData("send GlobalInit ChangeAccount")]
+        public void SwitchingAccountDisconnectsAndShowsTheLoginScreenWithoutPassword(string command)
         {
             using (HostApp app = Hall("side_sw"))
             {
-                app.Run("send uid OnClickChangeUID");
+                app.Run(command);
                 string shown = WaitFor(app, "Start", "input_password");
                 Assert.Contains("input_password input=\"\"", shown);
                 app.Run("wait 1");
@@ -157,6 +211,23 @@ namespace Game.Tests
                 Assert.Contains("个人消息一", WaitFor(app, "Message", "个人消息一"));
                 app.Run("click Messages/Top/tab/announce");
                 Assert.Contains("sprite=announce_up", app.Run("show Messages/Top/tab"));
+            }
+        }
+
+        [Fact]
+        public void ANoticeReadOnceDoesNotPopUpAgainForThatUser()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "side-tests-" + Guid.NewGuid().ToString("N"));
+            MessageHandler.HasRequestedAnnounce = false;
+            using (HostApp app = Hall("side_read", data: data)) WaitFor(app, "RoomChoose", "announce_dialog");
+            MessageHandler.HasRequestedAnnounce = false;
+            Func<int> asked = () => { lock (Srv.Received) return Srv.Received.Count(r => r.Main == 3 && r.Sub == 108); };
+            int before = asked();
+            using (HostApp app = Hall("side_read", data: data))
+            {
+                for (int i = 0; i < 50 && asked() == before; i++) app.Pump(0.1);
+                app.Run("wait 1");
+                Assert.DoesNotContain("announce_dialog", app.Run("show"));
             }
         }
 
@@ -204,7 +275,7 @@ namespace Game.Tests
         {
             using (HostApp app = Hall("side_bag"))
             {
-                WaitFor(app, "RoomChoose", "des label=\"复活卡\"");
+                Bag(app);
                 UIMyBagExchange.Show(7, 2);
                 const string form = "UI Root/Camera/ExchangeGoods(Clone)";
                 Assert.Contains("11位手机号码", Dialog(app, Ui("type", form + "/InputTel", "1380000"), Ui("send", form, "EventClickSubmit")));
@@ -218,6 +289,62 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UsingAPropFromTheBagSendsTheRequestAndTheAnswerUpdatesTheBag()
+        {
+            using (HostApp app = Hall("side_use"))
+            {
+                Assert.Contains("des label=\"表情包\"", Bag(app));
+                app.Run("click MyBag/item_nouse_2");
+                Assert.Contains("name label=\"复活卡\"", app.Run("show MyBag/item_nouse_2"));
+                app.Run("click MyBag/item_nouse_1");
+                Assert.Contains("btn sprite=btn_sy", app.Run("show MyBag/item_nouse_1"));
+                Assert.Contains("确定使用表情包吗?", Dialog(app, "click MyBag/item_nouse_1/btn"));
+                WaitFor(app, "RoomChoose", "道具使用成功");
+                for (int i = 0; i < 50 && app.Run("show MyBag").Contains("表情包"); i++) app.Pump(0.1);
+                Assert.DoesNotContain("表情包", app.Run("show MyBag"));
+                Assert.Equal(0, Srv.Shop.Of("side_use").Items[1]);
+            }
+        }
+
+        [Theory]
+        [InlineData("click btn_shop", "shop", "Tabs")]
+        [InlineData("click btn_prop", "shop", "Tabs")]
+        [InlineData("click btn_task", "Task", "task")]
+        [InlineData("click btn_msg", "Message", "Messages")]
+        [InlineData("click btn_ranklist", "RankList", "RankList")]
+        [InlineData("click btn_entity", "Entity", "Entity")]
+        [InlineData("click btn_help", "Help", "gameRule")]
+        [InlineData("click btn_info", "UserCenter", "Label_money")]
+        [InlineData("send RoomChoose ClickHideButton", "RoomChoose", "ButtonShow")]
+        public void TheHallsButtonsOpenTheirScreens(string command, string scene, string shown)
+        {
+            using (HostApp app = Hall("side_btn"))
+            {
+                app.Run("wait 0.5");
+                Assert.DoesNotContain("ButtonShow", app.Run("show RoomChoose"));
+                app.Run(command);
+                WaitFor(app, scene, shown);
+            }
+        }
+
+        [Theory]
+        [InlineData("GOLD_side_guide", true)]
+        [InlineData("side_guide", false)] // an account with its own login name has nothing to complete
+        public void TheGuideToCompleteTheUserInfoShowsItsAwardToGuestsAndHidesOnClick(string user, bool shown)
+        {
+            using (HostApp app = Hall(user))
+            {
+                if (shown)
+                {
+                    WaitFor(app, "RoomChoose", "UserGuide [GuideUser]", "Label label=\"，1000金币\"");
+                    app.Run("send userInfo/UserGuide clickToHide");
+                }
+                app.Run("wait 1");
+                Assert.DoesNotContain("UserGuide", app.Run("show"));
+            }
+        }
+
+        [Fact]
         public void SettingsOnTheTableStoreMusicSoundAndEffects()
         {
             using (HostApp app = Hall("side_set"))
@@ -226,11 +353,15 @@ namespace Game.Tests
                 WaitFor(app, "gaming", "TopBar");
                 app.Run("click TopBar/button_set");
                 Func<string, string, bool> click = (a, b) => UICamera.Click(HostApp.Find("UI Root/Camera/Setting(Clone)/" + a)) && UICamera.Click(HostApp.Find("UI Root/Camera/Setting(Clone)/" + b));
+                Func<float> bgMusic = () => UnityEngine.Object.FindObjectsOfType<AudioSource>().Single(s => s.loop).volume; // the table's background music
                 Assert.True(click("music", "bg_music") && click("effect", "radio2"));
                 Assert.Equal((0f, 0f, 0, "Pth"), (PlayerPrefs.GetFloat("Sound"), PlayerPrefs.GetFloat("Seting_BGSound"), PlayerPrefs.GetInt("Setting_Effect"), PlayerPrefs.GetString("Setting_DefaultSound")));
-                Assert.False(GameMain.IsEffect || GameMain.Music > 0 || GameMain.BgMusic > 0);
+                Assert.False(GameMain.IsEffect || GameMain.Music > 0 || GameMain.BgMusic > 0 || bgMusic() > 0);
                 Assert.True(click("music", "bg_music") && click("effect", "radio1"));
-                Assert.Equal((1f, 1f, 1, "Default"), (PlayerPrefs.GetFloat("Sound"), PlayerPrefs.GetFloat("Seting_BGSound"), PlayerPrefs.GetInt("Setting_Effect"), GameMain.DefualtSound));
+                Assert.Equal((1f, 1f, 1, "Default", 1f), (PlayerPrefs.GetFloat("Sound"), PlayerPrefs.GetFloat("Seting_BGSound"), PlayerPrefs.GetInt("Setting_Effect"), GameMain.DefualtSound, bgMusic()));
+                // the change is told to the setting's receivers: the table's music and the scene's GlobalInit
+                var receivers = ((System.Collections.IEnumerable)typeof(Setting).GetField("ReceiveList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Cast<Delegate>();
+                Assert.Contains(receivers, d => d.Target == (object)UnityEngine.Object.FindObjectOfType<GlobalInit>());
             }
         }
     }

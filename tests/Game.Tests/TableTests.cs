@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Eldeto.Game.MaJiang.Base;
 using GameServerStandIn;
@@ -15,11 +17,11 @@ namespace Game.Tests
     // a test, driven command by command while the test reads the server stand-in of this process.
     public class TableTests
     {
-        static readonly GameServer Srv = GameServer.Start(0);
+        internal static readonly GameServer Srv = GameServer.Start(0);
         static readonly WebServer Web = WebServer.Start(Srv);
         static Table T { get { return Srv.Table; } }
 
-        sealed class Client : IDisposable
+        internal sealed class Client : IDisposable
         {
             const string Mark = "commands: click PATH";
             readonly Process p;
@@ -62,18 +64,47 @@ namespace Game.Tests
             public void Dispose() { p.StandardInput.WriteLine("quit"); p.WaitForExit(10000); }
         }
 
-        static string Name(MjUICardType c) { MaJiangPai m = MaJiangPai.Convert(c); return m.MjType + "_" + m.MjValue; }
-        static int Sent<TMsg>() { lock (T.Received) return T.Received.OfType<TMsg>().Count(); }
+        internal static string Name(MjUICardType c) { MaJiangPai m = MaJiangPai.Convert(c); return m.MjType + "_" + m.MjValue; }
+        internal static int Sent<TMsg>() { lock (T.Received) return T.Received.OfType<TMsg>().Count(); }
         static int Readies() { lock (Srv.Received) return Srv.Received.Count(r => r.Main == 3 && r.Sub == 82); }
         static int Count(string s, string part) { return s.Split(part).Length - 1; }
 
-        // Enter, ready, deal: returns the client with the user (the banker) to play.
-        static Client Dealt()
+        // Enter, ready, deal, change three (three tiles of one suit, confirmed): returns the client with the user (the banker) to play.
+        internal static Client Dealt()
         {
             var c = new Client();
-            c.Run("send PanelRoot Prepare", "wait 8");
+            Deal(c);
+            Change(c);
             return c;
         }
+
+        // Ready; returns the user's hand as shown once it is dealt and sorted.
+        static string Deal(Client c)
+        {
+            c.Run("send PanelRoot Prepare");
+            return Until(c, s => T.Hand(T.Seat).Count == 14 && Shown(s).SequenceEqual(Sorted()), "show PanelRoot/SELF/SHOU");
+        }
+
+        // The change three: the user gives its lowest three tiles of one suit, confirms and gets the hand the server holds.
+        static void Change(Client c)
+        {
+            var three = T.Hand(T.Seat).OrderBy(x => x).GroupBy(x => (int)x / 10).Select(g => g.Distinct().Take(3).ToList()).First(g => g.Count == 3);
+            c.Run(three.Select(x => "click PanelRoot/SELF/SHOU/" + Name(x) + "/MJ").Concat(new[] { "click \"UI Root/Camera/ConfirmButton(Clone)\"" }).ToArray());
+            Until(c, s => Shown(s).OrderBy(x => x).SequenceEqual(T.Hand(T.Seat).Select(Name).OrderBy(x => x)), "show PanelRoot/SELF/SHOU");
+            c.Run("wait 1");
+        }
+
+        // Runs the commands until what they print holds (at most 40 tries, half a second apart); returns the last output.
+        internal static string Until(Client c, Func<string, bool> ok, params string[] commands)
+        {
+            string s = "";
+            for (int i = 0; i < 40 && !ok(s); i++) s = c.Run(new[] { "wait 0.5" }.Concat(commands).ToArray());
+            return s;
+        }
+
+        // the tiles a `show` of a hand lists, in order; the user's hand as the server deals it: the 13 sorted, the drawn tile apart
+        static List<string> Shown(string s) { return Regex.Matches(s, @"^  (\w+)$", RegexOptions.Multiline).Select(m => m.Groups[1].Value).ToList(); }
+        static IEnumerable<string> Sorted() { var h = T.Hand(T.Seat); return h.Take(13).OrderBy(x => x).Append(h[13]).Select(Name); }
 
         [Fact]
         public void EnterShowsTheFourSeatsAndReadySendsReadyAndShowsThePreparedMarks()
@@ -97,19 +128,23 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DealShowsTheOwnHandFaceUpOthersFaceDownAndTheWallCountFalls()
+        public void DealShowsTheOwnHandSortedOthersFaceDownAndTheWallCountFalls()
         {
-            using (var c = Dealt())
+            using (var c = new Client())
             {
-                string s = c.Run("show PanelRoot/SELF/SHOU", "show PanelRoot/RIGHT/SHOU", "show TopBar/RemainLabel");
+                string own = Deal(c);
+                string s = Until(c, x => Count(x, "sprite=back1") == 13, "show PanelRoot/RIGHT/SHOU", "show TopBar/RemainLabel");
                 var hand = T.Hand(T.Seat);
-                Assert.Equal(14, hand.Count);
-                foreach (var g in hand.GroupBy(Name)) Assert.Equal(g.Count(), Count(s, "  " + g.Key + "\n"));
+                // face up, the 13 sorted by suit and value, the drawn tile (the server's last) apart at the end
+                foreach (var x in hand) Assert.Contains("  " + Name(x) + "\n    MJ [MJPUIOp] sprite=" + MaJiangPai.Convert(x).getSpriteName() + "\n", own);
+                Assert.Equal(hand.Take(13).OrderBy(x => MaJiangPai.Convert(x).MjType).ThenBy(x => MaJiangPai.Convert(x).MjValue).Append(hand[13]).Select(Name), Shown(own));
                 Assert.Equal(13, Count(s, "sprite=back1"));
                 Assert.Contains("RemainLabel label=\"剩余牌数：55\"", s);
-                // the user discards, the three robots draw and discard: the wall falls by 4
-                c.Run("click PanelRoot/SELF/SHOU/" + Name(hand[0]) + "/MJ", "click PanelRoot/SELF/SHOU/" + Name(hand[0]) + "/MJ", "wait 6");
-                Assert.Contains("RemainLabel label=\"剩余牌数：51\"", c.Run("show TopBar/RemainLabel"));
+                // after the change three the user discards, the three robots draw and discard: the wall falls by 4
+                Change(c);
+                hand = T.Hand(T.Seat);
+                c.Run("click PanelRoot/SELF/SHOU/" + Name(hand[0]) + "/MJ", "click PanelRoot/SELF/SHOU/" + Name(hand[0]) + "/MJ");
+                Assert.Contains("RemainLabel label=\"剩余牌数：51\"", Until(c, x => x.Contains("：51"), "show TopBar/RemainLabel"));
             }
         }
 
@@ -124,7 +159,8 @@ namespace Game.Tests
                 string raised = c.Run("click " + tile, "show PanelRoot/SELF/SHOU");
                 Assert.Contains(Name(hand[0]) + "\n    MJ [MJPUIOp] sprite=" + MaJiangPai.Convert(hand[0]).getSpriteName() + "\n    cover2", raised); // focused
                 Assert.Equal(played, Sent<MsgMjPlayCard>());
-                string river = c.Run("click " + tile, "wait 1", "show PanelRoot/CENTER/SELF");
+                c.Run("click " + tile);
+                string river = Until(c, s => s.Contains("SELF\n  " + Name(hand[0])), "show PanelRoot/CENTER/SELF");
                 Assert.Contains("SELF\n  " + Name(hand[0]), river);
                 Assert.Equal(played + 1, Sent<MsgMjPlayCard>());
                 // now a robot's turn: touching does nothing
@@ -173,21 +209,80 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SettlementShowsTheScoresAndHandsAndEscapeLeavesToTheHall()
+        public void KongOfADiscardAndAConcealedKongMoveFourTilesIntoTheMeld()
+        {
+            using (var c = new Client())
+            {
+                // the hand holds 1-3 of characters (the lowest three: given in the change three), three 9 and four 8 of dots
+                Srv.Command("table stack 0 1 2 28 28 28 27 27 27 27");
+                Deal(c);
+                Change(c);
+                // a robot discards a tile the user holds three times: the kong offer
+                Srv.Command("table offer gang");
+                string last = "click PanelRoot/SELF/SHOU/" + Name(T.Hand(T.Seat).Last()) + "/MJ";
+                c.Run(last, last);
+                Assert.Contains("ButtonPanel(Clone)\n  GangButton\n  PassButton", Until(c, s => s.Contains("\n  GangButton"), "show PanelRoot/ButtonPanel(Clone)"));
+                int gangs = Sent<MsgMjUserGang>();
+                c.Run("click PanelRoot/ButtonPanel(Clone)/GangButton");
+                string meld = Until(c, s => Count(s, "MJ [MJPUIOp]") == 11, "show PanelRoot/SELF");
+                Assert.Equal(gangs + 1, Sent<MsgMjUserGang>());
+                Assert.Equal(4, Count(meld.Substring(meld.IndexOf("\n  PG")), "    MJ sprite="));
+                Assert.Equal(11, Count(meld, "MJ [MJPUIOp]")); // 13 after the discard, 3 to the kong, the kong's draw
+                // the user's concealed kong of the four 8 of dots
+                Srv.Command("table grab an " + T.Seat + " " + T.Seat + " 27");
+                string an = Until(c, s => Count(s, "MJ [MJPUIOp]") == 7, "show PanelRoot/SELF");
+                Assert.Equal(8, Count(an.Substring(an.IndexOf("\n  PG")), "    MJ sprite="));
+                Assert.Equal(7, Count(an, "MJ [MJPUIOp]"));
+                Assert.DoesNotContain("sprite=tong_8", an.Substring(0, an.IndexOf("\n  PG")));
+            }
+        }
+
+        [Fact]
+        public void SettlementShowsTheScoresAndHandsContinueDealsTheNextHandAndBackLeavesToTheHall()
         {
             using (var c = Dealt())
             {
-                Srv.Command("table settle");
-                string count = "";
-                for (int i = 0; i < 30 && !count.Contains("TotalFan label="); i++)
-                    count = c.Run("wait 1", "show UI Root/Camera/Count(Clone)");
+                string count = Settle(c);
                 Assert.Contains("UserNickname label=\"测试玩家\"", count);
                 Assert.Matches("TotalFan label=\"-?\\d+番\"", count);
                 Assert.Equal(13, Count(count, "sprite=") - Count(count, "HeadImg sprite") - Count(count, "CoinSymbol sprite") - Count(count, "CoinNum sprite"));
-                Assert.EndsWith("RoomChoose\n", c.Run("key Escape", "wait 2", "scene"));
+                // continue: ready is sent and the next hand is dealt
+                int ready = Readies();
+                c.Run("click \"UI Root/Camera/Count(Clone)/BtnContinue\"");
+                string next = Until(c, s => Count(s, "MJ [MJPUIOp]") == 14, "show UI Root/Camera", "show PanelRoot/SELF/SHOU");
+                Assert.Equal(ready + 1, Readies());
+                Assert.DoesNotContain("\n  Count(Clone)", next);
+                Assert.Equal(14, Count(next, "MJ [MJPUIOp]"));
+                foreach (var x in T.Hand(T.Seat)) Assert.Contains("  " + Name(x) + "\n", next);
+                Settle(c);
+                Assert.EndsWith("RoomChoose\n", c.Run("click \"UI Root/Camera/Count(Clone)/BtnBack\"", "wait 2", "scene"));
             }
+        }
+
+        static string Settle(Client c)
+        {
+            Srv.Command("table settle");
+            string count = "";
+            for (int i = 0; i < 30 && !count.Contains("TotalFan label="); i++)
+                count = c.Run("wait 1", "show UI Root/Camera/Count(Clone)");
+            return count;
+        }
+
+        [Fact]
+        public void LeaveByEscapeOrTheTopBarGoesToTheHallButNotDuringAMatch()
+        {
             using (var c = new Client())
+                Assert.EndsWith("RoomChoose\n", c.Run("key Escape", "wait 2", "scene"));
+            using (var c = new Client())
+            {
                 Assert.EndsWith("RoomChoose\n", c.Run("click TopBar/button_leave", "wait 2", "scene"));
+                // the match's table (MatchModule.IsCanLeaveGame): both stay, with the tip
+                Srv.Command("match test fill");
+                Assert.EndsWith("gaming\n", c.Run("wait 4", "scene"));
+                string s = c.Run("key Escape", "wait 2", "click TopBar/button_leave", "wait 2", "show UI Root/Camera", "scene");
+                Assert.Contains("MatchPopTip label=\"比赛进行中, 不能离开\"", s);
+                Assert.EndsWith("gaming\n", s);
+            }
         }
     }
 }

@@ -512,6 +512,7 @@ namespace Eldeto.Common
                             case 11:
                             case 13:
                             case 15:
+                            case 33:
                             case 48:
                             case 51:
                             case 52:

@@ -75,11 +75,13 @@ public class GameConfig : BaseConfig
     public override void taskSendGetAllTaskDataMsg(int p, int p_2) { TaskUtil.sendGetAllTaskDataMsg(p, p_2); }
     public override void taskHandleTaskMsgs(MsgItem item) { TaskUtil.HandleTaskMsgs(item); }
     public override void taskLoginTask(long userIDP, int version = 2) { TaskUtil.loginTask(userIDP, version); Props.init(); Props.setData((uint)userIDP); }
+    // 断线重连: 登录时仍在牌桌 (3,51) -> 回到牌桌
+    public override void HandleCutUserReturn(WP_WPServe_CutUser_Return ret) { base.HandleCutUserReturn(ret); OfflineReComeIn.HandleCutUserReturnMsg(ret); }
 
-    // 比赛 (登录时注册消息, 大厅的比赛页), 奖品室, 登录奖励弹窗
+    // 比赛 (登录时注册消息, 大厅的比赛页), 奖品室 (大厅按钮上的未领奖品数), 登录奖励弹窗
     public override void MatchInitWhenLogin() { Eldeto.Game.PublicModule.Match.MatchAdapt.InitMatchWhenLogin(); }
     public override bool IsMatchGaming { get { return Eldeto.Game.PublicModule.Match.MatchData.IsMatchGaming; } }
-    public override void HallStart() { Eldeto.Game.PublicModule.Match.MatchAdapt.AddUiToHall(); }
+    public override void HallStart() { Eldeto.Game.PublicModule.Match.MatchAdapt.AddUiToHall(); Eldeto.Game.PublicModule.AwardRoom.AwardRoom.SetAwardNum(GameObject.Find("btn_exchange/num")); }
     public override void EnterAwardRoom() { Eldeto.Game.PublicModule.AwardRoom.AwardRoom.Show(); }
     public override void RewardsAddLoginUiToHall() { Object.Instantiate(Resources.Load("Prefabs/RewardsLogin")); }
     public override void RewardsAddMoneyCallBack(System.Action callBack) { RewardsModule.RefreshMoneyCallBack += callBack; }

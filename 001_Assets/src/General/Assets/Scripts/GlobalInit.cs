@@ -22,6 +22,7 @@ public class GlobalInit : MonoBehaviour
             Debug.Log("endBgMusic");
         }
         MultiTouch();
+        Setting.RegisterReceive(OnSettingChange);
     }
 
     private void MultiTouch()

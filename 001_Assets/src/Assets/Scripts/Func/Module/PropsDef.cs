@@ -155,6 +155,7 @@ using System.Net.Sockets;
                             {
                                 Props.MyProps[Props.MyProps.IndexOf(d)] = item.cItemData;
                                 exist = true;
+                                break;
                             }
                         }
                         if (!exist)
@@ -182,6 +183,7 @@ using System.Net.Sockets;
                             if (d.iItemID == item.cItemData.iItemID && d.iSta == item.cItemData.iSta)
                             {
                                 Props.MyProps[Props.MyProps.IndexOf(d)] = item.cItemData;
+                                break;
                             }
                         }
                         break;

@@ -300,12 +300,12 @@ namespace Eldeto.Common
 					switch (Utils.GetInt(this.strBuff, offset))
 					{
 						case (int)PRISE_CATEGORY.DAILY:
-							oUnit = Utils.BytesToStruct(strBuff, typeof(LoginAwardRespUnit), 0);
+							oUnit = Utils.BytesToStruct(strBuff, typeof(LoginAwardRespUnit), offset);
 							arr.Add(oUnit);
 							unitSize = ((LoginAwardRespUnit)oUnit).SizeAll;
 							break;
 						case (int)PRISE_CATEGORY.SPECIALTIME:
-							oUnit = Utils.BytesToStruct(strBuff, typeof(SpecialTimeAwardRespUnit), 0);
+							oUnit = Utils.BytesToStruct(strBuff, typeof(SpecialTimeAwardRespUnit), offset);
 							arr.Add(oUnit);
 							unitSize = ((SpecialTimeAwardRespUnit)oUnit).SizeAll;
 							break;

@@ -222,7 +222,7 @@ namespace Eldeto.Common
             }
             if (h.idMain == 3 && h.idSub == 145)
             {
-                m_heartMissed = 0;
+                if (Interlocked.Exchange(ref m_heartMissed, 0) > 1) Dispatch(1, 255, new SCMDisconnectOrHeartMissed(false, 0, SCMDisconnectOrHeartMissed.FailReason.HeartMissed));
                 if (m_forceEatHeartRate) return;
             }
             MsgAckQueue.Singleton.Add(h.idMain, h.idSub, obj);
@@ -276,6 +276,8 @@ namespace Eldeto.Common
                 Dispatch(1, 255, new SCMDisconnectOrHeartMissed(true, missed, SCMDisconnectOrHeartMissed.FailReason.HeartMissed));
                 return;
             }
+            // the last beat went unanswered: the signal is weaker (an answer sets it back)
+            if (missed > 1) Dispatch(1, 255, new SCMDisconnectOrHeartMissed(false, missed - 1, SCMDisconnectOrHeartMissed.FailReason.HeartMissed));
             SendMsg(new WPServer_Heart_Rate(0));
         }
         #endregion
