@@ -46,6 +46,8 @@ namespace Host
     {
         const float FrameSeconds = 1f / 30f;
         static readonly SemaphoreSlim one = new SemaphoreSlim(1, 1);
+        static HostApp current;
+        bool disposed;
         readonly Sink sink;
         readonly Stopwatch clock = Stopwatch.StartNew();
         double lastFrame;
@@ -54,8 +56,8 @@ namespace Host
 
         public static HostApp Start(HostSettings settings)
         {
-            one.Wait();
-            var app = new HostApp(new Sink(settings.Echo));
+            if (!one.Wait(0)) { current?.Dispose(); one.Wait(); } // a new start ends a session left open
+            var app = current = new HostApp(new Sink(settings.Echo));
             try
             {
                 Player.Output = app.sink;
@@ -212,6 +214,8 @@ namespace Host
 
         public void Dispose()
         {
+            if (disposed) return;
+            disposed = true;
             try { Player.Quit(); }
             finally
             {

@@ -44,11 +44,12 @@ namespace Game.Tests
             {
                 UIRankList.Show(0);
                 Until(app, () => Application.loadedLevelName == "RankList", "rank scene");
-                int rows = Srv().Accounts.Count + 2;   // the title, my own row, then every account
+                int listed = Math.Min(Srv().Accounts.Count, 50); // the client asks for 50 rows
+                int rows = listed + 2;   // the title, my own row, then every account listed
                 Until(app, () => HostApp.Find("RankList/Pages/gold/ItemTpl").transform.parent.childCount >= rows + 1, "gold rows");
                 Assert.True(RankListData.Instance.GoldRank[0].IsSelf);
                 Assert.Equal(name, RankListData.Instance.GoldRank[0].UserName);
-                Assert.Equal(Srv().Accounts.Count + 1, RankListData.Instance.GoldRank.Count);
+                Assert.Equal(listed + 1, RankListData.Instance.GoldRank.Count);
                 app.Run("click RankList/Tabs/record");
                 Until(app, () => Shown(app, "RankList/Pages/record").Contains("DataWinRate"), "record rows");
                 int asked = Count(8, 1);
@@ -57,7 +58,7 @@ namespace Game.Tests
                 UIRankList.Show(0);
                 Until(app, () => Count(8, 1) >= asked + 2, "second open");
                 app.Run("wait 1");
-                Assert.Equal(Srv().Accounts.Count + 1, RankListData.Instance.GoldRank.Count);
+                Assert.Equal(listed + 1, RankListData.Instance.GoldRank.Count);
             }
         }
     }

@@ -47,6 +47,7 @@ namespace Game.Tests
         [InlineData("123456", "", "请输入新密码")]
         public void Passwords(string old, string pw, string message)
         {
+            foreach (DialogXlch left in Object.FindObjectsOfType<DialogXlch>()) Object.DestroyImmediate(left.gameObject); // an earlier test's
             SelfUserInfo.Username = "vuser1";
             GlobalData.HasBindOtherAccount = string.Empty;
             var m = new GameObject("ModifyPwd").AddComponent<ModifyPW>();
