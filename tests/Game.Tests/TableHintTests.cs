@@ -14,14 +14,6 @@ namespace Game.Tests
         static Table T { get { return Srv.Table; } }
         static int Count(string s, string part) { return s.Split(part).Length - 1; }
 
-        // Runs the commands until what they print holds (or 60 tries); returns the last output.
-        static string Until(Client c, System.Func<string, bool> ok, params string[] commands)
-        {
-            string s = "";
-            for (int i = 0; i < 60 && !ok(s); i++) s = c.Run(new[] { "wait 0.2" }.Concat(commands).ToArray());
-            return s;
-        }
-
         [Fact]
         public void HuShowsTheAnimationAndScoresGreysTheHandAndChaHuListsTheWonTile()
         {

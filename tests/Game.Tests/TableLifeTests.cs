@@ -16,14 +16,6 @@ namespace Game.Tests
     // the server stand-in's `table ...` command with the values the test chooses (host process a test, as TableTests).
     public class TableLifeTests
     {
-        // Runs the commands until what they print holds (or 30 tries); returns the last output.
-        static string Until(Client c, Func<string, bool> ok, params string[] commands)
-        {
-            string s = "";
-            for (int i = 0; i < 30 && !ok(s); i++) s = c.Run(new[] { "wait 0.5" }.Concat(commands).ToArray());
-            return s;
-        }
-
         [Fact]
         public void FlowerPigShowsThePigAtTheUsersSeatUntilItIsLifted()
         {
