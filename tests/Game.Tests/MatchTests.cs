@@ -31,13 +31,8 @@ namespace Game.Tests
             return app;
         }
 
-        internal static void Until(HostApp app, Func<bool> done, string what)
-        {
-            for (int i = 0; i < 150 && !done(); i++) app.Pump(0.2);
-            Assert.True(done(), "timed out: " + what + "\n" + app.Run("show"));
-        }
-
-        internal static string Show(HostApp app, string path) { try { return app.Run("show " + path); } catch (ArgumentException) { return ""; } }
+        internal static void Until(HostApp app, Func<bool> done, string what) { ShopTests.Until(app, done, what); }
+        internal static string Show(HostApp app, string path) { return ShopTests.Shown(app, path); }
         internal static void Click(HostApp app, string path) { Assert.True(UICamera.Click(HostApp.Find(path)), "click " + path); app.Pump(0.1); }
         internal static int Count(byte main, byte sub) { lock (Srv().Received) return Srv().Received.Count(r => r.Main == main && r.Sub == sub); }
 

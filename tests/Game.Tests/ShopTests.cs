@@ -39,7 +39,7 @@ namespace Game.Tests
 
         internal static int Count(byte main, byte sub) { lock (Srv().Received) return Srv().Received.Count(r => r.Main == main && r.Sub == sub); }
 
-        static string Shown(HostApp app, string path) { try { return app.Run("show " + path); } catch (ArgumentException) { return ""; } }
+        internal static string Shown(HostApp app, string path) { try { return app.Run("show " + path); } catch (ArgumentException) { return ""; } }
 
         [Fact]
         public void ShopTabsListTheServersGoodsCachedByVersion()
