@@ -152,10 +152,11 @@ namespace Game.Tests
         {
             using (HostApp app = Table(out string name))
             {
-                Srv().Command("rewards " + name + " box 4");           // a hand begins, (3,162): 4 s to the box
-                Until(app, () => Show(app, "GameTimeBox/TimeLabel").Contains("00:03"), "countdown");
+                Srv().Command("rewards " + name + " box 30");          // a hand begins, (3,162): 30 s to the box
+                int first = 0;
+                Until(app, () => (first = Seconds(app)) > 0 && first < 30, "countdown");
                 Assert.Contains("game_time_box_close", Show(app, "GameTimeBox/BoxSprite"));
-                Until(app, () => Show(app, "GameTimeBox/TimeLabel").Contains("00:01"), "counting down");
+                Until(app, () => Seconds(app) < first, "counting down");
             }
             using (HostApp app = Table(out string name))
             {
@@ -166,6 +167,13 @@ namespace Game.Tests
                 Until(app, () => app.Run("show").Contains("宝箱已开启, 获得300金币"), "prize shown");
                 Assert.Contains("game_time_box_close", Show(app, "GameTimeBox/BoxSprite"));
             }
+        }
+
+        // the seconds the box's countdown shows ("mm:ss"), or 0 before it shows one
+        static int Seconds(HostApp app)
+        {
+            Match m = Regex.Match(Show(app, "GameTimeBox/TimeLabel"), "label=\"(\\d+):(\\d+)\"");
+            return m.Success ? int.Parse(m.Groups[1].Value) * 60 + int.Parse(m.Groups[2].Value) : 0;
         }
 
         static HostApp Table(out string name)

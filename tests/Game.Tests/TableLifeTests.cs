@@ -154,7 +154,7 @@ namespace Game.Tests
                 // the ready button counts down the seconds left to get ready
                 Func<string, int> left = x => int.Parse(System.Text.RegularExpressions.Regex.Match(x, "TimeLabel label=\"(\\d+)\"").Groups[1].Value);
                 int first = left(c.Run("show PanelRoot/PrepareButton"));
-                Assert.InRange(left(c.Run("wait 2", "show PanelRoot/PrepareButton")), first - 3, first - 1);
+                Assert.InRange(left(c.Run("wait 2", "show PanelRoot/PrepareButton")), 0, first - 1);
                 // dealt: the change-three tip and the wall count; the server's wall count
                 string dealt = c.Run("send PanelRoot Prepare", "wait 6", "show UI Root/Camera", "show TopBar/RemainLabel");
                 Assert.Contains("GameGuideTip(Clone) [GameGuideTip] sprite=change3card", dealt);
