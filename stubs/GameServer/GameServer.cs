@@ -53,8 +53,8 @@ namespace GameServerStandIn
         private GameServer()
         {
             AddAccount("test", "123456", "测试玩家");
-            Rooms.Add(new Room { ServerId = 101, Name = "新手场", LevelFlag = 0x08, Users = 12 });
-            Rooms.Add(new Room { ServerId = 102, Name = "初级场", LevelFlag = 0x10, Users = 30 });
+            Rooms.Add(new Room { ServerId = 101, Name = "新手场", LevelFlag = 0x08, Users = 12, LowLimit = 1000 });
+            Rooms.Add(new Room { ServerId = 102, Name = "初级场", LevelFlag = 0x10, Users = 30, LowLimit = 5000 });
             Rooms.Add(new Room { ServerId = 103, Name = "中级场", LevelFlag = 0x20, Users = 8, LowLimit = 20000 });
             Rooms.Add(new Room { ServerId = 104, Name = "高级场", LevelFlag = 0x40, Users = 3 });
 
@@ -102,7 +102,8 @@ namespace GameServerStandIn
             Commands["help"] = a => string.Join(" ", Commands.Keys.OrderBy(k => k));
             Commands["port"] = a => Port.ToString();
             Commands["accounts"] = a => string.Join(" ", Accounts.Values.Select(x => x.Name + ":" + x.UserId));
-            Commands["adduser"] = a => AddAccount(a[1], a[2], a.Length > 3 ? a[3] : a[1]).UserId.ToString();
+            Commands["adduser"] = a => { Account x = AddAccount(a[1], a[2], a.Length > 3 ? a[3] : a[1]); if (a.Length > 4) x.Money = int.Parse(a[4]); return x.UserId.ToString(); };
+            Commands["rooms"] = a => string.Join("\n", Rooms.Select(r => r.ServerId + " " + r.Name + " limit " + r.LowLimit + ":" + string.Concat(ClientList().Where(c => c.Room == r && c.Account != null).Select(c => " " + c.Account.Name))));
             Commands["received"] = a => { lock (Received) return string.Join(" ", Received.Select(x => x.Main + "," + x.Sub)); };
             Commands["refuse"] = a => { m_refuse = a[1] == "off" ? 0 : int.Parse(a[1]); m_refuseText = string.Join(" ", a.Skip(2)); return m_refuse == 0 ? "entering rooms" : "refusing the next room entry: " + m_refuse; };
             Commands["heart"] = a =>
@@ -342,7 +343,7 @@ namespace GameServerStandIn
             Account a;
             lock (Accounts)
             {
-                string name = "guest" + m_nextUserId;
+                string name = "GOLD_" + m_nextUserId;
                 a = AddAccount(name, Wire.Str(r, "strPassword"), "游客" + m_nextUserId);
             }
             var res = new WRServer_Register_TGIDFast_Res { iRes = 0, dwUserID = a.UserId };

@@ -13,9 +13,8 @@ namespace GameServerStandIn
     {
         public int Port { get; private set; }
         public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
-        /// <summary> Base score and entry condition (money) of the room levels novice, normal, advanced. </summary>
+        /// <summary> Base score of the room levels novice, normal, advanced (their entry condition is the room's LowLimit). </summary>
         public int[] BaseScores = { 10, 50, 200 };
-        public int[] MinPoints = { 1000, 5000, 20000 };
         private readonly GameServer m_game;
         private TcpListener m_listener;
 
@@ -69,7 +68,7 @@ namespace GameServerStandIn
                 var sb = new StringBuilder("<config>");
                 for (int i = 0; i < Math.Min(3, m_game.Rooms.Count); i++)
                 {
-                    sb.AppendFormat("<room level=\"{0}\" baseScore=\"{1}\" minPoint=\"{2}\" condition=\"{2}\"/>", i + 1, BaseScores[i], MinPoints[i]);
+                    sb.AppendFormat("<room level=\"{0}\" baseScore=\"{1}\" minPoint=\"{2}\" condition=\"{2}\"/>", i + 1, BaseScores[i], m_game.Rooms[i].LowLimit);
                 }
                 return sb.Append("</config>").ToString();
             }

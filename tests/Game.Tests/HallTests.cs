@@ -60,9 +60,12 @@ namespace Game.Tests
         {
             string data = NewData();
             int before = Srv.Accounts.Count;
-            Assert.Contains("RoomChoose", Host(data, "wait 0.5", "click Login/btn_guest", "wait 4", "scene"));
+            string first = Host(data, "wait 0.5", "click Login/btn_guest", "wait 4", "scene", "show userInfo");
+            Assert.Contains("RoomChoose", first);
             Account guest = Srv.Accounts.Values.OrderBy(a => a.UserId).Last();
             Assert.Equal(before + 1, Srv.Accounts.Count);
+            Assert.StartsWith("GOLD_", guest.Name); // the login name the client knows guests by: it shows the guide
+            Assert.Contains("UserGuide [GuideUser]", first);
             // the next start logs in with the saved account by itself
             string output = Host(data, "wait 4", "scene", "show Label_username");
             Assert.Equal(new[] { "RoomChoose" }, Scenes(output));
@@ -72,12 +75,18 @@ namespace Game.Tests
         [Fact]
         public void RoomListShowsBaseScoresAndLocksRoomsAboveTheMoney()
         {
-            string output = Host(NewData(), Login("test", "123456").Concat(new[] { "show server_info1", "show server_info2", "show server_item1", "show server_item2", "show server_item3" }).ToArray());
+            string output = Host(NewData(), Login("test", "123456").Concat(new[] { "show server_info1", "show server_info2", "show server_item1", "show server_item2", "show server_item3",
+                "click server_item3", "wait 0.5", "show" }).ToArray());
             Assert.Contains("server_info1 label=\"" + Web.BaseScores[0] + "\"", output);
             Assert.Contains("server_info2 label=\"" + Web.BaseScores[1] + "\"", output);
-            // only the third room's (3,130) limit (20000) is above the test account's 10000
-            Assert.Contains("server_item3 [ClickRoom]\n  room_lock(Clone)\n    lock_bg sprite=suo3", output);
-            Assert.Single(output.Split('\n'), l => l.Contains("room_lock"));
+            // only the third room's (3,130) limit (20000, as the web config's) is above the test account's 10000; touched, it names its own
+            Assert.Contains("server_item1 [ClickRoom]\nserver_item2 [ClickRoom]\nserver_item3 [ClickRoom]\n  room_lock(Clone)\n    lock_bg sprite=suo3\n", output);
+            Assert.Contains("Text label=\"底分" + Web.BaseScores[2] + "的房间需要" + Srv.Rooms[2].LowLimit + "金币以上才能进入\"", output);
+            // under the second room's limit (5000): rooms 2 and 3 locked, room 2's refusal
+            Srv.AddAccount("hall_poor", "123456", "hall_poor").Money = Srv.Rooms[1].LowLimit - 1;
+            output = Host(NewData(), Login("hall_poor", "123456").Concat(new[] { "show server_item1", "show server_item2", "show server_item3", "click server_item2", "wait 0.5", "show" }).ToArray());
+            Assert.Contains("server_item1 [ClickRoom]\nserver_item2 [ClickRoom]\n  room_lock(Clone)\n    lock_bg sprite=suo2\nserver_item3 [ClickRoom]\n  room_lock(Clone)", output);
+            Assert.Contains("Text label=\"底分" + Web.BaseScores[1] + "的房间需要" + Srv.Rooms[1].LowLimit + "金币以上才能进入\"", output);
         }
 
         [Fact]
@@ -85,12 +94,13 @@ namespace Game.Tests
         {
             Assert.StartsWith("refusing", Srv.Command("refuse 5 房间人数已满")); // the first try is refused: dialog, still in the hall
             string output = Host(NewData(), Login("test", "123456").Concat(new[] { "click server_item1", "wait 3", "scene", "show Dialog", "show server_item1", "click Dialog/btn_ok",
-                "click server_item1", "show server_item1", "wait 3", "scene" }).ToArray());
+                "click server_item1", "show server_item1", "wait 3", "scene", "key Escape", "wait 2", "click server_item2", "wait 3", "scene" }).ToArray());
             Assert.Contains("Label label=\"进入房间失败 房间人数已满\"", output);
             Assert.Contains("server_item1 [ClickRoom]\nclicked Dialog/btn_ok", output); // the loading is gone
             Assert.Contains("loading(Clone)", output);
-            Assert.Equal(new[] { "RoomChoose", "RoomChoose", "gaming" }, Scenes(output));
-            lock (Srv.Received) Assert.Contains(Srv.Received, r => r.Main == 8 && r.Sub == 96);
+            Assert.Equal(new[] { "RoomChoose", "RoomChoose", "gaming", "gaming" }, Scenes(output));
+            // each button its own server: novice 101 (twice: refused, then entered), then normal 102
+            lock (Srv.Received) Assert.Equal(new uint[] { 101, 101, 102 }, Srv.Received.Where(r => r.Main == 8 && r.Sub == 96).Select(r => ((Eldeto.Common.WPServer_EnterRoomReq)r.Msg).serverID).TakeLast(3));
         }
     }
 }

@@ -77,7 +77,7 @@ namespace Game.Tests
             CommModule.FastRegister("pw1234", "");
             SCMFastRegResult reg = WaitFor<SCMFastRegResult>();
             Assert.True(reg.Success);
-            Assert.StartsWith("guest", reg.ResData.LoginName);
+            Assert.StartsWith("GOLD_", reg.ResData.LoginName);
             Assert.True(Login(reg.ResData.LoginName, "pw1234").Success);
         }
 
