@@ -84,7 +84,7 @@ namespace Host
                 + " VipDrawBtn: UIButtonMessage target=@ functionName=OnClickVip; RestoreBtn: UIButtonMessage target=@ functionName=OnClickRestore" }, { "Prefabs/RewardsSpecialTimePanel",
                 "PrizeNumLabel: UILabel text=1000金币; DrawBtn: UISprite, UIImageButton target=@DrawBtn, UIButtonMessage target=@ functionName=OnClickDraw; RewardsSpecialTimePanel" },
             { "Match/Prefabs/GameRankLife", "GameRankLife, UIButtonMessage target=@ functionName=OnClickRank" }, { "Match/Prefabs/HallMatchList", "RoomTpl: MatchTopRoomClick; RoomTpl/NameLabel: UILabel; HallMatchRoomList" },
-            { "Match/Prefabs/MatchDetail", "MatchDetailPanel" },
+            { "Match/Prefabs/MatchDetail", "JoinQuitBtn: UIButtonMessage target=@ functionName=OnClickJoinOrQuit; BtnClose: UIButtonMessage target=@ functionName=OnClickClose; MatchDetailPanel" },
             { "Match/Prefabs/WaitingFast", "BtnQuit: UIButtonMessage target=@ functionName=OnQuitMatch; BtnDetail: UIButtonMessage target=@ functionName=OnViewDetail; MatchUserLabel: UILabel text=满0人开赛; WaitingFastControl MatchUserLabel=@MatchUserLabel" },
             { "Match/Prefabs/WaitingWillStart", "BtnDetail: UIButtonMessage target=@ functionName=EventClickDetail; WaitingWillStart" },
             { "Match/Prefabs/WaitingGradeSuccess", "BtnGiveup: UIButtonMessage target=@ functionName=EventClickGiveUp; BtnRank: UIButtonMessage target=@ functionName=EventClickRank; WaitingGradeSuccess" },
@@ -107,7 +107,7 @@ namespace Host
         };
 
         // names of objects the code puts up itself and looks for first (no scene held them)
-        public static readonly string[] CodeMade = { "PiaoHuaNumList", "PiaoHua_Self", "PiaoHua_Right", "PiaoHua_Against", "PiaoHua_Left", "DayDoPanel" };
+        public static readonly string[] CodeMade = { "PiaoHuaNumList", "PiaoHua_Self", "PiaoHua_Right", "PiaoHua_Against", "PiaoHua_Left", "DayDoPanel", "MatchDetailPanel" };
 
         public static void Install()
         {
