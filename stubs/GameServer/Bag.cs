@@ -43,6 +43,7 @@ namespace GameServerStandIn
                     ok = w.Items.TryGetValue(id, out int n) && n > 0 && Config.ContainsKey(id);
                     if (ok) { w.Items[id] = n - 1; w.Expire[id] = (int)Utils.NowSeconds + Config[id].Valid; }
                 }
+                if (ok) srv.Match.Revive(c, id);   // a revive card in a match: life and revive count first, the client then asks the rank
                 srv.Send(c, Wire.With(new WPServer_UseItemResp(), "iItemID", id, "iResult", ok ? 0 : 3), "iItemID iResult");
                 if (!ok) return;
                 Update(srv, c, w, id);

@@ -29,6 +29,8 @@ namespace GameServerStandIn
         public Shop Shop { get; private set; }
         public Tasks Tasks { get; private set; }
         public Ranks Ranks { get; private set; }
+        /// <summary> The match server (Match.cs): sign-ups, the running match's life and revives. </summary>
+        public Match Match { get; private set; }
 
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;
@@ -98,7 +100,7 @@ namespace GameServerStandIn
             Table = new Table(this);
             Side = new SideScreens(this);
             Shop = new Shop(this); Tasks = new Tasks(this); Ranks = new Ranks(this, Shop); Vip.Register(this); Bag.Register(this, Shop);
-            new Match(this); new Rewards(this); // match server (Match.cs), award room and rewards (Rewards.cs)
+            Match = new Match(this); new Rewards(this); // match server (Match.cs), award room and rewards (Rewards.cs)
             Commands["help"] = a => string.Join(" ", Commands.Keys.OrderBy(k => k));
             Commands["port"] = a => Port.ToString();
             Commands["accounts"] = a => string.Join(" ", Accounts.Values.Select(x => x.Name + ":" + x.UserId));

@@ -169,6 +169,23 @@ namespace GameServerStandIn
             RankUpdate(c, e);
         }
 
+        /// <summary> The user's life in a running match (sent as the seat's money at the match table), else null. </summary>
+        public int? Life(Client c) { lock (m_Life) return m_Life.TryGetValue(Uid(c), out int l) ? l : (int?)null; }
+
+        // an accepted revive card (items 7..10, as the client's texts: 100, 300, 500, 1000 life): the life rises, a revive counts
+        public void Revive(Client c, int item)
+        {
+            uint uid = Uid(c);
+            Entry e = Entries.FirstOrDefault(x => { lock (x.Signed) return x.Signed.Contains(uid); });
+            bool running; lock (m_Life) running = m_Life.ContainsKey(uid);
+            if (item < 7 || item > 10 || e == null && !running) return;   // in a match only (a card used from the hall's bag changes nothing)
+            int life, used;
+            lock (m_Life) { m_Life.TryGetValue(uid, out life); m_Life[uid] = life = (life == 0 ? 1000 : life) + new[] { 100, 300, 500, 1000 }[item - 7]; }
+            lock (m_Relive) { m_Relive.TryGetValue(uid, out used); m_Relive[uid] = used + 1; }
+            m_Srv.Send(c, Wire.With(new WP_WPServerUpdateScoreMoney(), "_userID", uid, "eMoney", life), "_userID iScore eMoney");
+            RankUpdate(c, e ?? Entries[0]);
+        }
+
         public void RankUpdate(Client c, Entry e)
         {
             var rows = Ranking(c, e);

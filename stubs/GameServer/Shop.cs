@@ -39,7 +39,10 @@ namespace GameServerStandIn
             srv.On(3, 245, null, (c, r) => Send(c, Wire.With(new WPServer_UserGoldIngotsResp(), "iGoldIngots", Of(c).Gems),
                 "iGoldIngots iGoldIngotsConsumeWeek iGoldIngotsConsumeTotal iReserved1 iReserved2"));
             srv.On(3, 151, null, (c, r) => UserData(c));
-            srv.Commands["wallet"] = a => { Wallet w = Of(a[1]); if (a.Length > 3) { w.Gems = int.Parse(a[2]); w.GoldPoint = int.Parse(a[3]); } return "gems " + w.Gems + " goldpoint " + w.GoldPoint + " vip " + w.Vip; };
+            srv.Commands["wallet"] = a => { Wallet w = Of(a[1]); if (a.Length > 3) { w.Gems = int.Parse(a[2]); w.GoldPoint = int.Parse(a[3]); }
+                Account acc; lock (srv.Accounts) acc = srv.Accounts[a[1]];
+                if (a.Length > 4) acc.Money = int.Parse(a[4]);   // wallet NAME GEMS GOLDPOINT MONEY: also the account's coins
+                return "gems " + w.Gems + " goldpoint " + w.GoldPoint + " vip " + w.Vip + " money " + acc.Money; };
         }
 
         public static int Int(object body, int at) { var b = (byte[])body; return b.Length >= at + 4 ? BitConverter.ToInt32(b, at) : 0; }

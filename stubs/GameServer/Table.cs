@@ -104,7 +104,7 @@ namespace GameServerStandIn
             {
                 bool me = i == m_Self;
                 var msg = new WP_WPServe_UserComeInRoomEX { _userID = me ? c.Account.UserId : (uint)(90001 + i), roomID = c.Table, roomStation = (byte)(i + 1),
-                    bSex = me ? c.Account.Sex : (byte)(i % 2), Money = me ? c.Account.Money : 10000 + 1000 * i };
+                    bSex = me ? c.Account.Sex : (byte)(i % 2), Money = me ? m_Srv.Match.Life(c) ?? c.Account.Money : 10000 + 1000 * i }; // at a match table: the match life
                 Wire.SetStr(msg, "strNickName", me ? c.Account.NickName : "机器人" + i);
                 m_Srv.Send(c, msg, ComeInFields);
             }
