@@ -80,12 +80,14 @@ namespace Game.Tests
         [Fact]
         public void SignUpAndCancelWithTheServersRefusals()
         {
-            using (HostApp app = Hall(out string name, 50))
+            using (HostApp app = Hall(out string name))
+            try
             {
+                Assert.EndsWith("money 50", Srv().Command("wallet " + name + " 50 100 50"));    // the stand-in's command sets the coins
                 OpenSubList(app);
                 const string timed = "MatchSubList/List/Entry_1/", quick = "MatchSubList/List/Entry_0/";
                 Click(app, timed + "BtnJoin");
-                Until(app, () => Show(app, timed).Contains("退 赛") && Show(app, timed).Contains("已报名1人"), "signed up");
+                Until(app, () => Show(app, timed).Contains("退 赛") && Show(app, timed).Contains("已报名1人") && app.Run("show").Contains("报名成功"), "signed up");
                 Click(app, timed + "BtnJoin");
                 Until(app, () => Show(app, timed).Contains("报 名") && Show(app, timed).Contains("已报名0人"), "cancelled");
                 Srv().Command("match " + name + " sign 1002");     // signed up elsewhere: the server refuses a second sign-up
@@ -95,17 +97,25 @@ namespace Game.Tests
                 Click(app, timed + "BtnJoin");
                 Until(app, () => Show(app, timed).Contains("报 名"), "not signed up");
                 Click(app, quick + "BtnJoin");                      // 50 coins, fee 100: refused, nothing paid
-                app.Run("wait 1");
+                Until(app, () => Show(app, "Dialog").Contains("金币不足, 报名费100"), "refusal");
                 Assert.Contains("报 名", Show(app, quick));
                 Assert.Equal(50, Srv().Accounts[name].Money);
+                Click(app, "Dialog/btn_ok");
+                Srv().Command("match " + name + " sign 1001");     // the quick match cancelled from the list: back to the hall
+                Click(app, quick + "BtnJoin");
+                Until(app, () => Show(app, quick).Contains("退 赛"), "already signed up for the quick match");
+                Click(app, quick + "BtnJoin");
+                Until(app, () => Application.loadedLevelName == "RoomChoose" && app.Run("show").Contains("已退赛"), "cancelled to the hall");
             }
+            finally { Srv().Command("match " + name + " unsign 1001"); }
         }
     
 
         [Fact]
         public void DetailPanelShowsConditionsPrizesAndRules()
         {
-            using (HostApp app = Hall(out _))
+            using (HostApp app = Hall(out string name))
+            try
             {
                 OpenSubList(app);
                 Click(app, "MatchSubList/List/Entry_0");
@@ -119,7 +129,17 @@ namespace Game.Tests
                 Assert.Contains("每局淘汰分数最低者", Show(app, panel + "/RuleList/RuleDieOut/Info"));
                 Assert.Contains("共两轮", Show(app, panel + "/RuleList/RuleProcess/Info"));
                 Assert.Contains("JoinQuitBtn label=\"报 名\"", shown);
+                Click(app, panel + "/BtnClose");                                 // closed
+                Until(app, () => !Show(app, Cam + "AnchorBottom").Contains("MatchDetailPanel"), "closed");
+                Click(app, "MatchSubList/List/Entry_1");                          // the timed match: 报 名 signs up, 退 赛 cancels
+                Until(app, () => Show(app, panel).Contains("JoinQuitBtn label=\"报 名\""), "timed detail");
+                Click(app, panel + "/JoinQuitBtn");
+                Until(app, () => Show(app, panel).Contains("JoinQuitBtn label=\"退 赛\"") && app.Run("show").Contains("报名成功"), "signed up");
+                Assert.Contains("退 赛", Show(app, "MatchSubList/List/Entry_1/BtnJoin"));
+                Click(app, panel + "/JoinQuitBtn");
+                Until(app, () => Show(app, panel).Contains("JoinQuitBtn label=\"报 名\"") && app.Run("show").Contains("已退赛"), "cancelled");
             }
+            finally { Srv().Command("match " + name + " unsign 1002"); }
         }
     
 
@@ -194,6 +214,7 @@ namespace Game.Tests
                     app.Run("wait 1");
                     app.Run("send PanelRoot Prepare");                           // the hand begins: (3,84)
                     Until(app, () => Show(app, Bar).Contains("RankVal label=\"2/4\"") && Show(app, Cam + "Anchor").Contains("MatchPhase"), "rank/life bar");
+                    Assert.Contains("LifeVal label=\"1000\"", Show(app, Bar));       // the seat's money at the match table is the life
                     Assert.Contains("GameBackLife(Clone) [GameBackLife]", Show(app, Cam));
                     Srv().Command("match " + name + " life 1500");
                     Srv().Command("match " + name + " push RoundBegin 0 0 0 0 0 [第2轮]决赛");
@@ -226,8 +247,10 @@ namespace Game.Tests
         public void ReviveWithALifeCardThroughProps()
         {
             using (HostApp app = Hall(out string name))
+            try
             {
                 const string Pop = Cam + "PopBackLife(Clone)";
+                Srv().Command("match " + name + " sign 1001");
                 Push(app, name, "backlife", "WaitingBackLife", "rankMy label=\"[ffff00]2[-]\"");
                 Click(app, "MatchWaiting/WaitingBackLife(Clone)/BtnUse");
                 Until(app, () => Show(app, Pop).Contains("我拥有的数量:2"), "revive cards");
@@ -240,11 +263,15 @@ namespace Game.Tests
                 Until(app, () => Count(7, 40) > ranks, "rank asked again");
                 lock (Srv().Received) Assert.Equal(7, ((byte[])Srv().Received.Last(r => r.Main == 3 && r.Sub == 182).Msg)[0]);
                 Assert.Equal(uses + 1, Count(3, 182));
+                Click(app, "MatchWaiting/WaitingBackLife(Clone)/BtnRank");        // the life the next rank list shows: 1000 + 100
+                Until(app, () => Show(app, Cam + "Anchor/MatchPopRankList").Contains("nickname label=\"" + name + "\"\n        num label=\"1100\""), "life raised");
+                Click(app, Cam + "Anchor/MatchPopRankList/BtnPanel/BtnClose");
                 Click(app, Pop + "/BtnClose");                                // opened again: the count from the bag
                 app.Run("wait 0.5");
                 Click(app, "MatchWaiting/WaitingBackLife(Clone)/BtnUse");
                 Until(app, () => Show(app, Pop).Contains("我拥有的数量:1"), "bag updated");
             }
+            finally { Srv().Command("match " + name + " unsign 1001"); }
         }
 
         [Fact]
@@ -297,6 +324,8 @@ namespace Game.Tests
                 Assert.Contains("des label=\"恭喜" + name + "在四人快速赛中获得冠军\"", result);
                 Click(app, "MatchResult/btn_award");
                 Until(app, () => Application.loadedLevelName == "AwardRoom", "award room");
+                Srv().Command("match " + name + " robot");                      // out while the robot played: its own text
+                Until(app, () => Show(app, "MatchResult").Contains("des label=\"" + name + "在四人快速赛中托管时被淘汰, 获得第"), "robot result");
             }
             finally { Srv().Command("match " + name + " unsign 1001"); }
         }
