@@ -29,6 +29,8 @@ namespace GameServerStandIn
         public Shop Shop { get; private set; }
         public Tasks Tasks { get; private set; }
         public Ranks Ranks { get; private set; }
+        /// <summary> The match server (Match.cs): sign-ups, the running match's life and revives. </summary>
+        public Match Match { get; private set; }
 
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;
@@ -98,11 +100,11 @@ namespace GameServerStandIn
             Table = new Table(this);
             Side = new SideScreens(this);
             Shop = new Shop(this); Tasks = new Tasks(this); Ranks = new Ranks(this, Shop); Vip.Register(this); Bag.Register(this, Shop);
-            new Match(this); new Rewards(this); // match server (Match.cs), award room and rewards (Rewards.cs)
+            Match = new Match(this); new Rewards(this); // match server (Match.cs), award room and rewards (Rewards.cs)
             Commands["help"] = a => string.Join(" ", Commands.Keys.OrderBy(k => k));
             Commands["port"] = a => Port.ToString();
             Commands["accounts"] = a => string.Join(" ", Accounts.Values.Select(x => x.Name + ":" + x.UserId));
-            Commands["adduser"] = a => { Account x = AddAccount(a[1], a[2], a.Length > 3 ? a[3] : a[1]); if (a.Length > 4) x.Money = int.Parse(a[4]); return x.UserId.ToString(); };
+            Commands["adduser"] = a => AddAccount(a[1], a[2], a.Length > 3 ? a[3] : a[1]).UserId.ToString();
             Commands["rooms"] = a => string.Join("\n", Rooms.Select(r => r.ServerId + " " + r.Name + " limit " + r.LowLimit + ":" + string.Concat(ClientList().Where(c => c.Room == r && c.Account != null).Select(c => " " + c.Account.Name))));
             Commands["received"] = a => { lock (Received) return string.Join(" ", Received.Select(x => x.Main + "," + x.Sub)); };
             Commands["refuse"] = a => { m_refuse = a[1] == "off" ? 0 : int.Parse(a[1]); m_refuseText = string.Join(" ", a.Skip(2)); return m_refuse == 0 ? "entering rooms" : "refusing the next room entry: " + m_refuse; };
