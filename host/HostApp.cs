@@ -17,6 +17,7 @@ namespace Host
         public string Data;                         // data folder (persistentDataPath, PlayerPrefs)
         public string Resources;                    // Resources folder (default: next to the program)
         public string FirstScene = "Start";
+        public string Platform;                     // the platform Unity reports (RuntimePlatform name, e.g. Android); none: WindowsPlayer
         public bool Echo;                           // also write the output to the console
 
         public static HostSettings From(string[] args)
@@ -26,6 +27,7 @@ namespace Host
                 Server = Environment.GetEnvironmentVariable("GAME_SERVER"),
                 Web = Environment.GetEnvironmentVariable("GAME_WEB"),
                 Data = Environment.GetEnvironmentVariable("GAME_DATA"),
+                Platform = Environment.GetEnvironmentVariable("GAME_PLATFORM"),
             };
             for (int i = 0; i + 1 < args.Length; i += 2)
                 switch (args[i])
@@ -35,6 +37,7 @@ namespace Host
                     case "--data": s.Data = args[i + 1]; break;
                     case "--resources": s.Resources = args[i + 1]; break;
                     case "--scene": s.FirstScene = args[i + 1]; break;
+                    case "--platform": s.Platform = args[i + 1]; break;
                     default: throw new ArgumentException("unknown option " + args[i]);
                 }
             return s;
@@ -61,7 +64,7 @@ namespace Host
             try
             {
                 Player.Output = app.sink;
-                Player.Platform = RuntimePlatform.WindowsPlayer;
+                Player.Platform = settings.Platform != null ? (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), settings.Platform, true) : RuntimePlatform.WindowsPlayer;
                 if (settings.Data != null) Player.DataFolder = settings.Data;
                 if (settings.Resources != null) Player.ResourcesFolder = settings.Resources;
                 settings.Server = ServerLink.Resolve(settings.Server);

@@ -6,7 +6,7 @@ namespace Host
 {
     public static class Program
     {
-        // Usage: Host [--server HOST:PORT] [--web URL] [--data DIR] [--resources DIR] [--scene NAME]; then commands on stdin, one a line.
+        // Usage: Host [--server HOST:PORT] [--web URL] [--data DIR] [--resources DIR] [--scene NAME] [--platform NAME]; then commands on stdin, one a line.
         public static int Main(string[] args)
         {
             var settings = HostSettings.From(args);
