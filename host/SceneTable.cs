@@ -42,7 +42,7 @@ namespace Host
                 "shop/Pages/coin: UIShopCoin", "shop/Pages/coin/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@shop/Pages/coin",
                 "shop/Pages/props: UIShopProps", "shop/Pages/props/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@shop/Pages/props",
                 "shop/Pages/vip/VipPanel/Table/row: UIVipItemInfo", "shop/Pages/vip: UIVipBoard" },
-            new[] { "Entity", "Entity: UIShopEntity", "Entity/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@Entity" },
+            new[] { "Entity", "Entity: UIShopEntity, TabControll, UIShop TabC=@Entity", "Entity/Template/buy: UIButtonMessage functionName=EventClickItemButton target=@Entity" },
             new[] { "Task", "task: Task mainPanel=@task/main, TaskMessageHandler", "task/Top/dayTask: UIButtonMessage functionName=OnTabClick target=@task",
                 "task/Top/lifeTask: UIButtonMessage functionName=OnTabClick target=@task" },
             new[] { "RankList", "RankList: TabControll, UIRankList TabC=@RankList", "RankList/Tabs/gold: UISprite", "RankList/Tabs/record: UISprite",
