@@ -72,10 +72,10 @@ using System.Net.Sockets;
             {
                 if (server > client)
                     PropsMsgSend.SEND_MSG_PROPCONFIGREQ();
+                PropsMsgSend.SEND_MSG_USER_ITEM_REQ();
             });
 
             Props.uid = uid;
-            PropsMsgSend.SEND_MSG_USER_ITEM_REQ();
         }
 
         public static void use(PropsReqData data)

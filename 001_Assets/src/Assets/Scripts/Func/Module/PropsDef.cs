@@ -100,6 +100,7 @@ using System.Net.Sockets;
         {
             var cf = (WPServer_UserItemResp)obj;
             Props.MyProps = cf.Items;
+            Props.CallUi(new PropsRepBagUPdate());
             return true;
         }
 
