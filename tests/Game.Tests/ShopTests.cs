@@ -16,12 +16,12 @@ namespace Game.Tests
         internal static readonly WebServer Web = WebServer.Start(Srv());
         internal static GameServer Srv() { ServerLink.Resolve(null); return ServerLink.Server; }
 
-        // A new account logged in from the start scene, in the hall; `name` is its login name.
-        internal static HostApp Hall(out string name)
+        // A new account logged in from the start scene, in the hall; `name` is its login name; `platform` the host's platform setting.
+        internal static HostApp Hall(out string name, string platform = null)
         {
             name = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Srv().AddAccount(name, "123456", name);
-            HostApp app = HostApp.Start(new HostSettings { Data = Path.Combine(Path.GetTempPath(), "shop-tests-" + name), Web = Web.Url });
+            HostApp app = HostApp.Start(new HostSettings { Data = Path.Combine(Path.GetTempPath(), "shop-tests-" + name), Web = Web.Url, Platform = platform });
             app.Run("wait 0.2");
             app.Run("type Login/input_name " + name);
             app.Run("type Login/input_password 123456");
@@ -55,7 +55,9 @@ namespace Game.Tests
                 UIShopEntity.Show();
                 Until(app, () => Shown(app, "Entity").Contains("U盘"), "entity list");
                 int asked = Count(3, 234);
-                app.Run("scene"); UIShop.Show(1);
+                app.Run("key Escape"); // the entity shop's back
+                Until(app, () => Application.loadedLevelName == "RoomChoose", "back to the hall");
+                UIShop.Show(1);
                 Until(app, () => Shown(app, "shop/Pages/coin").Contains("60000金币"), "coin list again");
                 Assert.Equal(asked, Count(3, 234)); // the coin list came from the cache
             }
@@ -108,52 +110,44 @@ namespace Game.Tests
         [Fact]
         public void BuyingGemsGoesToTheBillingStandInWhichAnswersUnpaid()
         {
-            try
+            using (HostApp app = Hall(out string name, "Android")) // started as a phone
             {
-                using (HostApp app = Hall(out string name))
-                {
-                    Player.Platform = RuntimePlatform.Android; // after the start, which sets the host's own platform
-                    int bought = MallAndroidHelper.Bought.Count;
-                    UIShop.Show(0);
-                    Until(app, () => Shown(app, "shop/Pages/gem").Contains("300宝石"), "gem catalogue");
-                    app.Run("click shop/Pages/gem/item_2/buy");
-                    Until(app, () => Shown(app, "PayResult").Contains("支付失败"), "billing result");
-                    Assert.Equal(30, MallAndroidHelper.Bought.Last().price);
-                    Assert.Equal(bought + 1, MallAndroidHelper.Bought.Count);
-                    app.Run("wait 1");
-                    Assert.Equal(50, Srv().Shop.Of(name).Gems);
-                    Assert.Equal(50, HallLogic.SelfGoldIngots);
-                }
+                int bought = MallAndroidHelper.Bought.Count;
+                app.Run("click btn_shop");
+                Until(app, () => Shown(app, "shop/Pages/gem").Contains("300宝石"), "gem catalogue");
+                app.Run("click shop/Pages/gem/item_2/buy");
+                Until(app, () => Shown(app, "PayResult").Contains("支付失败"), "billing result");
+                Assert.Equal(30, MallAndroidHelper.Bought.Last().price);
+                Assert.Equal(bought + 1, MallAndroidHelper.Bought.Count);
+                app.Run("wait 1");
+                Assert.Equal(50, Srv().Shop.Of(name).Gems);
+                Assert.Equal(50, HallLogic.SelfGoldIngots);
             }
-            finally { Player.Platform = RuntimePlatform.WindowsPlayer; }
         }
 
         [Fact]
         public void SwitchingPayTypeRefusesAnAppNotInstalled()
         {
-            try
+            using (HostApp app = Hall(out _, "Android"))
             {
-                using (HostApp app = Hall(out _))
-                {
-                    Player.Platform = RuntimePlatform.Android;
-                    UIShop.Show(0);
-                    string sw = "shop/Pages/gem/SwitchPayType";
-                    Until(app, () => Shown(app, sw).Contains("支付宝支付"), "pay type");
-                    app.Run("send " + sw + " OnClickSelect");
-                    app.Run("click " + sw + "/item_1");
-                    Assert.Contains("您未安装微信", app.Run("show Toast"));
-                    Assert.Equal("alipay", DShop.Singleton.GetCurrentPayType());
-                }
+                UIShop.Show(0);
+                string sw = "shop/Pages/gem/SwitchPayType";
+                Until(app, () => Shown(app, sw).Contains("支付宝支付"), "pay type");
+                app.Run("send " + sw + " OnClickSelect");
+                app.Run("click " + sw + "/item_1");
+                Assert.Contains("您未安装微信", app.Run("show Toast"));
+                Assert.Equal("alipay", DShop.Singleton.GetCurrentPayType());
             }
-            finally { Player.Platform = RuntimePlatform.WindowsPlayer; }
         }
 
         [Fact]
         public void PropsSeeTheBagUseAPropAndReportAnExpiredEffect()
         {
+            Props.MyProps.Clear(); Props.ItemList.Clear(); // as a new process has them: the bag draws from the first login's answers
             using (HostApp app = Hall(out string name))
             {
                 Until(app, () => Props.GetMyPropsNum(PropsOpType.FacePackReq) == 1, "bag after login");
+                Until(app, () => Shown(app, "MyBag").Contains("des label=\"复活卡\""), "the bag drawn after the first login");
                 uint uid = Srv().Accounts[name].UserId;
                 Assert.False(Props.check(uid, PropsOpType.FacePackReq));
                 Props.use(new PropsReqUseItem { itemid = 1 });
