@@ -8,13 +8,13 @@ public class Global
     public static string UrlFeedback = "http://service.example/feedback/feedback.aspx";
     public static string BackSceneName = "Start";
 
-    public static int CurrentUserMoney;
     public static int LastScore;
     public static int LastIcon;
     public static bool bIsBreakReturn;
     public static bool GiftShowed;
     public static bool showFaceGuide;
 
+    public static int CurrentUserMoney { get { return GlobalData.CurrentUser.Coin; } set { GlobalData.CurrentUser.Coin = value; } }
     public static string CurrentUser { get { return GlobalData.CurrentUser.LoginName; } }
     public static long CurrentUserId { get { return GlobalData.CurrentUser.Uid; } }
     public static uint CurrentUserId_uint { get { return (uint)GlobalData.CurrentUser.Uid; } }
