@@ -20,7 +20,7 @@ namespace Host
                 "MyBag/PropInfo/btn: UISprite, UIImageButton target=@MyBag/PropInfo/btn, UIButtonMessage target=@MyBag functionName=EventClickInfoButton",
                 "btn_shop: BtnEvents tag=btn_shop", "btn_task: BtnEvents tag=btn_task", "btn_msg: BtnEvents tag=btn_msg", "btn_prop: BtnEvents tag=btn_prop",
                 "btn_daydo: BtnEvents tag=btn_daydo", "btn_activity: BtnEvents tag=btn_activity", "btn_ranklist: BtnEvents tag=btn_ranklist", "btn_entity: BtnEvents tag=btn_entity",
-                "btn_exchange: BtnEvents tag=btn_exchange" },
+                "btn_exchange: BtnEvents tag=btn_exchange", "userInfo/headlogo: UISprite" },
             new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick",
                 "GameTimeBox: RewardsModule, RewardsGameTimeHandler Module=@GameTimeBox", "GameTimeBox/BoxSprite: UISprite, UIButtonMessage target=@GameTimeBox functionName=OnBoxClick", "PanelRoot: MJPUIPanel, GameButtonMessager", "TopBar: TopBar",
                 "TopBar/button_leave: UIButtonMessage target=@TopBar functionName=LeaveClick",
