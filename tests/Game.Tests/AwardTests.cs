@@ -87,6 +87,7 @@ namespace Game.Tests
                 Click(app, Board + "LoginDrawBtn");
                 Until(app, () => Srv().Accounts[name].Money == 11000, "today's prize paid");
                 Until(app, () => Show(app, Board + "LoginDescLabel").Contains("第四天") && !HostApp.Find(Board + "LoginDrawBtn").GetComponent<UIButton>().isEnabled, "drawn");
+                Assert.Contains("m_lblScore label=\"11000\"", Show(app, "RoomChoose/m_lblScore"));     // the hall's coins: the server's balance, once
                 Click(app, Board + "VipDrawBtn");                         // not a VIP: the shop's VIP tab
                 Until(app, () => Application.loadedLevelName == "shop", "shop");
             }
@@ -101,12 +102,15 @@ namespace Game.Tests
                 Until(app, () => Show(app, Board + "VipDesc").Contains("VIP每日奖励: 2000金币") && HostApp.Find(Board + "VipDrawBtn").GetComponent<UIButton>().isEnabled, "VIP prize open");
                 Click(app, Board + "VipDrawBtn");                         // (3,169) fetch
                 Until(app, () => Srv().Accounts[name].Money == 12000 && !HostApp.Find(Board + "VipDrawBtn").GetComponent<UIButton>().isEnabled, "VIP prize paid");
+                Assert.Contains("m_lblScore label=\"12000\"", Show(app, "RoomChoose/m_lblScore"));
                 Until(app, () => Show(app, Board + "RestoreDesc").Contains("本周可领取返还20元宝"), "restore open");
                 Assert.Contains("item_restore", Show(app, Board + "RestoreLogo"));
                 int gems = Srv().Shop.Of(name).Gems;
                 Click(app, Board + "RestoreBtn");                         // (3,249)
                 Until(app, () => Srv().Shop.Of(name).Gems == gems + 20 && Show(app, Board + "RestoreDesc").Contains("本周返还已领取"), "restore taken");
                 Assert.False(HostApp.Find(Board + "RestoreBtn").GetComponent<UIButton>().isEnabled);
+                Until(app, () => Show(app, "RoomChoose/m_lblGoldIngot").Contains("label=\"" + (gems + 20) + "\""), "the hall's gems asked again");
+                Assert.Contains("m_lblScore label=\"12000\"", Show(app, "RoomChoose/m_lblScore"));
             }
         }
 
@@ -137,13 +141,17 @@ namespace Game.Tests
                 Until(app, () => Show(app, pop).Contains("RewardsLoginPanel(Clone)"), "login calendar");
                 Assert.Equal(2, Regex.Matches(Show(app, pop + "RewardsLoginPanel(Clone)"), "icon_draw_has").Count);   // days 1, 2 taken; day 3 is today's
                 Assert.Contains("SpriteQuan", Show(app, pop + "RewardsLoginPanel(Clone)/Day3"));
+                Assert.Contains("DayLabel label=\"[ffffff][-]\"", Show(app, pop + "RewardsLoginPanel(Clone)/Day1"));   // day colours: one bracket pair
+                Assert.Contains("DayLabel label=\"[ffff00][-]\"", Show(app, pop + "RewardsLoginPanel(Clone)/Day3"));
                 Click(app, pop + "RewardsLoginPanel(Clone)/DrawBtn");                  // (3,165)
                 Until(app, () => Srv().Accounts[name].Money == 11000 && Show(app, pop).Contains("RewardsSpecialTimePanel(Clone)"), "drawn, the next unit's pop-up");
                 Assert.DoesNotContain("RewardsLoginPanel", Show(app, pop));
+                Assert.Contains("m_lblScore label=\"11000\"", Show(app, "RoomChoose/m_lblScore"));     // the hall's coins: the server's balance, once
                 Assert.Contains("600金币", Show(app, pop + "RewardsSpecialTimePanel(Clone)/PrizeNumLabel"));
                 Click(app, pop + "RewardsSpecialTimePanel(Clone)/DrawBtn");            // continued: (3,167)
                 Until(app, () => Srv().Accounts[name].Money == 11600 && Count(3, 167) == acks + 1, "special prize drawn");
                 Until(app, () => !app.Run("show").Contains("RewardsLogin"), "pop-ups done");
+                Assert.Contains("m_lblScore label=\"11600\"", Show(app, "RoomChoose/m_lblScore"));
             }
         }
 
