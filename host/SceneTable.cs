@@ -15,7 +15,7 @@ namespace Host
             new[] { "Start", "Adapter: Adapter", "AccountSwitcher: AccountSwitcher", "Login: JavLogo", "CommModule: CommModule" },
             new[] { "Connecting", "Connecting: ClickLoginBtn" },
             new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController", "server_item1: ClickRoom", "server_item2: ClickRoom", "server_item3: ClickRoom",
-                "MatchModule: MatchModule", "msg_bar: MessageShow mLabelContent=@msg_bar/Label_content", "chat_dialog: ChatToAll", "btn_help: HelpButton", "btn_info: ModifyInfo", "uid: ChangeUID",
+                "MatchModule: MatchModule", "msg_bar: MessageShow mLabelContent=@msg_bar/Label_content", "btn_help: HelpButton", "btn_info: ModifyInfo", "uid: ChangeUID",
                 "MyBag: UIMyBag", "MyBag/tab2_use: UIMyBagTabSwitch UIBag=@MyBag", "MyBag/TplNoUseItem: UIButtonMessage target=@MyBag functionName=EventClickPropItem",
                 "MyBag/PropInfo/btn: UISprite, UIImageButton target=@MyBag/PropInfo/btn, UIButtonMessage target=@MyBag functionName=EventClickInfoButton",
                 "btn_shop: BtnEvents tag=btn_shop", "btn_task: BtnEvents tag=btn_task", "btn_msg: BtnEvents tag=btn_msg", "btn_prop: BtnEvents tag=btn_prop",
@@ -61,7 +61,7 @@ namespace Host
                 "MatchSubList/List/Item/BtnJoin: UIButton, UIButtonMessage target=@MatchSubList/List/Item functionName=OnClickJoinOrQuit", "MatchSubList: MatchSubEntryPanel", "MatchModule: MatchModule",
                 "Top/ValueList/Item0: UISprite", "Top/ValueList/Item1: UISprite", "Top/ValueList/Item2: UISprite", "Top/ValueList/Item3: UISprite", "Top: MatchSubEntryTop",
                 "Top/btn_back: UIButtonMessage target=@Top functionName=OnClickBack", "Top/btn_award: UIButtonMessage target=@Top functionName=OnClickAward" },
-            new[] { "BindPhone" }, new[] { "ModifyHead" }, new[] { "Verify" },
+            new[] { "BindPhone" }, new[] { "ModifyHead", "ModifyHead: ModifyHead heads=" + string.Join("|", Enumerable.Range(0, 10).Select(i => "@ModifyHead/head" + i)) }, new[] { "Verify" },
         };
 
         // Resources path -> scripts on the prefab's root object.
@@ -107,7 +107,7 @@ namespace Host
         };
 
         // names of objects the code puts up itself and looks for first (no scene held them)
-        public static readonly string[] CodeMade = { "PiaoHuaNumList", "PiaoHua_Self", "PiaoHua_Right", "PiaoHua_Against", "PiaoHua_Left", "DayDoPanel" };
+        public static readonly string[] CodeMade = { "PiaoHuaNumList", "PiaoHua_Self", "PiaoHua_Right", "PiaoHua_Against", "PiaoHua_Left", "DayDoPanel", "chat_dialog", "PopMessage", "VipAvatar" };
 
         public static void Install()
         {

@@ -9,11 +9,14 @@ namespace GameServerStandIn
 {
     public static class Bag
     {
-        // prop id -> (name, valid seconds, effect id): 1 face pack, 4 kick card, 6 bugle, 7 revive card
-        static readonly Dictionary<int, (string Name, int Valid, int Effect)> Config = new Dictionary<int, (string, int, int)>
+        // prop id -> (name, valid seconds, effect id, effect target): 1 face pack, 4 kick card, 6 bugle, 7 revive card (its effect:
+        // exchange for goods, target 10 (9 = phone credit), one card each; the bag offers the exchange form, SideScreens answers it)
+        static readonly Dictionary<int, (string Name, int Valid, int Effect, int Target)> Config = new Dictionary<int, (string, int, int, int)>
         {
-            { 1, ("表情包", 7 * 86400, 1) }, { 4, ("踢人卡", 3600, 4) }, { 6, ("喇叭", 60, 6) }, { 7, ("复活卡", 60, 0) },
+            { 1, ("表情包", 7 * 86400, 1, 0) }, { 4, ("踢人卡", 3600, 4, 0) }, { 6, ("喇叭", 60, 6, 0) }, { 7, ("复活卡", 60, 7, 10) },
         };
+
+        public static int Target(int id) { return Config.TryGetValue(id, out var p) ? p.Target : 0; }
 
         public static void Register(GameServer srv, Shop shop)
         {
@@ -23,7 +26,7 @@ namespace GameServerStandIn
                     Config.Select(p => Lists.Sized(p.Key, p.Key, 0, 1, p.Value.Valid, -1, 0, 0, 0, 0, 0, 0, 0, 0, p.Value.Effect, 0, 0,
                         Lists.LenStr(p.Value.Name), Lists.LenStr(p.Value.Name), Lists.LenStr(""))).ToList());
                 Lists.SendParts(srv, c, () => new WPServer_ItemEffectConfigInfo(), "bNum flag buff",
-                    Config.Where(p => p.Value.Effect != 0).Select(p => Lists.Unit(p.Value.Effect, 0, 0, p.Value.Valid)).ToList());
+                    Config.Where(p => p.Value.Effect != 0).Select(p => Lists.Unit(p.Value.Effect, p.Value.Target, p.Value.Target != 0 ? 1 : 0, p.Value.Valid)).ToList());
             });
             srv.On(3, 179, null, (c, r) =>
             {

@@ -269,7 +269,7 @@ namespace GameServerStandIn
             c.Account = a;
             Client seated = Table.Seated(a); // logged in again while seated at a hand: back to that table (3,51)
             if (seated != null) { c.Room = seated.Room; c.Table = seated.Table; c.Chair = seated.Chair; }
-            var ud = new WPServer_Login_UserData { _userID = a.UserId, serverID = seated != null ? seated.Room.ServerId : 0u, userLogo = a.Logo, eMoney = a.Money, eGold = a.Gold };
+            var ud = new WPServer_Login_UserData { _userID = a.UserId, serverID = seated != null ? seated.Room.ServerId : 0u, userLogo = a.Logo, bSex = a.Sex, eMoney = a.Money, eGold = a.Gold };
             Wire.SetStr(ud, "strNickName", a.NickName);
             Send(c, ud, "_userID serverID dynamic_userID _bf_Sex_Type userLogo wLoginType eMoney wSort bIsBindMac strNickName lTotalTime"
                 + " dwBeginExperience dwThisExperience dwCurrExperience dwDegreeID iCharms bySerialNumberJY byBFSessionID iReliveTime eBankMoney eGold eBankGold");

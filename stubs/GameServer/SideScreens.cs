@@ -1,5 +1,5 @@
-// Stand-in for the game's servers: the hall side screens' requests (user info and its completion award, password, VIP nickname, real name,
-// notices, broadcasts and horn chat) and their web pages (feedback, web messages), from the accounts it holds.
+// Stand-in for the game's servers: the hall side screens' requests (user info and its completion award, head, password, VIP nickname, real name,
+// notices, broadcasts, horn chat and bag exchanges) and their web pages (feedback, web messages), from the accounts it holds.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,6 +17,8 @@ namespace GameServerStandIn
         public readonly Dictionary<uint, string> RealNames = new Dictionary<uint, string>();
         public readonly List<string> Feedback = new List<string>();
         public readonly List<string> Chats = new List<string>();
+        /// <summary> Bag exchanges asked on (3,194): prop id and what the form sent ("tel|@|name|@|address"). </summary>
+        public readonly List<(int Id, string Param)> Exchanges = new List<(int, string)>();
         /// <summary> The award for completing the user info, sent on (3,155): type (3 = gold coins), id, number. </summary>
         public readonly List<(int Type, int Id, int Num)> PerfectAward = new List<(int, int, int)> { (3, 0, 1000) };
 
@@ -31,12 +33,13 @@ namespace GameServerStandIn
             On(8, 92, typeof(WPServer2_RealName_Req), "strRealName strIdCard userId userData0 userData1 userData2 userData3 strExtentInfo", RealName);
             On(3, 108, typeof(WPServer_Notice_Req), "iUserID iGameID iCurIndex iVersion", (c, r) => SendNotices(c));
             On(3, 194, typeof(WPServer_UseItemReqWithStr), "iItemID strParam", UseItemWithStr);
+            m_game.On(3, 153, null, (c, r) => ChangeLogo(c, Shop.Int(r, 0)));
             m_game.On(3, 155, null, (c, r) => m_game.Send(c, Lists.Fill(Wire.With(new WPServer_PerfectAwardInfo_Resp(), "iNum", PerfectAward.Count), "strData",
                 PerfectAward.Select(a => Lists.Unit(a.Type, a.Id, a.Num)).ToList()), "iNum strData"));
             game.Commands["notice"] = a =>
             {
                 Notices.Add((a[2], string.Join(" ", a.Skip(3)), (byte)(a[1] == "marquee" ? 1 : 0)));
-                foreach (Client c in game.ClientList().Where(x => x.Account != null)) SendNotices(c);
+                foreach (Client c in game.ClientList().Where(x => x.Account != null)) SendNotices(c, true);
                 return "notice " + Notices.Count;
             };
             game.Commands["broadcast"] = a => Broadcast((byte)Array.IndexOf(new[] { "system", "horn", "user" }, a[1]), string.Join(" ", a.Skip(2)), 0);
@@ -108,20 +111,22 @@ namespace GameServerStandIn
                 "iRes strFailInfo userData0 userData1 userData2 userData3 strExtentInfo");
         }
 
-        /// <summary> All notices, two a packet (head 0x02, body 0x04, tail 0x08). </summary>
-        private void SendNotices(Client c)
+        /// <summary> Two notices a packet (head 0x02, body 0x04, tail 0x08): all as the answer to the request (source type 0), or the
+        /// newest one pushed (source type 1: the hall shows it at once, a marquee scrolls). </summary>
+        private void SendNotices(Client c, bool pushed = false)
         {
-            for (int i = 0; i < Notices.Count || i == 0; i += 2)
+            int first = pushed ? Notices.Count - 1 : 0;
+            for (int i = first; i < Notices.Count || i == first; i += 2)
             {
                 var ms = new MemoryStream();
                 for (int j = i; j < Math.Min(i + 2, Notices.Count); j++)
                 {
-                    var node = Wire.With(new WP_Notice_Node(), "iIndex", j, "iNoticeId", j + 1, "byShowType", Notices[j].Show, "bySendType", 1,
+                    var node = Wire.With(new WP_Notice_Node(), "iIndex", j, "iNoticeId", j + 1, "byShowType", Notices[j].Show, "bySendType", pushed ? 1 : 0,
                         "strTime", DateTime.Now.ToString("yyyy-MM-dd"), "strTitle", Notices[j].Title, "strBody", Notices[j].Body);
                     byte[] b = Wire.Write(node, "iIndex iNoticeId bySendType byShowType byUserData0 byUserData1 strTime strTitle strBody");
                     ms.Write(b, 0, b.Length);
                 }
-                var resp = Wire.With(new WPServer_Notice_Resp(), "flag", (i == 0 ? 2 : 4) | (i + 2 >= Notices.Count ? 8 : 0),
+                var resp = Wire.With(new WPServer_Notice_Resp(), "flag", (i == first ? 2 : 4) | (i + 2 >= Notices.Count ? 8 : 0),
                     "bNum", Math.Min(2, Notices.Count - i), "iUserID", c.Account?.UserId ?? 0);
                 ms.ToArray().CopyTo(Wire.Bytes(resp, "buff"), 0);
                 m_game.Send(c, resp, "flag bNum iUserID buff");
@@ -136,18 +141,29 @@ namespace GameServerStandIn
             return "broadcast " + type;
         }
 
-        /// <summary> A horn (bugle) from the user's bag: its text goes out to everyone as a horn broadcast. </summary>
+        /// <summary> A horn (bugle) from the user's bag: its text goes out to everyone as a horn broadcast. A prop with an
+        /// exchange target is exchanged: kept with the form's text, answered (3,183) (0 done, 3 none left). </summary>
         private void UseItemWithStr(Client c, object r)
         {
             string text = Wire.Str(r, "strParam");
             int id = ((WPServer_UseItemReqWithStr)r).iItemID, n = 0;
-            if (c.Account == null || id != (int)ENUM_PROPS_ID.BUGLE) return;
+            bool exchange = Bag.Target(id) != 0;
+            if (c.Account == null || id != (int)ENUM_PROPS_ID.BUGLE && !exchange) return;
             Wallet w = m_game.Shop.Of(c);
             lock (w) if (w.Items.TryGetValue(id, out n) && n > 0) w.Items[id] = n - 1;
+            if (exchange) m_game.Send(c, Wire.With(new WPServer_UseItemResp(), "iItemID", id, "iResult", n > 0 ? 0 : 3), "iItemID iResult");
             if (n <= 0) return;
             Bag.Update(m_game, c, w, id);
+            if (exchange) { lock (Exchanges) Exchanges.Add((id, text)); return; }
             Chats.Add(text);
             Broadcast(1, c.Account.NickName + ": " + text, c.Account.UserId);
+        }
+
+        /// <summary> (3,153): the head is kept and answered (3,154), iResult 0 = done (the client then asks the user data again). </summary>
+        private void ChangeLogo(Client c, int logo)
+        {
+            if (c.Account != null) c.Account.Logo = (byte)logo;
+            m_game.Send(c, Wire.With(new WPServer_ChangeLogo_Resp(), "iResult", c.Account != null ? 0 : 1, "iLogo", logo), "iResult iLogo");
         }
 
         /// <summary> The web pages of the side screens, or null: feedback (answers "1|" when it has a question) and web messages. </summary>

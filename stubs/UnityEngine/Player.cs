@@ -200,6 +200,7 @@ namespace UnityEngine.Internal
                 var t = FindChild(g.transform, parts[1], false);
                 if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
             }
+            if (CodeMade.Contains(path.Split('/').Last())) return null; // none up yet: the code puts it up itself
             var root = firsts.FirstOrDefault(g => g.transform.parent == null) ?? new GameObject(parts[0]);
             return parts.Length == 1 ? root : FindChild(root.transform, parts[1], true).gameObject;
         }

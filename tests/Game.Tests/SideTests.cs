@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // The hall's side screens (user centre, password, real name, account switch, messages, horn, help, bag), driven through the host.
+    // The hall's side screens (user centre and head, password, real name, account switch, messages, horn, help, bag), driven through the host.
     public class SideTests
     {
         static readonly GameServer Srv = Server();
@@ -76,10 +76,23 @@ namespace Game.Tests
                 const string nick = "type UserCenter/info_Panel/Panel_nickname/Input ";
                 Assert.Contains("昵称不能为空", Dialog(app, nick, "send UserCenter ModifyData"));
                 Assert.Contains("昵称长度为4-24个字符", Dialog(app, nick + "abcdefghijklmnopqrstuvwxyz", "send UserCenter ModifyData"));
+                app.Run("click UserCenter/info_Panel/Panel_sex/Radio/Checkbox_man");
                 app.Run(nick + "新的昵称");
                 app.Run("send UserCenter ModifyData");
                 WaitFor(app, "UserCenter", "资料修改成功");
-                Assert.Equal("新的昵称", Srv.Accounts["side_uc"].NickName);
+                Assert.Equal(("新的昵称", 1), (Srv.Accounts["side_uc"].NickName, (int)Srv.Accounts["side_uc"].Sex));
+                app.Run("send UserCenter changeHead"); // the head: chosen on its own scene, kept by the server, shown in the user centre and the hall
+                WaitFor(app, "ModifyHead", "head7 sprite=nan3");
+                app.Run("click ModifyHead/head7");
+                WaitFor(app, "UserCenter", "headPic sprite=nan3");
+                Assert.Equal(7, Srv.Accounts["side_uc"].Logo);
+                app.Run("click UserCenter/btn_back");
+                WaitFor(app, "RoomChoose", "headlogo sprite=nan3");
+            }
+            using (HostApp app = Hall("side_uc")) // the saved sex comes back with the next login
+            {
+                app.Run("click btn_info");
+                WaitFor(app, "UserCenter", "Checkbox_man toggle=on");
             }
         }
 
@@ -207,6 +220,9 @@ namespace Game.Tests
                 WaitFor(app, "RoomChoose", "Label_content label=\"系统维护通知\"");
                 Srv.Command("broadcast user 个人消息一");
                 WaitFor(app, "RoomChoose", "number label=\"");
+                Srv.Command("notice marquee 维护通知 今晚停服"); // pushed: the hall scrolls it
+                WaitFor(app, "RoomChoose", "Text label=\"维护通知 今晚停服\"");
+                Srv.Side.Notices.RemoveAt(Srv.Side.Notices.Count - 1);
                 Application.LoadLevel("Message");
                 Assert.Contains("个人消息一", WaitFor(app, "Message", "个人消息一"));
                 app.Run("click Messages/Top/tab/announce");
@@ -236,15 +252,18 @@ namespace Game.Tests
         {
             using (HostApp app = Hall("side_horn"))
                 Assert.Contains("您还没有“喇叭”道具", Dialog(app, "send msg_bar CallMsg"));
-            Srv.Shop.Of("side_horn").Items[(int)Eldeto.Common.ENUM_PROPS_ID.BUGLE] = 1;
+            Srv.Shop.Of("side_horn").Items[(int)Eldeto.Common.ENUM_PROPS_ID.BUGLE] = 2;
             using (HostApp app = Hall("side_horn"))
             {
                 app.Run("wait 1");
-                app.Run("send msg_bar CallMsg");
-                Assert.DoesNotContain("Dialog", app.Run("show"));
-                app.Run("type chat_dialog/mUIInput 大家好");
-                app.Run("send chat_dialog SendChatContent");
-                WaitFor(app, "RoomChoose", "Label_content label=\"side_horn昵称: 大家好\"");
+                foreach (string text in new[] { "大家好", "再喊一声" }) // two horns in one hall visit: the chat dialog comes from its prefab each time
+                {
+                    app.Run("send msg_bar CallMsg");
+                    Assert.DoesNotContain("Dialog", app.Run("show"));
+                    app.Run("type \"UI Root/Camera/chat_dialog(Clone)/mUIInput\" " + text);
+                    app.Run("send \"UI Root/Camera/chat_dialog(Clone)\" SendChatContent");
+                    WaitFor(app, "RoomChoose", "Label_content label=\"side_horn昵称: " + text + "\"");
+                }
                 Assert.Equal(0, Srv.Shop.Of("side_horn").Items[(int)Eldeto.Common.ENUM_PROPS_ID.BUGLE]);
             }
         }
@@ -255,7 +274,7 @@ namespace Game.Tests
             using (HostApp app = Hall("side_help"))
             {
                 app.Run("click btn_help");
-                WaitFor(app, "Help", "gameRule label=\"");
+                WaitFor(app, "Help", "gameRule label=\"血流成河: 四川麻将");
                 app.Run("click PageCtrl/tab_feedback");
                 string shown = app.Run("show Help");
                 Assert.Contains("feedback", shown);
@@ -276,15 +295,18 @@ namespace Game.Tests
             using (HostApp app = Hall("side_bag"))
             {
                 Bag(app);
-                UIMyBagExchange.Show(7, 2);
+                app.Run("click MyBag/item_nouse_2"); // the revive card: its effect is an exchange for goods
+                Assert.Contains("btn sprite=btn_dh", app.Run("show MyBag/item_nouse_2"));
+                app.Run("click MyBag/item_nouse_2/btn");
                 const string form = "UI Root/Camera/ExchangeGoods(Clone)";
                 Assert.Contains("11位手机号码", Dialog(app, Ui("type", form + "/InputTel", "1380000"), Ui("send", form, "EventClickSubmit")));
                 Assert.Contains("收货人姓名", Dialog(app, Ui("type", form + "/InputTel", "13800000000"), Ui("type", form + "/InputName", "张"), Ui("send", form, "EventClickSubmit")));
                 Assert.Contains("收货地址", Dialog(app, Ui("type", form + "/InputName", "张三"), Ui("type", form + "/InputAddress", "北京"), Ui("send", form, "EventClickSubmit")));
                 Ui("type", form + "/InputAddress", "北京市海淀区中关村")();
                 Ui("send", form, "EventClickSubmit")();
-                app.Run("wait 0.5");
-                lock (Srv.Received) Assert.Contains(Srv.Received, r => r.Main == 3 && r.Sub == 194);
+                WaitFor(app, "RoomChoose", "Text label=\"道具使用成功\"");
+                Assert.Equal((7, "13800000000|@|张三|@|北京市海淀区中关村"), Srv.Side.Exchanges.Last());
+                Assert.Equal(1, Srv.Shop.Of("side_bag").Items[7]);
             }
         }
 

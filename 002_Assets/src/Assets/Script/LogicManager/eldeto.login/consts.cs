@@ -481,7 +481,7 @@ namespace Eldeto.Common
     {
         LOGIN_REQ = 0,
         SERVER_PUSH = 1,
-        EM_SourceType_Server = SERVER_PUSH,
+        EM_SourceType_Server = LOGIN_REQ,
     }
 
     public enum ENUM_ACTION
