@@ -102,7 +102,7 @@ namespace Game.Tests
                 Until(app, () => Show(app, Board + "VipDesc").Contains("VIP每日奖励: 2000金币") && HostApp.Find(Board + "VipDrawBtn").GetComponent<UIButton>().isEnabled, "VIP prize open");
                 Click(app, Board + "VipDrawBtn");                         // (3,169) fetch
                 Until(app, () => Srv().Accounts[name].Money == 12000 && !HostApp.Find(Board + "VipDrawBtn").GetComponent<UIButton>().isEnabled, "VIP prize paid");
-                Assert.Contains("m_lblScore label=\"12000\"", Show(app, "RoomChoose/m_lblScore"));
+                Until(app, () => Show(app, "RoomChoose/m_lblScore").Contains("label=\"12000\""), "the hall's coins");
                 Until(app, () => Show(app, Board + "RestoreDesc").Contains("本周可领取返还20元宝"), "restore open");
                 Assert.Contains("item_restore", Show(app, Board + "RestoreLogo"));
                 int gems = Srv().Shop.Of(name).Gems;
