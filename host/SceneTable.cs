@@ -22,7 +22,8 @@ namespace Host
                 "btn_daydo: BtnEvents tag=btn_daydo", "btn_activity: BtnEvents tag=btn_activity", "btn_ranklist: BtnEvents tag=btn_ranklist", "btn_entity: BtnEvents tag=btn_entity",
                 "btn_exchange: BtnEvents tag=btn_exchange" },
             new[] { "gaming", "GameRootPanel: GameRootPanel, PaiOperation, BgClick",
-                "GameTimeBox: RewardsModule, RewardsGameTimeHandler Module=@GameTimeBox", "GameTimeBox/BoxSprite: UISprite, UIButtonMessage target=@GameTimeBox functionName=OnBoxClick", "PanelRoot: MJPUIPanel, GameButtonMessager", "TopBar: TopBar",
+                "GameTimeBox: RewardsModule, RewardsGameTimeHandler Module=@GameTimeBox", "GameTimeBox/BoxSprite: UISprite, UIButtonMessage target=@GameTimeBox functionName=OnBoxClick", "PanelRoot: MJPUIPanel, GameButtonMessager",
+                "PanelRoot/PrepareButton: UIButtonMessage target=@PanelRoot functionName=Prepare", "TopBar: TopBar",
                 "TopBar/button_leave: UIButtonMessage target=@TopBar functionName=LeaveClick",
                 "TopBar/button_set: UIButtonMessage target=@TopBar functionName=SetClick",
                 "TopBar/button_robot: UIButtonMessage target=@TopBar functionName=RobotClick", "TopBar/button_push: UIButtonMessage target=@TopBar functionName=HideClick",
@@ -67,7 +68,7 @@ namespace Host
         // Resources path -> scripts on the prefab's root object.
         public static readonly Dictionary<string, string> Prefabs = new Dictionary<string, string>
         {
-            { "Prefabs/Game/Count", "Count; BtnLeft: UIButtonMessage target=@ functionName=OnMoveLeft; BtnRight: UIButtonMessage target=@ functionName=OnMoveRight;"
+            { "Prefabs/Game/Count", "Count; HuPaiObj/HuPai: UISprite; HuPaiObj/HuPai/Fan: UILabel; BtnLeft: UIButtonMessage target=@ functionName=OnMoveLeft; BtnRight: UIButtonMessage target=@ functionName=OnMoveRight;"
                 + " BtnContinue: UIButtonMessage target=@ functionName=OnContinueGame; BtnBack: UIButtonMessage target=@ functionName=OnBackHall" }, { "Prefabs/Game/DiceAni", "DiceAnimation NumSprites=@NumberObj/num1|@NumberObj/num2" }, { "Prefabs/Game/GameGuideTip", "GameGuideTip" },
             { "Prefabs/Game/OutCardAni", "HandSprite: UISprite, TweenPosition callWhenFinished=OnTweenFinished eventReceiver=@; MoveSprite: UISprite fillAmount=0.2; OutCardTipAnim HandSprite=@HandSprite MoveSprite=@MoveSprite" }, { "Prefabs/Game/PiaoBtnList", "PiaoUtil; PiaoBtn: UIButtonMessage; PiaoBtn/Background: UISprite; PiaoBtn/PiaoVal: UILabel" }, { "Prefabs/Game/PiaoHua", "NumSpritesUnit" }, { "Prefabs/Game/Pig", "UISprite spriteName=pig_come1, TweenPosition callWhenFinished=TweenStop eventReceiver=@, PigAnimation" },
             { "Prefabs/Game/HuPaiPanel", "ChaHuPanel" + string.Concat(new[] { "BottomObj", "TopObj", "LeftObj", "RightObj" }.Select(s => "; " + s + "/PaiList/pai0/pai: UISprite; " + s + "/PaiList/pai0/fan: UILabel; " + s + "/TotalFan: UILabel text=0番")) },

@@ -38,6 +38,7 @@ namespace GameServerStandIn
         private bool m_Waiting; // an offer is out: the turns wait for the user's answer
         private bool m_Trust; // the user is in trust: the server plays the user's turns
         private bool m_Changing; // dealt: each seat gives three tiles of one suit (change three) before the play
+        private bool m_Won; // the user has won (blood battle): the server plays the user's draws
 
         public Table(GameServer srv)
         {
@@ -98,7 +99,7 @@ namespace GameServerStandIn
             if (!back)
             {
                 m_Offer = 0;
-                m_Waiting = m_Trust = false;
+                m_Waiting = m_Trust = m_Won = false;
             }
             for (int i = 0; i < 4; i++)
             {
@@ -123,6 +124,7 @@ namespace GameServerStandIn
             m_Stack.Clear();
             for (int i = 0; i < 4; i++) { m_Hands[i] = Take(13); m_Rivers[i] = new List<MjUICardType>(); m_Piles[i] = new List<MjPileInfo>(); }
             Array.Clear(m_Scores, 0, 4); // a new hand
+            m_Won = false;
             SitDirection banker = (SitDirection)m_Self;
             m_User.Send(SyComPacker.Frame(3, 84, new byte[0], 0)); // the hall's game begin (3,84) and end (3,85): no body read
             Send(new MsgGameBegin2 { Banker = banker });
@@ -130,7 +132,8 @@ namespace GameServerStandIn
             Send(new MsgMjDice { Dice1 = (byte)m_Rnd.Next(1, 7), Dice2 = (byte)m_Rnd.Next(1, 7) });
             Send(new MsgGameState(MjGameStateType.DealBaseCard));
             foreach (int n in new[] { 4, 8, 12, 13 })
-                Send(new MsgMjDealCards { Turn = banker, MyCards = m_Hands[m_Self].Take(n).ToArray() });
+                for (int i = 0; i < 4; i++) // each seat its deal: the others' tiles hidden
+                    Send(new MsgMjDealCards { Turn = (SitDirection)i, MyCards = i == m_Self ? m_Hands[i].Take(n).ToArray() : Enumerable.Repeat(MjUICardType.NULL, n).ToArray() });
             Draw(m_Self, true);
         }
 
@@ -168,8 +171,8 @@ namespace GameServerStandIn
                 return;
             }
             Send(new MsgGameSetTurn((SitDirection)seat, 15));
-            if (seat != m_Self) Later(RobotDelayMs, () => Discard(seat, card));
-            else if (m_Trust) AutoPlay();
+            if (seat != m_Self) Later(RobotDelayMs, () => { if (m_Turn == seat) Discard(seat, card); });
+            else if (m_Trust || m_Won) AutoPlay();
         }
 
         // the snapshot a returning user gets: rivers, hands (others face down), melds, turn, the change-three stage, the play state
@@ -196,7 +199,7 @@ namespace GameServerStandIn
         {
             if (m_Turn != m_Self) return;
             int played = m_Rivers[m_Self].Count;
-            Later(RobotDelayMs, () => { if (m_Trust && m_Turn == m_Self && !m_Waiting && !m_Changing && m_Rivers[m_Self].Count == played && m_Hands[m_Self].Count % 3 == 2) Discard(m_Self, m_Hands[m_Self].Last()); });
+            Later(RobotDelayMs, () => { if ((m_Trust || m_Won) && m_Turn == m_Self && !m_Waiting && !m_Changing && m_Rivers[m_Self].Count == played && m_Hands[m_Self].Count % 3 == 2) Discard(m_Self, m_Hands[m_Self].Last()); });
         }
 
         /// <summary> The user id at a seat (robots 90001 + seat). </summary>
@@ -221,7 +224,7 @@ namespace GameServerStandIn
                 m_Waiting = true;
                 return;
             }
-            Later(RobotDelayMs, () => Draw((seat + 1) % 4));
+            Later(RobotDelayMs, () => { if (m_Turn == seat) Draw((seat + 1) % 4); });
         }
 
         /// <summary> The user's three: the robots give three of a suit too, the dice decide who gets whose, then the banker (the user) plays. </summary>
@@ -285,6 +288,7 @@ namespace GameServerStandIn
             if (!m_Waiting) return;
             m_Scores[m_Self] += 6;
             m_Scores[m_LastFrom] -= 6;
+            m_Won = true;
             Send(new MsgUserHu { EndType = 0, HuRstList = Results(m_LastCard, true, m_LastFrom), CardHand = Hands(), CardPiles = Piles() });
             Resume();
         }
@@ -328,6 +332,7 @@ namespace GameServerStandIn
 
         private void Settle()
         {
+            if (m_Turn < 0) return; // settled once
             m_Turn = -1;
             Send(new MsgGameState(MjGameStateType.GameEnd));
             m_User.Send(SyComPacker.Frame(3, 85, new byte[0], 0));
@@ -375,7 +380,9 @@ namespace GameServerStandIn
                             CanHuCardList = Ting(m_Hands[m_Self].Where((x, k) => k != m_Hands[m_Self].IndexOf(c)).ToList(), cards(3)) }).Where(t => t.CanHuCardList.Length > 0).ToArray() }); break;
                     case "hu": // hu SEAT [FROM [CARD]]: FROM = SEAT is a self-drawn win
                         for (int i = 0; i < 4; i++) if (i != seat && (from == seat || from == i)) { m_Scores[i] -= 6; m_Scores[seat] += 6; }
-                        Send(new MsgUserHu { EndType = 0, HuRstList = Results(card, true, from == seat ? -1 : from), CardHand = Hands(), CardPiles = Piles() }); break;
+                        Send(new MsgUserHu { EndType = 0, HuRstList = Results(card, true, from == seat ? -1 : from), CardHand = Hands(), CardPiles = Piles() });
+                        if (seat == m_Self) { m_Won = true; AutoPlay(); }
+                        break;
                     case "hucards": // hucards SEAT [FROM [CARD...]]
                         Send(new MsgHuCardInfo { Idx = (SitDirection)seat, HuCardList = (a.Length > 4 ? cards(4) : new[] { m_LastCard }).Select(c => new MjHuBaseData { Idx = (SitDirection)from, Fan = 1, Card = c }).ToArray() }); break;
                     case "check": Send(Wire.With(new MsgCheckHandCards(), "m_Idx", (byte)seat)); break; // check [SEAT]
