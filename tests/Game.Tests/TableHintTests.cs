@@ -70,7 +70,7 @@ namespace Game.Tests
             using (var c = new Client())
             {
                 Srv.Command("table stack 0 1 2 3 4 5 10 20 21 22 23 24 25"); // one or two of bamboo: that suit is greyed
-                string dealt = c.Run("send PanelRoot Prepare", "wait 7", "show PanelRoot/SELF/SHOU");
+                string dealt = c.Run("click PanelRoot/PrepareButton", "wait 7", "show PanelRoot/SELF/SHOU");
                 var before = T.Hand(T.Seat);
                 Assert.Equal(before.GroupBy(Suit).Where(g => g.Count() < 3).Sum(g => g.Count()), Count(dealt, "cover1"));
                 var suit = before.GroupBy(Suit).OrderByDescending(g => g.Distinct().Count()).First();

@@ -156,7 +156,7 @@ namespace Game.Tests
                 int first = left(c.Run("show PanelRoot/PrepareButton"));
                 Assert.InRange(left(c.Run("wait 2", "show PanelRoot/PrepareButton")), first - 3, first - 1);
                 // dealt: the change-three tip and the wall count; the server's wall count
-                string dealt = c.Run("send PanelRoot Prepare", "wait 6", "show UI Root/Camera", "show TopBar/RemainLabel");
+                string dealt = c.Run("click PanelRoot/PrepareButton", "wait 6", "show UI Root/Camera", "show TopBar/RemainLabel");
                 Assert.Contains("GameGuideTip(Clone) [GameGuideTip] sprite=change3card", dealt);
                 Assert.Contains("RemainLabel label=\"剩余牌数：55\"", dealt);
                 Srv.Command("table wall 30");
@@ -211,7 +211,7 @@ namespace Game.Tests
         {
             using (var a = new Client())
             {
-                a.Run("send PanelRoot Prepare", "wait 6");
+                a.Run("click PanelRoot/PrepareButton", "wait 6");
                 var hand = Srv.Table.Hand(Srv.Table.Seat);
                 using (var b = new Client())
                 {

@@ -81,7 +81,7 @@ namespace Game.Tests
         // Ready; returns the user's hand as shown once it is dealt and sorted.
         static string Deal(Client c)
         {
-            c.Run("send PanelRoot Prepare");
+            c.Run("click PanelRoot/PrepareButton");
             return Until(c, s => T.Hand(T.Seat).Count == 14 && Shown(s).SequenceEqual(Sorted()), "show PanelRoot/SELF/SHOU");
         }
 
@@ -118,12 +118,12 @@ namespace Game.Tests
                 Assert.Contains("Header_Left\n    name label=\"机器人3\"\n    money label=\"13000\"", seats);
                 Assert.Contains("Prepared_Right", seats); // the robots are ready
                 Assert.DoesNotContain("Prepared_Self", seats);
-                Assert.Contains("PrepareButton", seats);
+                Assert.Contains("\n  PrepareButton", seats);
                 int ready = Readies();
-                string after = c.Run("send PanelRoot Prepare", "show PanelRoot");
+                string after = c.Run("click PanelRoot/PrepareButton", "show PanelRoot");
                 Assert.Equal(ready + 1, Readies());
                 Assert.Contains("Prepared_Self", after);
-                Assert.DoesNotContain("PrepareButton", after);
+                Assert.DoesNotContain("\n  PrepareButton", after);
             }
         }
 
@@ -142,9 +142,12 @@ namespace Game.Tests
                 Assert.Contains("RemainLabel label=\"剩余牌数：55\"", s);
                 // after the change three the user discards, the three robots draw and discard: the wall falls by 4
                 Change(c);
+                // the robots' hidden hands went through the change three: 13 backs each, 14 while one holds its draw
+                foreach (string seat in new[] { "RIGHT", "AGAINST", "LEFT" }) Assert.Equal(13, Count(c.Run("show PanelRoot/" + seat + "/SHOU"), "sprite=back1"));
                 hand = T.Hand(T.Seat);
                 c.Run("click PanelRoot/SELF/SHOU/" + Name(hand[0]) + "/MJ", "click PanelRoot/SELF/SHOU/" + Name(hand[0]) + "/MJ");
                 Assert.Contains("RemainLabel label=\"剩余牌数：51\"", Until(c, x => x.Contains("：51"), "show TopBar/RemainLabel"));
+                foreach (string seat in new[] { "RIGHT", "AGAINST", "LEFT" }) Assert.InRange(Count(c.Run("show PanelRoot/" + seat + "/SHOU"), "sprite=back1"), 13, 14);
             }
         }
 
@@ -242,10 +245,20 @@ namespace Game.Tests
         {
             using (var c = Dealt())
             {
-                string count = Settle(c);
-                Assert.Contains("UserNickname label=\"测试玩家\"", count);
-                Assert.Matches("TotalFan label=\"-?\\d+番\"", count);
-                Assert.Equal(13, Count(count, "sprite=") - Count(count, "HeadImg sprite") - Count(count, "CoinSymbol sprite") - Count(count, "CoinNum sprite"));
+                // the user wins on the next seat's 6 of characters; the server plays the user's draws and the hand runs to the wall's end
+                int delay = T.RobotDelayMs;
+                T.RobotDelayMs = 150;
+                string count;
+                try { count = Settle(c, "table hu " + T.Seat + " " + (T.Seat + 1) % 4 + " 5"); } finally { T.RobotDelayMs = delay; }
+                Assert.Contains("TotalFan label=\"6番\"", count);
+                Assert.Contains("HuPaiObj\n    HuPai sprite=wan_6\n", count);
+                for (int i = 0; i < 4; i++, count = c.Run("click \"UI Root/Camera/Count(Clone)/BtnRight\"", "wait 0.5", "show UI Root/Camera/Count(Clone)"))
+                {
+                    int seat = (T.Seat + i) % 4; // each page: that seat's name and its own tiles
+                    Assert.Contains("UserNickname label=\"" + (i == 0 ? "测试玩家" : "机器人" + seat) + "\"", count);
+                    Assert.Equal(T.Hand(seat).Select(x => MaJiangPai.Convert(x).getSpriteName()).OrderBy(x => x),
+                        Regex.Matches(count.Substring(count.IndexOf("HandPaiObj")), "sprite=(\\w+)").Select(m => m.Groups[1].Value).OrderBy(x => x));
+                }
                 // continue: ready is sent and the next hand is dealt
                 int ready = Readies();
                 c.Run("click \"UI Root/Camera/Count(Clone)/BtnContinue\"");
@@ -254,16 +267,22 @@ namespace Game.Tests
                 Assert.DoesNotContain("\n  Count(Clone)", next);
                 Assert.Equal(14, Count(next, "MJ [MJPUIOp]"));
                 foreach (var x in T.Hand(T.Seat)) Assert.Contains("  " + Name(x) + "\n", next);
+                // a settlement while a robot's move is pending: one result, the user's page keeps its score
+                Change(c);
+                Srv.Command("table hu " + T.Seat + " " + (T.Seat + 1) % 4 + " 5");
+                c.Run("wait 1");
                 Settle(c);
+                Assert.Contains("TotalFan label=\"6番\"", c.Run(new[] { "wait 3" }.Concat(Enumerable.Repeat("click \"UI Root/Camera/Count(Clone)/BtnRight\"", 4)).Concat(new[] { "wait 0.5", "show UI Root/Camera/Count(Clone)" }).ToArray()));
                 Assert.EndsWith("RoomChoose\n", c.Run("click \"UI Root/Camera/Count(Clone)/BtnBack\"", "wait 2", "scene"));
             }
         }
 
-        static string Settle(Client c)
+        // the command (that ends the hand) then the settlement panel once it shows
+        static string Settle(Client c, string command = "table settle")
         {
-            Srv.Command("table settle");
+            Srv.Command(command);
             string count = "";
-            for (int i = 0; i < 30 && !count.Contains("TotalFan label="); i++)
+            for (int i = 0; i < 60 && !count.Contains("TotalFan label="); i++)
                 count = c.Run("wait 1", "show UI Root/Camera/Count(Clone)");
             return count;
         }
