@@ -268,6 +268,7 @@ namespace Game.Tests
                 Assert.Equal(14, Count(next, "MJ [MJPUIOp]"));
                 foreach (var x in T.Hand(T.Seat)) Assert.Contains("  " + Name(x) + "\n", next);
                 // a settlement while a robot's move is pending: one result, the user's page keeps its score
+                Until(c, s => Shown(s).SequenceEqual(Sorted()), "show PanelRoot/SELF/SHOU");
                 Change(c);
                 Srv.Command("table hu " + T.Seat + " " + (T.Seat + 1) % 4 + " 5");
                 c.Run("wait 1");
