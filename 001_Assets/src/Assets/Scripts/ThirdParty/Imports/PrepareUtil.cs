@@ -16,6 +16,7 @@ public class PrepareUtil
 
     public static void ini()
     {
+        GamingData.CardPlayers[(int)GamingData.CurrentIdx].prepared = false;
         hidePreparedHint();
         Prepare();
     }
@@ -53,13 +54,14 @@ public class PrepareUtil
             PrepareAction();
     }
 
-    //游戏开始
+    //游戏开始 (结算时也调用); 自己的准备标记留到牌局结束: 被踢时据此选原因
     public static void completePrepare()
     {
         PrepareButton.SetActive(false);
         hidePreparedHint();
         for (int i = 0; i < 4; i++)
-            GamingData.CardPlayers[i].prepared = false;
+            if (i != (int)GamingData.CurrentIdx || MaJiangGameModule.Instance.GameState == MjGameStateType.GameEnd)
+                GamingData.CardPlayers[i].prepared = false;
     }
 
     public static void showPreparedHint()
