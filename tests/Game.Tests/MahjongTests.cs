@@ -107,7 +107,7 @@ namespace Game.Tests
             Assert.Null(grab.OperCardList);
             Assert.Equal(SitDirection.South, Echo(new MsgGameBegin2 { Banker = SitDirection.South }).Banker);
             Assert.Equal(MjGameStateType.PlayCard, Echo(new MsgGameState { GameState = MjGameStateType.PlayCard }).GameState);
-            Assert.True(MjGameStateType.PlayCard > MjGameStateType.DealBaseCard && MjGameStateType.HandleBuGang < MjGameStateType.GameEnd);
+            Assert.True(MjGameStateType.PlayCard > MjGameStateType.DealBaseCard && MjGameStateType.GameEnd <= MjGameStateType.HandleBuGang);
 
             Echo(new MsgGameBaseInfo());   // packs bools
             var snapshot = Echo(new MsgMjPlayCardInfo { HandCardNum = new byte[0], CardRiver = new MjUICardList[0], Flower = new MjUICardList[0], CardHand = new MjUICardList[0], CardPiles = new MjPileInfoList[0] });

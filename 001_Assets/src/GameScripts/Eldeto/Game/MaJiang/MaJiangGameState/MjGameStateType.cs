@@ -14,8 +14,8 @@ namespace Eldeto.Game.MaJiang.Base
         Change3Cards,
         BankerNewCard,
         PlayCard,
-        HandleBuGang,
         BeforeCalcScore,
-        GameEnd
+        GameEnd,
+        HandleBuGang // HandleMsgGameState 只应用 <= HandleBuGang 的状态 (含 GameEnd); Change3Cards 在 >= BeforeCalcScore 时收起牌堆
     }
 }
