@@ -145,7 +145,7 @@ public class PiaoUtil : MonoBehaviour
        
         GameObject orgObj = null;
 
-        Transform holderFa = GameRootPanel.Instance.transform.FindChild(PiaoHuaNumsName);
+        Transform holderFa = UICamera.mainCamera.transform.FindChild(PiaoHuaNumsName);
         if (holderFa!=null)
         {
             orgObj = holderFa.GetChild(0).gameObject;
