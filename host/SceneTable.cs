@@ -14,7 +14,7 @@ namespace Host
         {
             new[] { "Start", "Adapter: Adapter", "AccountSwitcher: AccountSwitcher", "Login: JavLogo", "CommModule: CommModule" },
             new[] { "Connecting", "Connecting: ClickLoginBtn" },
-            new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController", "server_item1: ClickRoom", "server_item2: ClickRoom", "server_item3: ClickRoom",
+            new[] { "RoomChoose", "RoomChoose: RoomChoose, BtnEvents, HallButtonController", "server_item1: ClickRoom mFieldType=NOVICE", "server_item2: ClickRoom mFieldType=NORMAL", "server_item3: ClickRoom mFieldType=ADVANCED",
                 "MatchModule: MatchModule", "msg_bar: MessageShow mLabelContent=@msg_bar/Label_content", "chat_dialog: ChatToAll", "btn_help: HelpButton", "btn_info: ModifyInfo", "uid: ChangeUID",
                 "MyBag: UIMyBag", "MyBag/tab2_use: UIMyBagTabSwitch UIBag=@MyBag", "MyBag/TplNoUseItem: UIButtonMessage target=@MyBag functionName=EventClickPropItem",
                 "MyBag/PropInfo/btn: UISprite, UIImageButton target=@MyBag/PropInfo/btn, UIButtonMessage target=@MyBag functionName=EventClickInfoButton",

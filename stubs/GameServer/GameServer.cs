@@ -29,6 +29,8 @@ namespace GameServerStandIn
         public Shop Shop { get; private set; }
         public Tasks Tasks { get; private set; }
         public Ranks Ranks { get; private set; }
+        /// <summary> The web side last started on this server (WebServer.cs): its room list's base scores are the rooms' own. </summary>
+        public WebServer Web;
 
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;

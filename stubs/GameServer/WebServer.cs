@@ -29,7 +29,7 @@ namespace GameServerStandIn
             return w;
         }
 
-        private WebServer(GameServer game) { m_game = game; }
+        private WebServer(GameServer game) { m_game = game; game.Web = this; }
 
         public void Stop() { m_listener.Stop(); }
 
