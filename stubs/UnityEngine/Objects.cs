@@ -59,7 +59,8 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool selfActive = true, isAsset, keepOnLoad;
-        public Transform transform { get; private set; }
+        readonly Transform tr;
+        public Transform transform { get { if (destroyed) throw new MissingReferenceException(this); return tr; } }
         public GameObject gameObject { get { return this; } }
         public string tag { get; set; } = "Untagged";
         public int layer { get; set; }
@@ -69,8 +70,8 @@ namespace UnityEngine
         {
             this.name = name;
             isAsset = Player.buildingAsset;
-            transform = new Transform { go = this };
-            components.Add(transform);
+            tr = new Transform { go = this };
+            components.Add(tr);
             Player.Register(this);
         }
         public GameObject(string name, params Type[] components) : this(name) { foreach (var t in components) AddComponent(t); }
@@ -147,11 +148,17 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Player.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
     }
 
+    public class MissingReferenceException : SystemException
+    {
+        public MissingReferenceException(Object o) : base("The object of type '" + o.GetType().Name + "' has been destroyed but you are still trying to access it.") { }
+    }
+
     public class Component : Object
     {
         internal GameObject go;
-        public GameObject gameObject { get { return go; } }
-        public Transform transform { get { return go?.transform; } }
+        // as in Unity, a destroyed object's own members throw (its script's fields stay readable)
+        public GameObject gameObject { get { if (destroyed) throw new MissingReferenceException(this); return go; } }
+        public Transform transform { get { if (destroyed) throw new MissingReferenceException(this); return go?.transform; } }
         public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public Collider collider { get { return go.collider; } }

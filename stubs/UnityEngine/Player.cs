@@ -244,16 +244,16 @@ namespace UnityEngine.Internal
             {
                 var all = g.transform.Walk().ToList();
                 foreach (var t in all)
-                    if (t.gameObject.activeInHierarchy)
-                        foreach (var b in t.gameObject.components.OfType<Behaviour>().ToArray()) if (b.awoken && b.isEnabled && !b.destroyed) Call(b, "OnDisable");
+                    if (t.go.activeInHierarchy)
+                        foreach (var b in t.go.components.OfType<Behaviour>().ToArray()) if (b.awoken && b.isEnabled && !b.destroyed) Call(b, "OnDisable");
                 foreach (var t in all)
-                    foreach (var b in t.gameObject.components.OfType<Behaviour>().ToArray()) if (b.awoken && !b.destroyed) Call(b, "OnDestroy");
-                if (g.transform.parentT != null) g.transform.parentT.children.Remove(g.transform);
+                    foreach (var b in t.go.components.OfType<Behaviour>().ToArray()) if (b.awoken && !b.destroyed) Call(b, "OnDestroy");
+                if (all[0].parentT != null) all[0].parentT.children.Remove(all[0]); // all[0]: g's transform (g may be gone by now)
                 foreach (var t in all)
                 {
-                    foreach (var c in t.gameObject.components) { c.destroyed = true; if (c is Behaviour b) behaviours.Remove(b); }
-                    t.gameObject.destroyed = true;
-                    objects.Remove(t.gameObject);
+                    foreach (var c in t.go.components) { c.destroyed = true; if (c is Behaviour b) behaviours.Remove(b); }
+                    t.go.destroyed = true;
+                    objects.Remove(t.go);
                 }
             }
             else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead.");
