@@ -59,6 +59,7 @@ public class UserHeaderUtil
 
     public static void comeIn(int seat)
     {
+        if (GameRootPanel.Instance == null) return; // no table up (a seat's message in the hall): the table draws the seats when it opens
         UserInfo user = GamingData.CardPlayers[seat];
         Transform header = GetHeader(seat);
         header.gameObject.SetActive(user != null && !user.leave);
@@ -80,6 +81,7 @@ public class UserHeaderUtil
 
     public static void UserLeave(int seat)
     {
+        if (GameRootPanel.Instance == null) return;
         GetHeader(seat).gameObject.SetActive(false);
     }
 
