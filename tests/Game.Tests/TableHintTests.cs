@@ -132,6 +132,9 @@ namespace Game.Tests
                 Assert.Contains("PiaoHua_Self [NumSpritesUnit]\n      d0 sprite=num_3\n", chosen);
                 Srv.Command("table piao " + (T.Seat + 1) % 4 + " 10");
                 Assert.Contains("PiaoHua_Right [NumSpritesUnit]\n      d0 sprite=num_1\n      d1 sprite=num_0\n", c.Run("wait 1", "show \"UI Root/Camera\""));
+                Srv.Command("table piao " + (T.Seat + 1) % 4 + " 10"); // the list again: one holder, one badge a seat
+                string again = c.Run("wait 1", "show \"UI Root/Camera\"");
+                Assert.Equal(new[] { 1, 1, 1 }, new[] { "PiaoHuaNumList", "PiaoHua_Self", "PiaoHua_Right" }.Select(x => Count(again, x)));
             }
         }
     }

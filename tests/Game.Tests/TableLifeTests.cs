@@ -65,6 +65,9 @@ namespace Game.Tests
                 Srv.Command("table face 1 5");
                 const string Other = "animFace(Clone) [UISpriteAnimationDrasazo] sprite=guobao"; // face 5, at the right seat's own place
                 Assert.Contains(Other, Until(c, x => x.Contains(Other), "show UI Root/Camera"));
+                // a second visit to the table offers the 25 faces again
+                c.Run("key Escape", "wait 2", "click server_item1", "wait 2");
+                Assert.Equal(25, c.Run("click TopBar/button_chat", "show panChatFace/panFace").Split("aFace(Clone) ").Length - 1);
             }
             finally { lock (w) w.Vip = 0; }
         }
@@ -96,6 +99,9 @@ namespace Game.Tests
         {
             using (var c = new Client())
             {
+                // on entering: the room's base score as the room list shows it; a seat's head shows its info panel
+                Assert.Contains("base_score label=\"" + Srv.Web.BaseScores[0] + "枚/番\"", Until(c, x => x.Contains("枚"), "show base_score"));
+                Assert.Contains("Win label=\"胜率:0%\"", c.Run("click GameRootPanel/Header_Right/header", "show GameRootPanel/Header_Right/PanelUserInfo"));
                 Srv.Command("table score 7");
                 Assert.Contains("base_score label=\"7枚/番\"", Until(c, x => x.Contains("7枚"), "show base_score"));
             }

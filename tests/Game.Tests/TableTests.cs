@@ -243,6 +243,8 @@ namespace Game.Tests
             using (var c = Dealt())
             {
                 string count = Settle(c);
+                Srv.Command("table hucards 1 2 5"); // after the settlement the state is GameEnd: the hu tiles are not taken
+                Assert.Contains("game end, not to send msg: MsgHuCardInfo", Until(c, s => s.Contains("MsgHuCardInfo"), "show PanelRoot"));
                 Assert.Contains("UserNickname label=\"测试玩家\"", count);
                 Assert.Matches("TotalFan label=\"-?\\d+番\"", count);
                 Assert.Equal(13, Count(count, "sprite=") - Count(count, "HeadImg sprite") - Count(count, "CoinSymbol sprite") - Count(count, "CoinNum sprite"));
@@ -282,6 +284,12 @@ namespace Game.Tests
                 string s = c.Run("key Escape", "wait 2", "click TopBar/button_leave", "wait 2", "show UI Root/Camera", "scene");
                 Assert.Contains("MatchPopTip label=\"比赛进行中, 不能离开\"", s);
                 Assert.EndsWith("gaming\n", s);
+            }
+            using (var c = new Client()) // kicked during a hand: the kick's own reason, not "not ready"
+            {
+                Deal(c);
+                Srv.Command("table kick");
+                Assert.Contains("Label label=\"您已被请离牌桌\"", Until(c, s => s.Contains("Label"), "show Dialog"));
             }
         }
     }
