@@ -155,7 +155,7 @@ namespace Game.Tests
                 Srv().Command("rewards " + name + " box 4");           // a hand begins, (3,162): 4 s to the box
                 Until(app, () => Show(app, "GameTimeBox/TimeLabel").Contains("00:03"), "countdown");
                 Assert.Contains("game_time_box_close", Show(app, "GameTimeBox/BoxSprite"));
-                Until(app, () => Show(app, "GameTimeBox/TimeLabel").Contains("00:01"), "counting down");
+                Until(app, () => Regex.IsMatch(Show(app, "GameTimeBox/TimeLabel"), "00:0[0-2]"), "counting down"); // below 3 s (the label steps once a second)
             }
             using (HostApp app = Table(out string name))
             {
