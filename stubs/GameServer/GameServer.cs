@@ -31,6 +31,8 @@ namespace GameServerStandIn
         public Ranks Ranks { get; private set; }
         /// <summary> The match server (Match.cs): sign-ups, the running match's life and revives. </summary>
         public Match Match { get; private set; }
+        /// <summary> The web side last started on this server (WebServer.cs): its room list's base scores are the rooms' own. </summary>
+        public WebServer Web;
 
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;

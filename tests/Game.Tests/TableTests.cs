@@ -259,6 +259,8 @@ namespace Game.Tests
                     Assert.Equal(T.Hand(seat).Select(x => MaJiangPai.Convert(x).getSpriteName()).OrderBy(x => x),
                         Regex.Matches(count.Substring(count.IndexOf("HandPaiObj")), "sprite=(\\w+)").Select(m => m.Groups[1].Value).OrderBy(x => x));
                 }
+                Srv.Command("table hucards 1 2 5"); // after the settlement the state is GameEnd: the hu tiles are not taken
+                Assert.Contains("game end, not to send msg: MsgHuCardInfo", Until(c, s => s.Contains("MsgHuCardInfo"), "show PanelRoot"));
                 // continue: ready is sent and the next hand is dealt
                 int ready = Readies();
                 c.Run("click \"UI Root/Camera/Count(Clone)/BtnContinue\"");
@@ -302,6 +304,12 @@ namespace Game.Tests
                 string s = c.Run("key Escape", "wait 2", "click TopBar/button_leave", "wait 2", "show UI Root/Camera", "scene");
                 Assert.Contains("MatchPopTip label=\"比赛进行中, 不能离开\"", s);
                 Assert.EndsWith("gaming\n", s);
+            }
+            using (var c = new Client()) // kicked during a hand: the kick's own reason, not "not ready"
+            {
+                Deal(c);
+                Srv.Command("table kick");
+                Assert.Contains("Label label=\"您已被请离牌桌\"", Until(c, s => s.Contains("Label"), "show Dialog"));
             }
         }
     }
