@@ -300,10 +300,14 @@ namespace Game.Tests
                 Assert.EndsWith("RoomChoose\n", c.Run("click TopBar/button_leave", "wait 2", "scene"));
                 // the match's table (MatchModule.IsCanLeaveGame): both stay, with the tip
                 Srv.Command("match test fill");
-                Assert.EndsWith("gaming\n", c.Run("wait 4", "scene"));
-                string s = c.Run("key Escape", "wait 2", "click TopBar/button_leave", "wait 2", "show UI Root/Camera", "scene");
-                Assert.Contains("MatchPopTip label=\"比赛进行中, 不能离开\"", s);
-                Assert.EndsWith("gaming\n", s);
+                try
+                {
+                    Assert.EndsWith("gaming\n", c.Run("wait 4", "scene"));
+                    string s = c.Run("key Escape", "wait 2", "click TopBar/button_leave", "wait 2", "show UI Root/Camera", "scene");
+                    Assert.Contains("MatchPopTip label=\"比赛进行中, 不能离开\"", s);
+                    Assert.EndsWith("gaming\n", s);
+                }
+                finally { Srv.Command("match test fail"); } // the match ends: the account's next table is an ordinary one
             }
             using (var c = new Client()) // kicked during a hand: the kick's own reason, not "not ready"
             {
