@@ -40,6 +40,7 @@ namespace Game.Tests
         public void RankListsShowOwnRowFirstAllRowsOfLongListsAndUseTheCache()
         {
             for (int i = Srv().Accounts.Count; i < 20; i++) Srv().AddAccount("rank" + i, "123456", "玩家" + i);
+            Srv().Command("rankrefresh");   // an earlier test's list (fewer accounts) may still be in the process's cache
             using (HostApp app = Hall(out string name))
             {
                 UIRankList.Show(0);
