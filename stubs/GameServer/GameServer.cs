@@ -31,8 +31,6 @@ namespace GameServerStandIn
         public Ranks Ranks { get; private set; }
         /// <summary> The match server (Match.cs): sign-ups, the running match's life and revives. </summary>
         public Match Match { get; private set; }
-        /// <summary> The web side last started on this server (WebServer.cs): its room list's base scores are the rooms' own. </summary>
-        public WebServer Web;
 
         private readonly Dictionary<int, Func<Client, byte[], object>> m_handlers = new Dictionary<int, Func<Client, byte[], object>>();
         private TcpListener m_listener;
@@ -57,9 +55,9 @@ namespace GameServerStandIn
         private GameServer()
         {
             AddAccount("test", "123456", "测试玩家");
-            Rooms.Add(new Room { ServerId = 101, Name = "新手场", LevelFlag = 0x08, Users = 12, LowLimit = 1000 });
-            Rooms.Add(new Room { ServerId = 102, Name = "初级场", LevelFlag = 0x10, Users = 30, LowLimit = 5000 });
-            Rooms.Add(new Room { ServerId = 103, Name = "中级场", LevelFlag = 0x20, Users = 8, LowLimit = 20000 });
+            Rooms.Add(new Room { ServerId = 101, Name = "新手场", LevelFlag = 0x08, Users = 12, LowLimit = 1000, BaseScore = 10 });
+            Rooms.Add(new Room { ServerId = 102, Name = "初级场", LevelFlag = 0x10, Users = 30, LowLimit = 5000, BaseScore = 50 });
+            Rooms.Add(new Room { ServerId = 103, Name = "中级场", LevelFlag = 0x20, Users = 8, LowLimit = 20000, BaseScore = 200 });
             Rooms.Add(new Room { ServerId = 104, Name = "高级场", LevelFlag = 0x40, Users = 3 });
 
             On(2, 4, null, (c, r) => ProxyRet(c));

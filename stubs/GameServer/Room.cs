@@ -8,6 +8,7 @@ namespace GameServerStandIn
         public byte LevelFlag; // 0x08 novice, 0x10 normal, 0x20 advanced, 0x40 master
         public ushort Users;
         public int LowLimit; // (3,130): the money a user needs to enter
+        public int BaseScore; // the room list's (gameConfig.xml) base score, sent on entering
         public byte NextTable = 1;
     }
 }

@@ -109,8 +109,7 @@ namespace GameServerStandIn
                 Wire.SetStr(msg, "strNickName", me ? c.Account.NickName : "机器人" + i);
                 m_Srv.Send(c, msg, ComeInFields);
             }
-            int level = m_Srv.Rooms.IndexOf(c.Room); // the room's base score, as the room list (gameConfig.xml) shows it
-            if (m_Srv.Web != null && level >= 0 && level < Math.Min(3, m_Srv.Web.BaseScores.Length)) Send(new MsgBaseScore { Score = (uint)m_Srv.Web.BaseScores[level] });
+            if (c.Room != null && c.Room.BaseScore != 0) Send(new MsgBaseScore { Score = (uint)c.Room.BaseScore }); // the room's, as the room list shows it
             if (back) Snapshot();
             else
                 for (int i = 0; i < 4; i++)

@@ -13,8 +13,6 @@ namespace GameServerStandIn
     {
         public int Port { get; private set; }
         public string Url { get { return "http://127.0.0.1:" + Port + "/"; } }
-        /// <summary> Base score of the room levels novice, normal, advanced (their entry condition is the room's LowLimit). </summary>
-        public int[] BaseScores = { 10, 50, 200 };
         private readonly GameServer m_game;
         private TcpListener m_listener;
 
@@ -28,7 +26,7 @@ namespace GameServerStandIn
             return w;
         }
 
-        private WebServer(GameServer game) { m_game = game; game.Web = this; }
+        private WebServer(GameServer game) { m_game = game; }
 
         public void Stop() { m_listener.Stop(); }
 
@@ -68,7 +66,7 @@ namespace GameServerStandIn
                 var sb = new StringBuilder("<config>");
                 for (int i = 0; i < Math.Min(3, m_game.Rooms.Count); i++)
                 {
-                    sb.AppendFormat("<room level=\"{0}\" baseScore=\"{1}\" minPoint=\"{2}\" condition=\"{2}\"/>", i + 1, BaseScores[i], m_game.Rooms[i].LowLimit);
+                    sb.AppendFormat("<room level=\"{0}\" baseScore=\"{1}\" minPoint=\"{2}\" condition=\"{2}\"/>", i + 1, m_game.Rooms[i].BaseScore, m_game.Rooms[i].LowLimit);
                 }
                 return sb.Append("</config>").ToString();
             }

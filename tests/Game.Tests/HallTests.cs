@@ -77,16 +77,16 @@ namespace Game.Tests
         {
             string output = Host(NewData(), Login("test", "123456").Concat(new[] { "show server_info1", "show server_info2", "show server_item1", "show server_item2", "show server_item3",
                 "click server_item3", "wait 0.5", "show" }).ToArray());
-            Assert.Contains("server_info1 label=\"" + Web.BaseScores[0] + "\"", output);
-            Assert.Contains("server_info2 label=\"" + Web.BaseScores[1] + "\"", output);
+            Assert.Contains("server_info1 label=\"" + Srv.Rooms[0].BaseScore + "\"", output);
+            Assert.Contains("server_info2 label=\"" + Srv.Rooms[1].BaseScore + "\"", output);
             // only the third room's (3,130) limit (20000, as the web config's) is above the test account's 10000; touched, it names its own
             Assert.Contains("server_item1 [ClickRoom]\nserver_item2 [ClickRoom]\nserver_item3 [ClickRoom]\n  room_lock(Clone)\n    lock_bg sprite=suo3\n", output);
-            Assert.Contains("Text label=\"底分" + Web.BaseScores[2] + "的房间需要" + Srv.Rooms[2].LowLimit + "金币以上才能进入\"", output);
+            Assert.Contains("Text label=\"底分" + Srv.Rooms[2].BaseScore + "的房间需要" + Srv.Rooms[2].LowLimit + "金币以上才能进入\"", output);
             // under the second room's limit (5000): rooms 2 and 3 locked, room 2's refusal
             Srv.AddAccount("hall_poor", "123456", "hall_poor").Money = Srv.Rooms[1].LowLimit - 1;
             output = Host(NewData(), Login("hall_poor", "123456").Concat(new[] { "show server_item1", "show server_item2", "show server_item3", "click server_item2", "wait 0.5", "show" }).ToArray());
             Assert.Contains("server_item1 [ClickRoom]\nserver_item2 [ClickRoom]\n  room_lock(Clone)\n    lock_bg sprite=suo2\nserver_item3 [ClickRoom]\n  room_lock(Clone)", output);
-            Assert.Contains("Text label=\"底分" + Web.BaseScores[1] + "的房间需要" + Srv.Rooms[1].LowLimit + "金币以上才能进入\"", output);
+            Assert.Contains("Text label=\"底分" + Srv.Rooms[1].BaseScore + "的房间需要" + Srv.Rooms[1].LowLimit + "金币以上才能进入\"", output);
         }
 
         [Fact]

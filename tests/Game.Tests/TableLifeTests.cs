@@ -100,7 +100,7 @@ namespace Game.Tests
             using (var c = new Client())
             {
                 // on entering: the room's base score as the room list shows it; a seat's head shows its info panel
-                Assert.Contains("base_score label=\"" + Srv.Web.BaseScores[0] + "枚/番\"", Until(c, x => x.Contains("枚"), "show base_score"));
+                Assert.Contains("base_score label=\"" + Srv.Rooms[0].BaseScore + "枚/番\"", Until(c, x => x.Contains("枚"), "show base_score"));
                 Assert.Contains("Win label=\"胜率:0%\"", c.Run("click GameRootPanel/Header_Right/header", "show GameRootPanel/Header_Right/PanelUserInfo"));
                 Srv.Command("table score 7");
                 Assert.Contains("base_score label=\"7枚/番\"", Until(c, x => x.Contains("7枚"), "show base_score"));
