@@ -122,6 +122,7 @@ namespace Game.Tests
             Srv().Shop.Of(name).Vip = 201;
             Srv().Shop.Of(name).VipExpired = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 30 * 86400;
             Srv().Command("task " + name + " 301");
+            TaskDataManager.getInstance().allTaskDataList = null; // as in MatchTests.Hall: the task list is asked anew
             HostApp app = HostApp.Start(new HostSettings { Data = Path.Combine(Path.GetTempPath(), "award-tests-" + name) });
             foreach (string cmd in new[] { "wait 0.2", "type Login/input_name " + name, "type Login/input_password 123456", "click Login/btn_login" }) app.Run(cmd);
             Until(app, () => Application.loadedLevelName == "RoomChoose", "hall");

@@ -21,6 +21,7 @@ namespace Game.Tests
         {
             name = "m" + Guid.NewGuid().ToString("N").Substring(0, 8);
             Srv().AddAccount(name, "123456", name).Money = money;
+            TaskDataManager.getInstance().allTaskDataList = null; // a new process has no task list yet (an account switch in an earlier test leaves an empty one, which stops the request)
             HostApp app = HostApp.Start(new HostSettings { Data = Path.Combine(Path.GetTempPath(), "match-tests-" + name), Web = Web.Url });
             app.Run("wait 0.2");
             app.Run("type Login/input_name " + name);

@@ -255,7 +255,7 @@ namespace Game.Tests
             Srv.Shop.Of("side_horn").Items[(int)Eldeto.Common.ENUM_PROPS_ID.BUGLE] = 2;
             using (HostApp app = Hall("side_horn"))
             {
-                app.Run("wait 1");
+                for (int i = 0; i < 60 && !Props.MyProps.Any(p => p.iItemID == (int)Eldeto.Common.ENUM_PROPS_ID.BUGLE); i++) app.Pump(0.2); // the bag with the horns is in
                 foreach (string text in new[] { "大家好", "再喊一声" }) // two horns in one hall visit: the chat dialog comes from its prefab each time
                 {
                     app.Run("send msg_bar CallMsg");
