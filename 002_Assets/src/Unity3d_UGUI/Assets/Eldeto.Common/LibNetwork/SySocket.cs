@@ -756,7 +756,7 @@ namespace Eldeto.Common
 				}
 				catch (SocketException e)
 				{
-					if (m_evtWillStop.WaitOne(0) || sock != mSocket)
+					if (m_evtWillStop.WaitOne(0) || sock != mSocket || State != SocketState.CONNECTED) // Close() 关闭的连接不算出错: 否则标记会挡住下一个连接的发送
 					{
 						break;
 					}
