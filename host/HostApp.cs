@@ -224,6 +224,8 @@ namespace Host
             {
                 // Unity ends the process after a quit; here SySocket's static stop signal (set by StopRecvThread) would end the next session's receive thread at once.
                 (Type.GetType("Eldeto.Common.SySocket, Game")?.GetField("m_evtWillStop", (System.Reflection.BindingFlags)40)?.GetValue(null) as ManualResetEvent)?.Reset();
+                // likewise the config version checks still waiting for their answer (ConfigVersionHelper's static list) would be answered by the next session's login, each asking again
+                (Type.GetType("ConfigVersionHelper, Game")?.GetField("mHandleList", (System.Reflection.BindingFlags)40)?.GetValue(null) as System.Collections.IDictionary)?.Clear();
                 Player.Output = Console.Out;
                 one.Release();
             }
