@@ -103,9 +103,10 @@ public class AnnounceDialog
     private static void DeleteAllItem(Transform parent)
     {
         int count = parent.childCount;
-        for (int i = 1; i < count; i++)    //第0项为item模板，不删除
+        for (int i = count - 1; i >= 1; i--)    //第0项为item模板，不删除
         {
             Transform t = parent.GetChild(i);
+            t.parent = null;
             UnityEngine.Object.Destroy(t.gameObject);
         }
     }
