@@ -56,7 +56,7 @@ public class MaJiangPaiListUtil
         {
             if (MaJiangPaiDefaultComparer.CompareTo(list[i], pai) == 0)
                 count++;
-            if (count > 1)
+            if (count > 2)
                 return true;
         }
         return false;
