@@ -30,8 +30,8 @@ public class Shake : MonoBehaviour {
         if (m_Switch)
         {
             Vector3 mPositionY = transform.localPosition;
-            mPositionY.x = Random.Range(0, (m_Shake * 1)) - m_Shake;
-            mPositionY.y = Random.Range(0, (m_Shake * 1)) - m_Shake;
+            mPositionY.x = m_OrigVect.x + Random.Range(0, (m_Shake * 2)) - m_Shake;
+            mPositionY.y = m_OrigVect.y + Random.Range(0, (m_Shake * 2)) - m_Shake;
             transform.localPosition = mPositionY;
             m_Shake /= 1.2f;
 
