@@ -125,7 +125,7 @@ using System.Net.Sockets;
                     var effids = Props.ItemList[item.iItemID].iEffectID;
                     foreach (var effid in effids)
                         if (effid != 0)
-                            ue.Add(effid, item.iExpireTime);
+                            if (!ue.ContainsKey(effid) || ue[effid] < item.iExpireTime) ue[effid] = item.iExpireTime;
                 }
                 else
                     Props.Log("UpdateUserEffect", "Error:Props.ItemList Can not find key " + item.iItemID);
