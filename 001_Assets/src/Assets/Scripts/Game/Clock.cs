@@ -15,6 +15,14 @@ public class Clock : MonoBehaviour
             GameObject obj = new GameObject("Clock");
             obj.transform.parent = GameRootPanel.Instance.transform;
             obj.transform.localScale = Vector3.one;
+            GameObject turnObj = new GameObject("turn");
+            turnObj.transform.parent = obj.transform;
+            turnObj.transform.localScale = Vector3.one;
+            turnObj.AddComponent<UISprite>();
+            GameObject timeObj = new GameObject("time");
+            timeObj.transform.parent = obj.transform;
+            timeObj.transform.localScale = Vector3.one;
+            timeObj.AddComponent<UILabel>();
             Instance = obj.AddComponent<Clock>();
         }
         Instance.gameObject.SetActive(true);
