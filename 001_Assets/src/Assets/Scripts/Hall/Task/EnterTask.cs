@@ -8,7 +8,15 @@ public class EnterTask : MonoBehaviour
 
     public static void addEnterTask()
     {
-        if (mInstance == null) mInstance = new GameObject("EnterTask").AddComponent<EnterTask>();
+        if (mInstance == null)
+        {
+            GameObject go = new GameObject("EnterTask");
+            GameObject loading = new GameObject("Loading");
+            loading.transform.parent = go.transform;
+            loading.AddComponent<UILabel>();
+            mInstance = go.AddComponent<EnterTask>();
+            mInstance.Loading = loading;
+        }
     }
 
     public static EnterTask GetInstance()
