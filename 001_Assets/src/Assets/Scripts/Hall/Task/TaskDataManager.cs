@@ -306,7 +306,10 @@ public class TaskDataManager {
 	internal void setTaskPrizeInfo (WPServer_Task_PriseInfo_Resp ret)
 	{
 		TaskHelper.Log (" ret.byState "+ret.byState+" isStart(ret.byState) "+isStart(ret.byState)+" isEnd(ret.byState) "+isEnd(ret.byState));
-		prizelist = new List<TaskPriseInfo>();
+		if(isStart(ret.byState)){
+			prizelist = new List<TaskPriseInfo>();
+			hasPrizeData =false;
+		}
 		prizelist.AddRange(ret.Items);
 		if(isEnd(ret.byState)){
 			hasPrizeData =true;
