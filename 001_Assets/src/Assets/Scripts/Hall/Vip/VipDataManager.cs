@@ -92,6 +92,7 @@ public class VipDataManager : MonoBehaviour
         go.transform.parent = parent;
         go.transform.localPosition = pos;
         UISprite sprite = go.GetComponent<UISprite>();
+        if (sprite == null) sprite = go.AddComponent<UISprite>();
         sprite.spriteName = "vip_avatar";
         sprite.width = sprite.height = size;
         sprite.depth = depth;
