@@ -10,7 +10,8 @@ public class WebImage : MonoBehaviour
     public static void Set(GameObject go, string url)
     {
         if (string.IsNullOrEmpty(url)) return;
-        WebImage img = go.GetComponent<WebImage>() ?? go.AddComponent<WebImage>();
+        WebImage img = go.GetComponent<WebImage>();
+        if (img == null) img = go.AddComponent<WebImage>();
         img.StopAllCoroutines();
         img.Url = url;
         img.StartCoroutine(img.Load(url));

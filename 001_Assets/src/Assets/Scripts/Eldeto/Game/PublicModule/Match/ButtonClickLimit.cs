@@ -7,7 +7,9 @@ public class ButtonClickLimit : MonoBehaviour
 
     public static void Add(GameObject button, float seconds)
     {
-        (button.GetComponent<ButtonClickLimit>() ?? button.AddComponent<ButtonClickLimit>()).mSeconds = seconds;
+        ButtonClickLimit limit = button.GetComponent<ButtonClickLimit>();
+        if (limit == null) limit = button.AddComponent<ButtonClickLimit>();
+        limit.mSeconds = seconds;
     }
 
     void OnClick()

@@ -15,7 +15,8 @@ public class UiUtils
             t.parent = cam;
             t.localScale = Vector3.one;
         }
-        UIAnchor anchor = t.GetComponent<UIAnchor>() ?? t.gameObject.AddComponent<UIAnchor>();
+        UIAnchor anchor = t.GetComponent<UIAnchor>();
+        if (anchor == null) anchor = t.gameObject.AddComponent<UIAnchor>();
         anchor.side = side;
         anchor.uiCamera = UICamera.mainCamera;
         return t;
