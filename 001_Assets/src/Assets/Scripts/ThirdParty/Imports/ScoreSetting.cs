@@ -95,8 +95,10 @@ public class ScoreSetting : MonoBehaviour
 
         for (int i = 0; i < 3; i++)
         {
-            Score[i].text = CanSetScores[i].ToString();
-            Time[i].text = CanSetTimeout[i].ToString();
+            if (i < CanSetScores.Length)
+                Score[i].text = CanSetScores[i].ToString();
+            if (CanSetTimeout != null && i < CanSetTimeout.Length)
+                Time[i].text = CanSetTimeout[i].ToString();
         }
 
         obj.transform.localScale = new Vector3(1f, 1f, 1f);
