@@ -89,10 +89,14 @@ namespace Game.Tests
                 app.Run("click UserCenter/btn_back");
                 WaitFor(app, "RoomChoose", "headlogo sprite=nan3");
             }
-            using (HostApp app = Hall("side_uc")) // the saved sex comes back with the next login
+            using (HostApp app = Hall("side_uc")) // the saved sex comes back with the next login; a change of the sex alone is saved too
             {
                 app.Run("click btn_info");
                 WaitFor(app, "UserCenter", "Checkbox_man toggle=on");
+                app.Run("click UserCenter/info_Panel/Panel_sex/Radio/Checkbox_man");
+                app.Run("send UserCenter ModifyData");
+                WaitFor(app, "UserCenter", "资料修改成功");
+                Assert.Equal(("新的昵称", 0), (Srv.Accounts["side_uc"].NickName, (int)Srv.Accounts["side_uc"].Sex));
             }
         }
 

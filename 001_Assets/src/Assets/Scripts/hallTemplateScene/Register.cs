@@ -324,7 +324,7 @@ public class Register : MonoBehaviour {
 
         checkVIPItemModify();
 
-        if (!isModifyUsername && !isModifyNickname) {
+        if (!isModifyUsername && !isModifyNickname && !isModifySex) {
             Dialog.Show(TextManager.Get("modify_info_prompt7"), isOK => { });
             return;
         }
@@ -384,6 +384,8 @@ public class Register : MonoBehaviour {
         } else {
             isModifyNickname = false;
         }
+
+        isModifySex = GlobalData.CurrentUser.Sex != u_manCheckbox.isChecked;
 
 
     }
