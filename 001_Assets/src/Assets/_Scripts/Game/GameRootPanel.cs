@@ -50,6 +50,7 @@ public class GameRootPanel : MonoBehaviour
         MaJiangGameModule.Instance.EnterGame();
         
         m_Checker = new CheckMjHelper();
+        StartCoroutine(m_Checker.LoopCheck());
 
         MJPUIhelper.SetState(MJPUIOPState.RADIO);
 
