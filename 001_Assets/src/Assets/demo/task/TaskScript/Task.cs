@@ -496,7 +496,7 @@ public class Task: MonoBehaviour
 
         bool enable = taskData.iTaskState == TaskData.USERTASK_CLOSE || taskData.iTaskState == TaskData.USERTASK_INPRISE;
 
-        drawLifeImage(spriteImageObject, textureImageObject, taskData.iTaskIcon,true);
+        drawLifeImage(spriteImageObject, textureImageObject, taskData.iTaskIcon,enable);
         
         popLifePanel.transform.Find("lablePanel/name").GetComponent<UILabel>().text = taskData.TaskTitle;
         
