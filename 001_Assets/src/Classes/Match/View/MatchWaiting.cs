@@ -282,7 +282,7 @@ namespace Eldeto.Game.PublicModule.Match
             }
             else // 从后台回到前台了则判断暂停的时间是否超过最大的时长
             {
-                if (DateTime.Now.Ticks - mTicksWhenPause > MAX_CNT_TICKS)
+                if (mTicksWhenPause != 0 && DateTime.Now.Ticks - mTicksWhenPause > MAX_CNT_TICKS)
                 {
                     if (CommModule.Singleton != null)
                     {

@@ -200,7 +200,7 @@ namespace Eldeto.Game.PublicModule.Match
 			if(paused){
 				mTicksWhenPause = DateTime.Now.Ticks;
 			} else {
-				if(DateTime.Now.Ticks - mTicksWhenPause > MAX_CNT_TICKS){
+				if(mTicksWhenPause != 0 && DateTime.Now.Ticks - mTicksWhenPause > MAX_CNT_TICKS){
 					if(CommModule.Singleton != null){
 						CommModule.Singleton.UnRegUiMsgHandler(new UiMsgHandler(HandleMsgs));
 					}
