@@ -249,6 +249,10 @@ namespace Eldeto.Game.PublicModule.Match
                 //Here Use PicName As IconUrl
                 iconDic.Add((uint)iconList[i].p1, iconList[i].PicName);
             }
+            if (m_EntryItems == null)
+            {
+                return;
+            }
             for (int i = 0; i < m_EntryItems.Length; i++)
             {
                 if (iconDic.ContainsKey(m_EntryItems[i].EntryId))
