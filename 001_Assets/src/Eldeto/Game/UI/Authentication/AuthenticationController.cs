@@ -88,7 +88,7 @@ public class AuthenticationController
                 var authentication = (TAuthentication)obj;
                 var realName = authentication.Name;
                 var identification = authentication.Identification;
-                Log(string.Format("!!! REQUEST REAL NAME AUTHENTICATION realName:{0},Identification:{1}", realName, identification));
+                Log("!!! REQUEST REAL NAME AUTHENTICATION");
 
                 TSingleton<TAuthentication>.Singleton.isRequestHasAuthentication = false;
                 CommModule.SendRealNameReq(Global.CurrentUserId_uint,
