@@ -1,16 +1,15 @@
 using System;
 using System.Text;
+using System.Security.Cryptography;
 
 public class StringUtil
 {
-    static Random random = new Random();
-
     // 快速注册用的随机密码: 8 位字母数字
     public static string getRandomPassword()
     {
         const string chars = "abcdefghijkmnpqrstuvwxyz23456789";
         StringBuilder sb = new StringBuilder();
-        for (int i = 0; i < 8; i++) sb.Append(chars[random.Next(chars.Length)]);
+        for (int i = 0; i < 8; i++) sb.Append(chars[RandomNumberGenerator.GetInt32(chars.Length)]);
         return sb.ToString();
     }
 
