@@ -121,6 +121,7 @@ public class ActionUtil
             //杠牌是自己成立的，要先把摸得牌并入手牌再删除
             if (GamingData.CardPlayers[(byte)OprTurn].pai.mopai != null) {
                 ShouZhonglist.Add(GamingData.CardPlayers[(byte)OprTurn].pai.mopai);
+                GamingData.CardPlayers[(byte)OprTurn].pai.mopai = null;
                 ShouZhonglist.Sort(MaJiangPaiDefaultComparer.Instance);
             }
             
