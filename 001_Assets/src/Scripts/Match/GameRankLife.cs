@@ -81,7 +81,10 @@ namespace Eldeto.Game.PublicModule.Match
         {
             if (Instance != null)
             {
-                Instance.RefreshData();
+                if (Instance.uRankLabel != null && Instance.uLifeLabel != null)
+                {
+                    Instance.RefreshData();
+                }
                 return;
             }
 
