@@ -122,6 +122,7 @@ public class ClickRoom : MonoBehaviour {
 	
 	internal static void showeComeInRoomError( string str, DialogCanMulti.ClickDelegate jumpHandler, bool comeInRoom )
 	{
+		var userHandler = jumpHandler;
 		if ( Application.loadedLevelName.Equals( "RoomChoose" ) )
 		{
 			StopAnimationOnly();
@@ -135,6 +136,10 @@ public class ClickRoom : MonoBehaviour {
 		}
 		
 		dialogLevel += 2;
+		if ( userHandler != null || Application.loadedLevelName.Equals( "RoomChoose" ) )
+		{
+			jumpHandler = isok => { dialogLevel -= 2; if ( userHandler != null ) userHandler( isok ); };
+		}
 		
 		DialogCanMulti DialogCanMulti = new DialogCanMulti();
 		string msg = comeInRoom ? TextManager.LoadText( "come_room_fail" ) + " " + str : str;
