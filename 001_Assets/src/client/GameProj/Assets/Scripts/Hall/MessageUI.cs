@@ -222,9 +222,11 @@ class MessageUI : MonoBehaviour
         Transform tf = panel.transform;
 
         int childNum = tf.childCount;
-        for (int i = 1; i < childNum; i++)
+        for (int i = childNum - 1; i >= 1; i--)
         {
-            Destroy(tf.GetChild(i).gameObject);
+            GameObject child = tf.GetChild(i).gameObject;
+            child.transform.parent = null;
+            Destroy(child);
         }
 
         msgUI.InitAnnouceList(msg);
