@@ -149,7 +149,7 @@ namespace Eldeto.Game.PublicModule.Match
             }
 
             Vector4 oldRegion = gameObject.GetComponent<UIPanel>().baseClipRegion;
-            gameObject.GetComponent<UIPanel>().baseClipRegion.Set(oldRegion.x, oldRegion.y, MatchAdapt.ManualWidth, oldRegion.w);
+            gameObject.GetComponent<UIPanel>().baseClipRegion = new Vector4(oldRegion.x, oldRegion.y, MatchAdapt.ManualWidth, oldRegion.w);
             for (int i = 0; i < matchList.Length; i++)
             {
                 objList[i].name = string.Format("Room_{0}", matchList[i].entryID);
