@@ -181,7 +181,7 @@ namespace Eldeto.Common
             public TMsgIds ids;
             public CMsgIds(byte idMain, byte idSub, bool isCustomed = false, uint idRes = 0)
             {
-                ids = new TMsgIds(idMain, idSub, isCustomed, 0);
+                ids = new TMsgIds(idMain, idSub, isCustomed, idRes);
             }
         }
 
