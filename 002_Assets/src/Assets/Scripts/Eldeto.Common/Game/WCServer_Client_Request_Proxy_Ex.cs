@@ -5,7 +5,7 @@ namespace Eldeto.Common
     /// </summary>
     public class WCServer_Client_Request_Proxy_Ex : BasePacker
     {
-        new public const int _SIZE = 4;
+        new public const int _SIZE = 24;
         public uint iGameId;
         public int iNetType;
         public int iProvider;
