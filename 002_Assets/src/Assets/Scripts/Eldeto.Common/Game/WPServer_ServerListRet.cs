@@ -129,6 +129,8 @@ namespace Eldeto.Common
             wActID       = (ushort)unpackShort(data, ref offset);
             wGameID      = (ushort)unpackShort(data, ref offset);
             unpackByteAry(data, strName, NAME_SERVER_NUM, ref offset);
+
+            SNF = new ServerNodeFlag(wFlagId);
         }
 
         protected override void unpackMsgBody()
