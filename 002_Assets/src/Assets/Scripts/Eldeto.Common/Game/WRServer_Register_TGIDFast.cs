@@ -59,7 +59,7 @@ namespace Eldeto.Common
 
         public override string ToString()
         {
-            return string.Format("{0}: psw={1}, tgid={2}", base.ToString(), Password, TGID);
+            return string.Format("{0}: psw=***, tgid={1}", base.ToString(), TGID);
         }
     }
 }
