@@ -65,6 +65,7 @@ namespace Eldeto.Common
 
         protected override void unpackMsgBody()
         {
+            base.unpackField(out iSaveValue);
             base.unpackField(out byResult);
         }
     }
