@@ -522,7 +522,7 @@ namespace Eldeto.Common
                 false, null, new Pub.TMsgIds(5, 33)),
             new Pub.TMsgNameIds("Eldeto.Common.WRServer_Reg_Resp", 5, 33, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WRServer_Bind_Mobile_Req", 5, 42, 
-                false, null, new Pub.TMsgIds(5, 33)),
+                false, null, new Pub.TMsgIds(5, 43)),
             new Pub.TMsgNameIds("Eldeto.Common.WRServer_Bind_Mobile_Resp", 5, 43, false, null),
             new Pub.TMsgNameIds("Eldeto.Common.WPServer_Reg_3rdParty", 8, 41, 
                 false, null, new Pub.TMsgIds(3, 33), new Pub.TMsgIds(3, 6)),
