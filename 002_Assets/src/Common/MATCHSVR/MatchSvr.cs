@@ -170,7 +170,7 @@ namespace Eldeto.Common
 		private const int CHAT_DATA_LEN = 256;
 		public int iItemID;
 		private byte[] strParam = new byte[CHAT_DATA_LEN];
-		public string Param { set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(strParam, 0); } }
+		public string Param { set { Utils.ArrayCopy(value, strParam); } }
 		public WPServer_UseItemReqWithStr(int itemId, string param)
 		{
 			iItemID = itemId;
@@ -185,7 +185,7 @@ namespace Eldeto.Common
 
 	public class MatchSvr_MatchEntryReq : BasePacker
 	{
-		public const int _SIZE = 7;
+		public const int _SIZE = 70;
 		public uint dwUserID;
 		public ushort wGameID;
 		private byte[] strTGID = new byte[64];
