@@ -56,8 +56,9 @@ namespace Eldeto.Common
             this.idMain = idMain;
             this.idSub = idSub;
             this.size = size;
-            this.bOrdi = true;
-            this.bRequ = this.bResp = false;
+            this.bOrdi = bOrdi;
+            this.bRequ = bRequ;
+            this.bResp = bResp;
         }
 
         public MsgHead(byte[] data, int offset = 0)
