@@ -452,7 +452,10 @@ namespace Eldeto.Common
 
 		public override string GetBuryingPointInfo()
 		{
-			return ToString();
+			return string.Format("{0}: userId={1}, gameID={2}, loginName={3}, nickname={4}, mobileNum={5}, changed(name/nick/psw/sex)={6}/{7}/{8}/{9}, boundMacNum={10}, data={11}/{12}",
+			                     base.ToString(), userId, gameID, LoginName, NickName, MobileNumber,
+			                     bAccountChanged, bNickNameChanged, bPasswordChanged, bSexChanged,
+			                     iBoundMachineNum, iUserData0, iUserData1);
 		}
 	}
 
@@ -464,7 +467,7 @@ namespace Eldeto.Common
 		public long lTimeStamp; //签名时间
 		byte[] strMachineNumber = new byte[WpMsgs2.CONST_BUFF_LEN32 * 2 + 1]; //用于当前扫描的游戏的终端的设备类型
 
-		public const int _SIZE = 73;
+		public const int _SIZE = 209;
 
 		protected override void packMsgBody()
 		{
