@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Threading;
 using Eldeto.Common;
 using GameServerStandIn;
@@ -79,6 +81,19 @@ namespace Game.Tests
             Assert.True(reg.Success);
             Assert.StartsWith("GOLD_", reg.ResData.LoginName);
             Assert.True(Login(reg.ResData.LoginName, "pw1234").Success);
+
+            var closed = new TcpListener(IPAddress.Loopback, 0);   // no register server there
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            CommModule.SetSvrIpPort("127.0.0.1", Srv.Port, "127.0.0.1", port, 270, "javgame");
+            try
+            {
+                lock (got) got.Clear();
+                CommModule.FastRegister("pw1234", "");
+                Assert.False(WaitFor<SCMFastRegResult>().Success);   // the failed connect step still ends in a result for the UI
+            }
+            finally { CommModule.SetSvrIpPort("127.0.0.1", Srv.Port, "127.0.0.1", Srv.Port, 270, "javgame"); }
         }
 
         [Fact]

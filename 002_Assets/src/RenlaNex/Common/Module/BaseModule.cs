@@ -1189,13 +1189,13 @@ namespace Eldeto.Common
             MsgCmdItem msgCmdItem = taskResult.Dequeue();
             string text = (success ? "游戏服务器连接成功" : "游戏服务器连接失败！");
             Debugger.LogTime("temp>>> OnTaskEnterRoom: info={0}, {1}", text, msgCmdItem);
-            if (msgCmdItem.msgRecvAry[0] is WPServer_EnterRoomResp)
+            if (msgCmdItem.msgRecvAry.Count > 0 && msgCmdItem.msgRecvAry[0] is WPServer_EnterRoomResp)
             {
                 WPServer_EnterRoomResp enterResp = (WPServer_EnterRoomResp)msgCmdItem.msgRecvAry[0];
                 text = enterResp.RetInfo;
             }
             string errorInfo = ((msgCmdItem == null) ? "" : GetErrorCode(msgCmdItem, taskResult.Count));
-            HandleUiMessages(1, 252, new SCMTaskResult(success, errorCode, text, errorInfo, msgCmdItem.msgRecvAry[0]));
+            HandleUiMessages(1, 252, new SCMTaskResult(success, errorCode, text, errorInfo, (msgCmdItem.msgRecvAry.Count > 0) ? msgCmdItem.msgRecvAry[0] : null));
         }
 
         public void OnTaskFastRegister(bool success, Queue<MsgCmdItem> taskResult)
@@ -1204,12 +1204,17 @@ namespace Eldeto.Common
             fastRegResult.Success = success;
             VarFastReg varFastReg = (VarFastReg)MsgCmdManager.Singleton.Var;
             varFastReg.FailInfo = string.Format("快速注册失败!{0}（连接服务器出错或通信超时）", Environment.NewLine);
-            MsgCmdItem msgCmdItem = taskResult.Dequeue();
-            WRServer_Register_TGIDFast_Res res = (WRServer_Register_TGIDFast_Res)msgCmdItem.msgRecvAry[0];
-            varFastReg.LoginName = res.LoginName;
-            varFastReg.NickName = res.NickName;
-            varFastReg.FailInfo = res.FailInfo;
-            varFastReg.Sex = res.Sex;
+            foreach (MsgCmdItem msgCmdItem in taskResult)
+            {
+                if (msgCmdItem.msgRecvAry != null && msgCmdItem.msgRecvAry.Count > 0 && msgCmdItem.msgRecvAry[0] is WRServer_Register_TGIDFast_Res)
+                {
+                    WRServer_Register_TGIDFast_Res res = (WRServer_Register_TGIDFast_Res)msgCmdItem.msgRecvAry[0];
+                    varFastReg.LoginName = res.LoginName;
+                    varFastReg.NickName = res.NickName;
+                    varFastReg.FailInfo = res.FailInfo;
+                    varFastReg.Sex = res.Sex;
+                }
+            }
             fastRegResult.ResData = VarFastReg.Clone(varFastReg);
             HandleUiMessages(1, 4, fastRegResult);
         }
