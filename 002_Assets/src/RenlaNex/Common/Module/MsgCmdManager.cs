@@ -137,8 +137,9 @@ namespace Eldeto.Common
                 for (int i = 0; ok && i < wait.Length; i++)
                 {
                     object obj = null;
-                    while (obj == null && run == m_run && Ms(begin) < item.timeout)
+                    while (obj == null && run == m_run && !m_interrupt && Ms(begin) < item.timeout)
                         obj = MsgAckQueue.Singleton.Take(wait[i], Math.Min(50, item.timeout - Ms(begin)));
+                    if (obj == null && m_interrupt) break;
                     if (obj == null)
                     {
                         ok = false;
