@@ -46,7 +46,7 @@ namespace Eldeto.Common
     #region _GS_VIP_PRISE_RESP
     public class WPServer_VIPPriseResp : BasePacker
     {
-		public const int _SIZE = 26;
+		public const int _SIZE = sizeof(byte) + sizeof(ushort) + sizeof(int) * 7;
 
         public byte byOP;
         public ushort wGameID;
