@@ -215,7 +215,7 @@ namespace Eldeto.Common
                 Debugger.LogTimeErr("decode 0x{0:X2}--{1:X2}: {2}", h.idMain, h.idSub, e.Message);
                 return;
             }
-            if (obj == null)
+            if (obj == null || h.idMain == 18)
             {
                 if (m_msgHandlerUnknown != null) m_msgHandlerUnknown(frame, frame.Length, 0, new Pub.CMsgIds(h.idMain, h.idSub));
                 return;
