@@ -53,6 +53,9 @@ namespace Eldeto.Common
 
 		List<TIpPort> IpPortsSaved = new List<TIpPort>();
 
+		// the socket that this instance created
+		Socket mOwnSocket = null;
+
 		CbOnConnectReturn mOnConnectReturn = (result, ip, port, phase, state) =>
 		{
 			Debugger.LogTime("mOnConnectReturn({0}, {1}, {2}, {3}, {4})", result, ip, port, phase, state);
@@ -82,6 +85,7 @@ namespace Eldeto.Common
 
 			SetConnPhase(SocketConnPhase.CREATE, "");
 			mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+			mOwnSocket = mSocket;
 			if (mSocket == null)
 			{
 				Debugger.Log("==-> SOCKET Create Error: NULL");
@@ -247,6 +251,12 @@ namespace Eldeto.Common
 				ConnState = ENUM_CONN_STATE.DOING;
 				try
 				{
+					if (mSocket != null)
+					{
+						mSocket.Close();
+					}
+					mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+					mOwnSocket = mSocket;
 					mSocket.Connect(itemIp.ip, itemIp.port);
 					State = SocketState.CONNECTED;
 					ConnState = ENUM_CONN_STATE.OK;
@@ -436,6 +446,7 @@ namespace Eldeto.Common
 				SetConnPhase(SocketConnPhase.CREATE);
 				Debugger.LogTime("<=== {0}, {1}, {2}", AddressFamily.InterNetworkV6, SocketType.Stream, ProtocolType.Tcp);
 				mSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+				mOwnSocket = mSocket;
 				Debugger.LogTime("<=== Connect {0}", mSocket);
 				if (mSocket == null)
 				{
@@ -671,6 +682,14 @@ namespace Eldeto.Common
 						r = mSocket.Send(data, i, len - i, SocketFlags.None);
 						i += r;
 					}
+					if (i < len)
+					{
+						if (m_onSendOk != null)
+						{
+							m_onSendOk(false, Pub.SocketResult.ERR_ON_SEND, i);
+						}
+						return false;
+					}
 					if (m_onSendOk != null)
 					{
 						m_onSendOk(true, Pub.SocketResult.OK, len);
@@ -824,6 +843,11 @@ namespace Eldeto.Common
 
 		~SySocket()
 		{
+			// the shared connection belongs to another instance: leave it alone
+			if (mSocket == null || mSocket != mOwnSocket)
+			{
+				return;
+			}
 			m_evtWillStop.Set();
 			Close();
 		}
