@@ -55,6 +55,7 @@ namespace Eldeto.Common
             unpackField(ref iParam1);
             unpackField(ref iParam2);
             unpackField(ref nameLen);
+            strNickName = new byte[nameLen];
             unpackField(strNickName);
         }
 
