@@ -165,7 +165,7 @@ namespace Eldeto.Common
 
     public class WPServer_GamePeripheral_Info_Resp : HeadBodyTail<GamePeripheralInfo>
     {
-        public const int _SIZE = 1026;
+        public const int _SIZE = 1050;
 
         public int dataType;
         public int dataServer;
