@@ -23,22 +23,22 @@ namespace Eldeto.Common
         public string Phone
         {
             get { return Utils.Utf8BytesToUtf8String(sPhone); }
-            set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(sPhone, 0); }
+            set { Utils.ArrayCopy(value, sPhone); }
         }
         public string Name
         {
             get { return Utils.Utf8BytesToUtf8String(sName); }
-            set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(sName, 0); }
+            set { Utils.ArrayCopy(value, sName); }
         }
         public string City
         {
             get { return Utils.Utf8BytesToUtf8String(sCity); }
-            set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(sCity, 0); }
+            set { Utils.ArrayCopy(value, sCity); }
         }
         public string CitySub
         {
             get { return Utils.Utf8BytesToUtf8String(sCitySub); }
-            set { Utils.Utf8StringToUtf8Bytes(value).CopyTo(sCitySub, 0); }
+            set { Utils.ArrayCopy(value, sCitySub); }
         }
 
         protected override void packMsgBody()
