@@ -226,11 +226,17 @@ namespace Game.Tests
                 WaitFor(app, "RoomChoose", "number label=\"");
                 Srv.Command("notice marquee 维护通知 今晚停服"); // pushed: the hall scrolls it
                 WaitFor(app, "RoomChoose", "Text label=\"维护通知 今晚停服\"");
-                Srv.Side.Notices.RemoveAt(Srv.Side.Notices.Count - 1);
-                Application.LoadLevel("Message");
-                Assert.Contains("个人消息一", WaitFor(app, "Message", "个人消息一"));
-                app.Run("click Messages/Top/tab/announce");
-                Assert.Contains("sprite=announce_up", app.Run("show Messages/Top/tab"));
+                Srv.Side.Notices.Add(("网页消息", "周五活动", 0)); // not pushed: only the web's message list has it
+                typeof(WebMessageManager).GetField("Xml", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, ""); // fetched once a process
+                try
+                {
+                    Application.LoadLevel("Message");
+                    Assert.Contains("个人消息一", WaitFor(app, "Message", "个人消息一"));
+                    app.Run("click Messages/Top/tab/announce");
+                    Assert.Contains("sprite=announce_up", app.Run("show Messages/Top/tab"));
+                    WaitFor(app, "Message", "Label_content label=\"周五活动\"");
+                }
+                finally { Srv.Side.Notices.RemoveRange(Srv.Side.Notices.Count - 2, 2); }
             }
         }
 

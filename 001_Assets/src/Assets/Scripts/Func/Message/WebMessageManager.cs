@@ -44,6 +44,8 @@ public class WebMessageManager : MonoBehaviour
         if (messageList.Count > 0)
         {
             Xml = xml;
+            MessageUI.mAnnounceMsgList.AddRange(messageList);
+            MessageUI.ReloadAnnounce(MessageUI.mAnnounceMsgList);
         }
     }
 
