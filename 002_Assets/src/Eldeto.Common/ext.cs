@@ -347,22 +347,22 @@ namespace Eldeto.Common
 
         public bool Connect(string host, int port)
         {
-            return m_packer.Connect(host, port, null, null, null, null, null, null);
+            return m_packer.Connect(host, port, m_onConnect, null, m_onDisconnect, null, m_onSendOk, m_onError);
         }
 
         public void Connect(uint ip, int port)
         {
-            m_packer.Connect(ip, port, null, null, null, null, null, null);
+            m_packer.Connect(ip, port, m_onConnect, null, m_onDisconnect, null, m_onSendOk, m_onError);
         }
 
         public void Reconnect(string host, int port, CbOnConnect onConnect = null)
         {
-            m_packer.Reconnect(host, port, onConnect);
+            m_packer.Reconnect(host, port, onConnect ?? m_onConnect, null, m_onDisconnect, null, m_onSendOk, m_onError);
         }
 
         public void Reconnect(uint ip, int port)
         {
-            m_packer.Reconnect(ip, port, null, null, null, null, null, null);
+            m_packer.Reconnect(ip, port, m_onConnect, null, m_onDisconnect, null, m_onSendOk, m_onError);
         }
 
         public void Disconnect()

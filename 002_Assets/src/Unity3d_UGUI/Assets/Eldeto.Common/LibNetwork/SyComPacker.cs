@@ -21,6 +21,8 @@ namespace Eldeto.Common
         private readonly SySocket m_socket;
         private MsgHandler m_msgHandler;
         private MsgHandlerUnknown m_msgHandlerUnknown;
+        private CbOnDisconnect m_onDisconnect; // 本次连接的调用方回调
+        private CbOnSendOk m_onSendOk;
         private Thread m_unpacker;
         private volatile bool m_stopUnpacker;
         private byte[] m_buf = new byte[Pub.MAX_BUF_LEN];
@@ -30,7 +32,7 @@ namespace Eldeto.Common
 
         private SyComPacker()
         {
-            m_socket = new SySocket(OnReceive, null, null, null, OnDisconnect);
+            m_socket = new SySocket(OnReceive, null, OnSendOk, null, OnDisconnect);
         }
 
         public bool Connected { get { return m_socket.Connected; } }
@@ -43,6 +45,8 @@ namespace Eldeto.Common
 
         public bool Connect(string host, int port, CbOnConnect onConnect = null, CbOnConnectReturn onConnectReturn = null, CbOnDisconnect onDisconnect = null, CbOnReceive onReceive = null, CbOnSendOk onSendOk = null, CbOnError onError = null)
         {
+            m_onDisconnect = onDisconnect;
+            m_onSendOk = onSendOk;
             StartUnpacker();
             NetMsgQueue.Enqueue(null, 0);
             return m_socket.Connect(host, port, onConnect, onConnectReturn);
@@ -50,17 +54,17 @@ namespace Eldeto.Common
 
         public void Connect(uint ip, int port, CbOnConnect onConnect = null, CbOnConnectReturn onConnectReturn = null, CbOnDisconnect onDisconnect = null, CbOnReceive onReceive = null, CbOnSendOk onSendOk = null, CbOnError onError = null)
         {
-            Connect(Utils.IpString(ip), port, onConnect, onConnectReturn);
+            Connect(Utils.IpString(ip), port, onConnect, onConnectReturn, onDisconnect, onReceive, onSendOk, onError);
         }
 
-        public void Reconnect(string host, int port, CbOnConnect onConnect = null)
+        public void Reconnect(string host, int port, CbOnConnect onConnect = null, CbOnConnectReturn onConnectReturn = null, CbOnDisconnect onDisconnect = null, CbOnReceive onReceive = null, CbOnSendOk onSendOk = null, CbOnError onError = null)
         {
-            Connect(host, port, onConnect);
+            Connect(host, port, onConnect, onConnectReturn, onDisconnect, onReceive, onSendOk, onError);
         }
 
         public void Reconnect(uint ip, int port, CbOnConnect onConnect = null, CbOnConnectReturn onConnectReturn = null, CbOnDisconnect onDisconnect = null, CbOnReceive onReceive = null, CbOnSendOk onSendOk = null, CbOnError onError = null)
         {
-            Connect(Utils.IpString(ip), port, onConnect, onConnectReturn);
+            Connect(Utils.IpString(ip), port, onConnect, onConnectReturn, onDisconnect, onReceive, onSendOk, onError);
         }
 
         public void Disconnect()
@@ -157,8 +161,14 @@ namespace Eldeto.Common
             if (success && errId == Pub.SocketResult.OK && length > 0) NetMsgQueue.Enqueue(data, length);
         }
 
+        private void OnSendOk(bool success, Pub.SocketResult errId, int length)
+        {
+            if (m_onSendOk != null) m_onSendOk(success, errId, length);
+        }
+
         private void OnDisconnect(bool success, Pub.SocketResult errId)
         {
+            if (m_onDisconnect != null) m_onDisconnect(success, errId);
             if (success) return; // 主动关闭
             StopHeartBeat();
             NetMsgQueue.Enqueue(new byte[0], 0);
