@@ -149,9 +149,9 @@ namespace Game.Tests
         {
             using (var c = new Client())
             {
-                string before = DateTime.Now.ToString("HHmm"), bar = c.Run("show TopBar/clock"), after = DateTime.Now.ToString("HHmm");
+                string before = DateTime.Now.ToString("HHmm"), bar = c.Run("wait 1.5", "show TopBar/clock"), after = DateTime.Now.ToString("HHmm");
                 Func<string, string> clock = t => string.Concat(t.Select((d, i) => "  " + (i + 1) + " sprite=" + d + "\n"));
-                Assert.True(bar.Contains(clock(before)) || bar.Contains(clock(after)), bar);
+                Assert.True(bar.Contains(clock(before)) || bar.Contains(clock(after)), bar); // the bar reads the time once a second: the wait has it read between the two
                 // the bar folds up and opens again
                 string folded = c.Run("click TopBar/button_push", "wait 1", "show TopBar");
                 Assert.Contains("  button_get\n", folded);
